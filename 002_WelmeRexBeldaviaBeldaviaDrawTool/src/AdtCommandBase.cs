@@ -30,5 +30,13 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 
 			return sc;
 		}
+
+		/// <summary>
+		/// Returns false by default, meaning the command is not merged with the next one.
+		/// </summary>
+		public virtual bool MargeCommand(AdtCommandBase c)
+		{
+			return false;
+		}
     }
 }

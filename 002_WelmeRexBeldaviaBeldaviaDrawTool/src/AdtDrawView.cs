@@ -1629,7 +1629,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
                         // default-sized new shape at the click point; a cancel drops nothing.
                         if ((vertex_tracker.IsClickedLP == false) && (vertex_tracker.IsCancel == false))
                         {
-                            DropShape(vertex_tracker.Shape);
+                            DropShape((ShapeBase)vertex_tracker.Shape);
                         }
                         else if (vertex_tracker.IsCancel == false)
                         {
@@ -1641,7 +1641,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
                     case DrawOperations.Curve:
                         if ((vertex_tracker.IsClickedLP == false) && (vertex_tracker.IsCancel == false))
                         {
-                            DropShape(vertex_tracker.Shape);
+                            DropShape((ShapeBase)vertex_tracker.Shape);
                         }
                         else if (vertex_tracker.IsCancel == false)
                         {
@@ -1671,7 +1671,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
                     case DrawOperations.Rectangle:
                         if ((vertex_tracker.IsClickedLP == false) && (vertex_tracker.IsCancel == false))
                         {
-                            DropShape(vertex_tracker.Shape);
+                            DropShape((ShapeBase)vertex_tracker.Shape);
                         }
                         else if (vertex_tracker.IsCancel == false)
                         {
@@ -1683,7 +1683,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
                     case DrawOperations.Ellipse:
                         if ((vertex_tracker.IsClickedLP == false) && (vertex_tracker.IsCancel == false))
                         {
-                            DropShape(vertex_tracker.Shape);
+                            DropShape((ShapeBase)vertex_tracker.Shape);
                         }
                         else if (vertex_tracker.IsCancel == false)
                         {
@@ -1695,7 +1695,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
                     case DrawOperations.TextRect:
                         if ((vertex_tracker.IsClickedLP == false) && (vertex_tracker.IsCancel == false))
                         {
-                            DropShape(vertex_tracker.Shape);
+                            DropShape((ShapeBase)vertex_tracker.Shape);
                         }
                         else if (vertex_tracker.IsCancel == false)
                         {
@@ -1707,7 +1707,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
                     case DrawOperations.TextLine:
                         if ((vertex_tracker.IsClickedLP == false) && (vertex_tracker.IsCancel == false))
                         {
-                            DropShape(vertex_tracker.Shape);
+                            DropShape((ShapeBase)vertex_tracker.Shape);
                         }
                         else if (vertex_tracker.IsCancel == false)
                         {

@@ -9,7 +9,6 @@ using WelmeRex.DrawUtil.LogicalScalings;
 using WelmeRex.StdLib.BaseUtil;
 using WelmeRex.StdLib.ExIOs;
 using WelmeRex.GuiLib.PropertySheets;
-using WelmeRex.GuiLib.ControlTools;
 using System.Text.RegularExpressions;
 using WelmeRex.GuiLib.DrawingGrids;
 using WelmeRex.Beldavia.BeldaviaDataUIs;
@@ -321,6 +320,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 				model.Destroy();                // ビューなどを消す
 			}
 			model = new AdtModel();
+			model.RefMainForm = this;
 			model.FileNew();
 			controller = new AdtController(model);
 			// controller はdataを持っているので連結
@@ -371,6 +371,10 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 				}
 				return;     // 開かなかった
 			}
+			// 開いた文書は空のアンドゥ履歴と選択なしで始める
+			controller = new AdtController(model);
+			view.RefController = controller;
+			view.SelectShapeIDs.Clear();
 		}
 
 		/// <summary>
@@ -1016,6 +1020,12 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 					case ShortcutCommand.Coms.EditCustomData:
 						this.view.ShapeCustomData();
 						return true;
+					case ShortcutCommand.Coms.EditMoveFront:
+						this.menuEditShapeToFront_Click(null, null);
+						return true;
+					case ShortcutCommand.Coms.EditMoveBack:
+						this.menuEditShapeToBack_Click(null, null);
+						return true;
 					case ShortcutCommand.Coms.ViewZoomIn:
 						{
 							this.view.DrawView.ZoomIn();
@@ -1090,7 +1100,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 			// Orientation and margins come from the model on each print, so the PrintPage handler
 			// always sees the current page setting.
 			ps.Landscape = model.PageSize.Landscape;
-			ps.Margins = model.PageSize.Margin;
+			ps.Margins = System.Drawing.Printing.PrinterUnitConvert.Convert(model.PageSize.Margin, System.Drawing.Printing.PrinterUnit.HundredthsOfAMillimeter, System.Drawing.Printing.PrinterUnit.Display);
 			printDocument1.Print();
 		}
 
@@ -1098,7 +1108,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 		{
 			System.Drawing.Printing.PageSettings ps = printDocument1.DefaultPageSettings;
 			ps.Landscape = model.PageSize.Landscape;
-			ps.Margins = model.PageSize.Margin;
+			ps.Margins = System.Drawing.Printing.PrinterUnitConvert.Convert(model.PageSize.Margin, System.Drawing.Printing.PrinterUnit.HundredthsOfAMillimeter, System.Drawing.Printing.PrinterUnit.Display);
 
 			using (PrintPreviewForm ppf = new PrintPreviewForm(printDocument1))
 			{

@@ -9,7 +9,6 @@ using WelmeRex.CalendarLib.Forms.Data;
 using IM=WelmeRex.ShapeLib.VEShapeMolds;
 using ID=WelmeRex.ShapeLib.VEShapeDraws;
 using IE=WelmeRex.ShapeLib.VEShapeEdits;
-using IS=WelmeRex.ShapeLib.VEShapeSelects;
 using ISC=WelmeRex.ShapeLib.VEShapeCommons;
 
 namespace WelmeRex.Beldavia.SolriTia

@@ -9,7 +9,6 @@ using WelmeRex.DrawUtil.DrawUtils;
 
 using ID=WelmeRex.ShapeLib.VEShapeDraws;
 using IE=WelmeRex.ShapeLib.VEShapeEdits;
-using IS=WelmeRex.ShapeLib.VEShapeSelects;
 using ISC=WelmeRex.ShapeLib.VEShapeCommons;
 using WelmeRex.ShapeLib.VEShapeCommons;
 using WelmeRex.CalendarLib.Data;
@@ -132,8 +131,8 @@ namespace WelmeRex.Beldavia.SolriTia
 			RefGraphics.TransformPoints(CoordinateSpace.Device, CoordinateSpace.World, devPt);
 			var wRc = Rectangle.FromLTRB(devPt[0].X, devPt[0].Y, devPt[1].X, devPt[1].Y);
 
-			// Rendering is in the foreground mode for every target except the background pass.
-			bool isFore = (this.DrawTarget != DrawTarget.DRAW_TARGET_BACK_GROUND);
+			// Render's last argument (forPrinting) is true for every target except the display.
+			bool isFore = (this.DrawTarget != VEShapeDrawer.DrawTargets.Display);
 			pdf.PdfDoc.Render(pdf.PdfPageNo, RefGraphics, scaleX, scaleY, wRc, isFore);
 		}
 

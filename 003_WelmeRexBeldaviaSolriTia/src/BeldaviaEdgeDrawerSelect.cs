@@ -8,7 +8,6 @@ using WelmeRex.ShapeLib.VEShapes;
 
 using ID=WelmeRex.ShapeLib.VEShapeDraws;
 using IE=WelmeRex.ShapeLib.VEShapeEdits;
-using IS=WelmeRex.ShapeLib.VEShapeSelects;
 using ISC=WelmeRex.ShapeLib.VEShapeCommons;
 
 namespace WelmeRex.Beldavia.SolriTia

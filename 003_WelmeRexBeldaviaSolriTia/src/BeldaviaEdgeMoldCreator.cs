@@ -10,7 +10,6 @@ using WelmeRex.DrawUtil.DrawUtils;
 using IM=WelmeRex.ShapeLib.VEShapeMolds;
 using ID=WelmeRex.ShapeLib.VEShapeDraws;
 using IE=WelmeRex.ShapeLib.VEShapeEdits;
-using IS=WelmeRex.ShapeLib.VEShapeSelects;
 using ISC=WelmeRex.ShapeLib.VEShapeCommons;
 using WelmeRex.CalendarLib.Data;
 using WelmeRex.CalendarLib.Forms.Data;

@@ -8,7 +8,6 @@ using PdfiumViewer;
 using IM=WelmeRex.ShapeLib.VEShapeMolds;
 using ID=WelmeRex.ShapeLib.VEShapeDraws;
 using IE=WelmeRex.ShapeLib.VEShapeEdits;
-using IS=WelmeRex.ShapeLib.VEShapeSelects;
 using ISC=WelmeRex.ShapeLib.VEShapeCommons;
 
 namespace WelmeRex.Beldavia.SolriTia

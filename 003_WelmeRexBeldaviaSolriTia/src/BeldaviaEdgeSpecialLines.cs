@@ -7,7 +7,6 @@ using WelmeRex.StdLib.ExIOs;
 using IM = WelmeRex.ShapeLib.VEShapeMolds;
 using ID = WelmeRex.ShapeLib.VEShapeDraws;
 using IE = WelmeRex.ShapeLib.VEShapeEdits;
-using IS = WelmeRex.ShapeLib.VEShapeSelects;
 using ISC = WelmeRex.ShapeLib.VEShapeCommons;
 
 namespace WelmeRex.Beldavia.SolriTia

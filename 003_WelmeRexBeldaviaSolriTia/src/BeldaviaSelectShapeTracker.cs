@@ -9,7 +9,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Windows.Forms;
-using static System.Windows.Forms.AxHost;
 
 using VEShape = WelmeRex.ShapeLib.VEShapes.VEShape;
 

@@ -110,12 +110,12 @@ namespace WelmeRex.Beldavia.SolriTia
 						InvalidateShapeArea();
 
 						UpdatePos(e.Location);
-						Vertex.SetPos(Shape, NowPosLP);
+						Vertex.SetPos(Shape, NowPosLP, true);
 						// Only ShapeBase shapes recompute their dependent state from the moved
 						// vertex; other shapes just get the new position.
 						var shp_work = Shape as ShapeBase;  // 状態を更新するため
 						if (shp_work != null)
-								shp_work.UpdateByVertex(Vertex.Uid);
+								shp_work.UpdateByVertex(Vertex.Uid, false);
 						InvalidateShapeArea();
 				}
 

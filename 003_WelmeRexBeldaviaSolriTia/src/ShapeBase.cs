@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using System.IO;
 
 using WelmeRex.StdLib.ExIOs;
-using WelmeRex.StdLib.GdiUtils;
 using WelmeRex.StdLib.UniqueIDs;
 
 using WelmeRex.ShapeLib.VEShapes;
@@ -134,7 +133,7 @@ namespace WelmeRex.Beldavia.SolriTia
 					Point wk_pt = vert.GetPos(this);
 					Point wk_pt2 = new Point(wk_pt.X + delt.X, wk_pt.Y + delt.Y);
 
-					vert.SetPos(this, wk_pt2, doMoveAlso: false);
+					vert.SetPos(this, wk_pt2, false);
 				}
 			);
 		}

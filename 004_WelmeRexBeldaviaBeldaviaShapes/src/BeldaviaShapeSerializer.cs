@@ -71,67 +71,67 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
 
                     switch (kd)
                     {
-                        case ShapeBase.ShapeKinds.line:
+                        case ShapeBase.ShapeKinds.Lines:
                             shp = new ShapeLines();
                             break;
 
-                        case ShapeBase.ShapeKinds.curve:
+                        case ShapeBase.ShapeKinds.Curve:
                             shp = new ShapeCurve();
                             break;
 
-                        case ShapeBase.ShapeKinds.polygon:
+                        case ShapeBase.ShapeKinds.Polygon:
                             shp = new ShapePolygon();
                             break;
 
-                        case ShapeBase.ShapeKinds.closed_curve:
+                        case ShapeBase.ShapeKinds.ClosedCurve:
                             shp = new ShapeClosedCurve();
                             break;
 
-                        case ShapeBase.ShapeKinds.rectangle:
+                        case ShapeBase.ShapeKinds.Rectangle:
                             shp = new ShapeRectangle();
                             break;
 
-                        case ShapeBase.ShapeKinds.ellipse:
+                        case ShapeBase.ShapeKinds.Ellipse:
                             shp = new ShapeEllipse();
                             break;
 
-                        case ShapeBase.ShapeKinds.text_rect:
+                        case ShapeBase.ShapeKinds.TextRect:
                             shp = new ShapeTextRect();
                             break;
 
-                        case ShapeBase.ShapeKinds.text_line:
+                        case ShapeBase.ShapeKinds.TextLine:
                             shp = new ShapeTextLine();
                             break;
 
-                        case ShapeBase.ShapeKinds.metafile:
+                        case ShapeBase.ShapeKinds.MetaFile:
                             shp = new ShapeMetafile();
                             break;
 
-                        case ShapeBase.ShapeKinds.bitmap:
+                        case ShapeBase.ShapeKinds.Bitmap:
                             shp = new ShapeBitmap();
                             break;
 
-                        case ShapeBase.ShapeKinds.pdf:
+                        case ShapeBase.ShapeKinds.Pdf:
                             shp = new ShapePdf();
                             break;
 
-                        case ShapeBase.ShapeKinds.star_polygon:
+                        case ShapeBase.ShapeKinds.StarPolygon:
                             shp = new ShapeStarPolygon();
                             break;
 
-                        case ShapeBase.ShapeKinds.gear:
+                        case ShapeBase.ShapeKinds.Gear:
                             shp = new ShapeGear();
                             break;
 
-                        case ShapeBase.ShapeKinds.special_lines:
+                        case ShapeBase.ShapeKinds.SpecialLines:
                             shp = new ShapeSpecialLines();
                             break;
 
-                        case ShapeBase.ShapeKinds.arrow_line:
+                        case ShapeBase.ShapeKinds.ArrowLine:
                             shp = new ShapeArrowLine();
                             break;
 
-                        case ShapeBase.ShapeKinds.calendar:
+                        case ShapeBase.ShapeKinds.Calendar:
                             shp = new ShapeCalendar();
                             break;
 

@@ -11,7 +11,6 @@ using WelmeRex.ShapeLib.VEShapeCommons;
 using WelmeRex.ShapeLib.VEShapeElements;
 using WelmeRex.ShapeLib.VEShapes;
 using WelmeRex.StdLib.ExIOs;
-using WelmeRex.UniqueIDs;
 
 namespace WelmeRex.Beldavia.BeldaviaShapes
 {

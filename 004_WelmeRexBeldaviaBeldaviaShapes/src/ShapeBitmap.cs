@@ -59,7 +59,7 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
             {
                 throw new Exception("コモンシェイプがリソースから読み込めません");
             }
-            if (header.GetResult() != CustomFileHeader.ReadHeaderResult.ok)
+            if (header.GetResult() != CustomFileHeader.ReadHeaderResult.Success)
             {
                 throw new Exception("コモンシェイプがリソースから読み込めません");
             }

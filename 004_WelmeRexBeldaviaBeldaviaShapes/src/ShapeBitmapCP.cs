@@ -63,7 +63,7 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
 			// is not at the shape payload and the reads below would misalign.
 			if ( ch.ReadHeader ( br ) == false )
 				throw (new Exception ( "コモンシェイプがリソースから読み込めません" ));
-			if ( ch.GetResult() != CustomFileHeader.ReadHeaderResult.Ok )
+			if ( ch.GetResult() != CustomFileHeader.ReadHeaderResult.Success )
 				throw (new Exception ( "コモンシェイプがリソースから読み込めません" ));
 			// These three reads skip header fields in the file layout; the order must match how
 			// the resource was written, or VEIShape.ReadCreate starts at the wrong offset.

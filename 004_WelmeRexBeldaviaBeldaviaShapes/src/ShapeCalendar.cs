@@ -60,7 +60,7 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
 			ShapeEditorFileHeader ch = new ShapeEditorFileHeader();
 			if ( ch.ReadHeader ( br ) == false )
 				throw (new Exception ( "コモンシェイプがリソースから読み込めません" ));
-			if ( ch.GetResult() != CustomFileHeader.ReadHeaderResult.Ok )
+			if ( ch.GetResult() != CustomFileHeader.ReadHeaderResult.Success )
 				throw (new Exception ( "コモンシェイプがリソースから読み込めません" ));
 			// Skips header fields before the shape payload; the order must match the resource file
 			// layout.

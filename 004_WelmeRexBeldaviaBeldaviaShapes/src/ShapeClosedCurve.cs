@@ -52,7 +52,7 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
         throw new System.Exception( "コモンシェイプがリソースから読み込めません" );
       // The header must read and also report a version match; any other result stops the load, so
       // no partly built template is ever cached.
-      if( ssh.GetResult() != CustomFileHeader.ReadHeaderResult.Ver )
+      if( ssh.GetResult() != CustomFileHeader.ReadHeaderResult.Success )
         throw new System.Exception( "コモンシェイプがリソースから読み込めません" );
 
       // dummy name
@@ -69,12 +69,12 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
       // shape_data is set only after the stream has been fully parsed, so a failed read leaves it
       // null and the next call tries again.
       shape_data = new ShapeClosedCurve();
-      ( (IVEShape)shape_data ).CopyResource( vS );
+      shape_data.CopyResource( vS );
 
       IconObj = new System.Drawing.Icon( asm.GetManifestResourceStream( "WelmeRex.Beldavia.BeldaviaShapes.closedcurve.ico" ) );
       }
 
-    public override int ShapeKind { get { return (int)ShapeKindEnum.CloseCurve; } }
+    public override int ShapeKind { get { return (int)ShapeKinds.ClosedCurve; } }
 
     public override string BaseName { get { return "closedcurve"; } }
 

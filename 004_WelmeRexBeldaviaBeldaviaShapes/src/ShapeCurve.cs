@@ -50,7 +50,7 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
       if( !ssh.ReadHeader( br ) )
         throw new System.Exception( "コモンシェイプがリソースから読み込めません" );
       // The header must read and also report a version match; any other result stops the load.
-      if( ssh.GetResult() != CustomFileHeader.ReadHeaderResult.Ver )
+      if( ssh.GetResult() != CustomFileHeader.ReadHeaderResult.Success )
         throw new System.Exception( "コモンシェイプがリソースから読み込めません" );
 
       // dummy name
@@ -67,12 +67,12 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
       // shape_data is set only after the stream has been fully parsed, so a failed read leaves it
       // null and the next call tries again.
       shape_data = new ShapeCurve();
-      ( (IVEShape)shape_data ).CopyResource( vS );
+      shape_data.CopyResource( vS );
 
       IconObj = new System.Drawing.Icon( asm.GetManifestResourceStream( "WelmeRex.Beldavia.BeldaviaShapes.curve.ico" ) );
       }
 
-    public override int ShapeKind { get { return (int)ShapeKindEnum.Curve; } }
+    public override int ShapeKind { get { return (int)ShapeKinds.Curve; } }
 
     public override string BaseName { get { return "curve"; } }
 

@@ -47,7 +47,7 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
         throw new System.Exception( "コモンシェイプがリソースから読み込めません" );
       // Both the header read and the version result must pass, or loading stops before anything is
       // cached.
-      if( ssh.GetResult() != CustomFileHeader.ReadHeaderResult.Ver )
+      if( ssh.GetResult() != CustomFileHeader.ReadHeaderResult.Success )
         throw new System.Exception( "コモンシェイプがリソースから読み込めません" );
 
       // dummy name
@@ -63,12 +63,12 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
       // shape_data is set only after a full parse, so a failed load is tried again on the next
       // call.
       shape_data = new ShapeEllipse();
-      ( (IVEShape)shape_data ).CopyResource( vS );
+      shape_data.CopyResource( vS );
 
       IconObj = new System.Drawing.Icon( asm.GetManifestResourceStream( "WelmeRex.Beldavia.BeldaviaShapes.ellipse.ico" ) );
       }
 
-    public override int ShapeKind { get { return (int)ShapeKindEnum.Ellipse; } }
+    public override int ShapeKind { get { return (int)ShapeKinds.Ellipse; } }
 
     public override string BaseName { get { return "ellipse"; } }
 

@@ -46,7 +46,7 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
       if( !ssh.ReadHeader( br ) )
         throw new System.Exception( "コモンシェイプがリソースから読み込めません" );
       // Both the header read and the version result must pass, or loading stops.
-      if( ssh.GetResult() != CustomFileHeader.ReadHeaderResult.Ver )
+      if( ssh.GetResult() != CustomFileHeader.ReadHeaderResult.Success )
         throw new System.Exception( "コモンシェイプがリソースから読み込めません" );
 
       // dummy name
@@ -60,7 +60,7 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
       var vS = VEIShape.ReadCreate( br );
 
       shape_data = new ShapeGear();
-      ( (IVEShape)shape_data ).CopyResource( vS );
+      shape_data.CopyResource( vS );
 
       // The gear edge is built in code on the single "CP" vertex and given defaults, so the
       // template resource need not hold it.
@@ -72,7 +72,7 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
       IconObj = new System.Drawing.Icon( asm.GetManifestResourceStream( "WelmeRex.Beldavia.BeldaviaShapes.Gear.ico" ) );
       }
 
-    public override int ShapeKind { get { return (int)ShapeKindEnum.Gear; } }
+    public override int ShapeKind { get { return (int)ShapeKinds.Gear; } }
 
     public override string BaseName { get { return "Gear"; } }
 

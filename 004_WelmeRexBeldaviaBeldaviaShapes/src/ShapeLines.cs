@@ -5,11 +5,8 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
 	using System.Reflection;
 	using System.Collections.Generic;
 
-	using WelmeRex.StdLib.Calendars;
 	using WelmeRex.StdLib.ExIOs;
 	using WelmeRex.StdLib.UniqueIDs;
-	using WelmeRex.StdLib.DrawUtil;
-	using WelmeRex.ShapeLib.GdiUtils;
 	using WelmeRex.ShapeLib.VEShapeCommons;
 	using WelmeRex.ShapeLib.VEShapeElements;
 	using WelmeRex.ShapeLib.VEShapes;
@@ -77,7 +74,7 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
 		// 図形種別
 		public override int ShapeKind
 		{
-			get { return (int)ShapeTypes.Lines; }
+			get { return (int)ShapeKinds.Lines; }
 		}
 
 		// ベース名ラベル

@@ -5,11 +5,8 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
 	using System.Reflection;
 	using System.Collections.Generic;
 
-	using WelmeRex.StdLib.Calendars;
 	using WelmeRex.StdLib.ExIOs;
 	using WelmeRex.StdLib.UniqueIDs;
-	using WelmeRex.StdLib.DrawUtil;
-	using WelmeRex.ShapeLib.GdiUtils;
 	using WelmeRex.ShapeLib.VEShapeElements;
 	using WelmeRex.ShapeLib.VEShapes;
 	using WelmeRex.Beldavia.BeldaviaCommons;
@@ -62,7 +59,7 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
 		// 図形種別
 		public override int ShapeKind
 		{
-			get { return (int)ShapeTypes.PDF; }
+			get { return (int)ShapeKinds.Pdf; }
 		} 
 
 		// ベース名ラベル

@@ -5,11 +5,8 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
 	using System.Reflection;
 	using System.Collections.Generic;
 
-	using WelmeRex.StdLib.Calendars;
 	using WelmeRex.StdLib.ExIOs;
 	using WelmeRex.StdLib.UniqueIDs;
-	using WelmeRex.StdLib.DrawUtil;
-	using WelmeRex.ShapeLib.GdiUtils;
 	using WelmeRex.ShapeLib.VEShapeCommons;
 	using WelmeRex.ShapeLib.VEShapeElements;
 	using WelmeRex.ShapeLib.VEShapes;
@@ -70,7 +67,7 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
 		// 図形種別
 		public override int ShapeKind
 		{
-			get { return (int)ShapeTypes.Polygon; }
+			get { return (int)ShapeKinds.Polygon; }
 		}
 
 		// ベース名ラベル

@@ -5,11 +5,8 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
 	using System.Reflection;
 	using System.Collections.Generic;
 
-	using WelmeRex.StdLib.Calendars;
 	using WelmeRex.StdLib.ExIOs;
 	using WelmeRex.StdLib.UniqueIDs;
-	using WelmeRex.StdLib.DrawUtil;
-	using WelmeRex.ShapeLib.GdiUtils;
 	using WelmeRex.ShapeLib.VEShapeElements;
 	using WelmeRex.ShapeLib.VEShapes;
 	using WelmeRex.Beldavia.BeldaviaCommons;
@@ -69,7 +66,7 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
 		// 図形種別
 		public override int ShapeKind
 		{
-			get { return (int)ShapeTypes.ShapeRectangle; }
+			get { return (int)ShapeKinds.Rectangle; }
 		} 
 
 		// ベース名ラベル

@@ -39,12 +39,12 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
         {
           var temp = (VEVertex)vertSamp.Clone();
           temp.Uid = idx.ToString();
-          temp.SetPos( shape, pt );
+          temp.SetPos( shape, pt, true );
           return temp;
         } );
         IEnumerable<string> edgeVIDs = edgeVertexes.Select( v => v.Uid );
 
-        var newEdge = isCurve ? new VEEdgeClosedCurve( edgeVIDs, VEEdgePolygon.main_body, shape ) : new VEEdgePolygon( edgeVIDs, VEEdgePolygon.main_body, shape );
+        var newEdge = isCurve ? new VEEdgeClosedCurve( edgeVIDs, ShapePolygon.main_body, shape ) : new VEEdgePolygon( edgeVIDs, ShapePolygon.main_body, shape );
         newEdge.IsFixed = false;
 
         // Pen, brush and fill are cloned so the new shape does not share style objects with the

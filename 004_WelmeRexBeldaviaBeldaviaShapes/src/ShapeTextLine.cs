@@ -6,8 +6,6 @@ using System.Drawing;
 using WelmeRex.StdLib.ExCollections;
 using WelmeRex.StdLib.ExIOs;
 using WelmeRex.StdLib.UniqueIDs;
-using WelmeRex.StdLib.DrawUtils;
-using WelmeRex.ShapeLib.DrawParameters;
 using WelmeRex.ShapeLib.VEShapeCommons;
 using WelmeRex.ShapeLib.VEShapeElements;
 using WelmeRex.ShapeLib.VEShapes;
@@ -78,10 +76,10 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
 			// ソースの読み込み
 			BinaryReader			r	= new BinaryReader(assembly.GetManifestResourceStream("WelmeRex.Beldavia.BeldaviaShapes.textline.shp"));
 			ShapeEditorFileHeader	ser	= new ShapeEditorFileHeader();
-			// Both checks must pass: the header has to be readable and also read through to its
-			// end. Otherwise the stream position is wrong for the body that follows.
+			// Both checks must pass: the header has to be readable and also report Success (names
+			// and version match). Otherwise the body that follows is not a template of this layout.
 			if(!ser.ReadHeader(r))	throw new Exception("コモンシェイプがリソースから読み込めません");
-			if (ser.GetResult() != CustomFileHeader.ReadHeaderResult.ReadEnd)
+			if (ser.GetResult() != CustomFileHeader.ReadHeaderResult.Success)
 				throw new Exception("コモンシェイプがリソースから読み込めません");
 
 			// ヘッダの読み捨て部

@@ -97,9 +97,9 @@ namespace WelmeRex.GuiLib.DrawingGrids
             GdiUtil.PenParameter pen_param;
             pen_param = new GdiUtil.PenParameter();
             pen_param.Color = Color.FromArgb(127, 127, 127);
-            // Outset alignment keeps the page outline visible when the rectangle becomes negative,
+            // Inset alignment keeps the page outline visible when the rectangle becomes negative,
             // for example after the page is shifted to be relative to the draw area.
-            pen_param.Alignment = System.Drawing.Drawing2D.PenAlignment.Outset;    /// 内側に線を描くようにしないと負になった時に線が出てこない
+            pen_param.Alignment = System.Drawing.Drawing2D.PenAlignment.Inset;    /// 内側に線を描くようにしないと負になった時に線が出てこない
             this.pen_res_lst.Add(pen_param);
             pen_param = new GdiUtil.PenParameter();
             // Major grid lines are a light grey, darker than the minor lines so that main steps
@@ -999,8 +999,7 @@ namespace WelmeRex.GuiLib.DrawingGrids
             /// 描画
             using (var tDc = new DGridGdiObjs(this.gdi_prms))
             {
-                // Both operands test RefRsH. RefRsV is never checked here.
-                if (this.RefRsH != null && this.RefRsH != null)
+                if (this.RefRsH != null && this.RefRsV != null)
                 {
                     this.DrawXStep(e.Graphics, tDc, rc);
                     this.DrawYStep(e.Graphics, tDc, rc);

@@ -389,8 +389,8 @@ namespace WelmeRex.GuiLib.DrawingGrids
             this.PageParam.Lus.ScalingIndex++;
 
             /// スクロールバー更新
-            this.UpdateScrollSize();
             this.UpdateLayout();
+            this.UpdateScrollSize();
             this.UpdateRuler();
 
             this.OnViewScaleChanged();
@@ -404,8 +404,8 @@ namespace WelmeRex.GuiLib.DrawingGrids
             this.PageParam.Lus.ScalingIndex--;
 
             /// スクロールバー更新
-            this.UpdateScrollSize();
             this.UpdateLayout();
+            this.UpdateScrollSize();
             this.UpdateRuler();
 
             this.OnViewScaleChanged();

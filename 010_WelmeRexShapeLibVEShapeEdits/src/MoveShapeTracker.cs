@@ -52,6 +52,16 @@ namespace WelmeRex.ShapeLib.VEShapeEdits
       }
 
       /// <summary>
+      /// 移動トラッキングの開始
+      /// </summary>
+      public override void StartTracking(Control c, Point pt)
+      {
+        base.StartTracking(c, pt);
+        this.StartPosLP = RefTrim.TrimPosition(RefLogicalUnit.DP2LP(pt));
+        this.NowPosLP = this.BeforePosLP = this.StartPosLP;
+      }
+
+      /// <summary>
       /// The offset in logical units from the start of the drag, e.g. start (10,20) and pos (15,18)
       /// give (5,-2).
       /// </summary>

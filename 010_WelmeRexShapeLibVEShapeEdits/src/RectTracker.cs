@@ -168,7 +168,7 @@ namespace WelmeRex.ShapeLib.VEShapeEdits
       /// </summary>
       public int Margin = 1;                    //!< 選択マージン
 
-      protected VEShapePicker<IVEShape> picker;   //!< ピッカ
+      protected VEShapePicker<IVEShape> picker = new VEShapePicker<IVEShape>();   //!< ピッカ
 
       public SelectShapeTracker()
         : base()
@@ -221,7 +221,6 @@ namespace WelmeRex.ShapeLib.VEShapeEdits
       public override void StartTracking(Control c, Point pt)
       {
         base.StartTracking(c, pt);
-        // Selecting reads the picker's result list, so picker must be set before tracking starts.
         Selecting.Clear();
       }
 
@@ -237,9 +236,9 @@ namespace WelmeRex.ShapeLib.VEShapeEdits
           // shapes that are not.
           Rectangle m = ((IVEShapeMoldHolder)shp).Mold.RectArea;
           Rectangle m2 = this.RefLogicalUnit.LP2DP(m);
-          // The union starts from Rectangle.Empty, so the area always reaches back to the device
-          // origin.
-          r = Rectangle.Union(r, m2);
+          // The union starts from the first area, since a union with Rectangle.Empty would reach
+          // back to the device origin.
+          r = r.IsEmpty ? m2 : Rectangle.Union(r, m2);
         }
         if (!r.IsEmpty)
         {
@@ -309,7 +308,7 @@ namespace WelmeRex.ShapeLib.VEShapeEdits
       /// Size of the circle drawn around each selected vertex.
       /// </summary>
       public int VertexDrawSize = 2;    //!< 頂点の描画サイズ
-      protected VEVertexPicker picker;  //!< ピッカ
+      protected VEVertexPicker picker = new VEVertexPicker();  //!< ピッカ
 
       private PenParameter ppSel;     //!< ペンパラameter
 
@@ -379,6 +378,7 @@ namespace WelmeRex.ShapeLib.VEShapeEdits
         // events.
         Selecting.Clear();
         this.RefShape = shp;
+        this.Vertexes = shp.Vertexes;
       }
 
       /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using WelmeRex.ShapeLib.VEShape;
 
 namespace WelmeRex.ShapeLib.VEShapeMolds {
 	public class TVEShapeCompositeMold<Tkey, Tmold>: VEShapeMold where Tmold : IVEShapeMold {

@@ -86,19 +86,19 @@ namespace WelmeRex.ShapeLib.VEShapeMolds {
         /// <summary>生成メソッドくくり</summary>
         public virtual IVEShapeMold CreateMold(IVEShape shp, IVEEdge edge) {
             switch(edge.EdgeFeat) {
-                case EdgeFeatureImplementations.Lines:
-                case EdgeFeatureImplementations.Free:		return(CreateMoldLines(shp,edge));
-                case EdgeFeatureImplementations.Polygon:	return(CreateMoldPolygon(shp,edge));
-                case EdgeFeatureImplementations.Curve:		return(CreateMoldCurve(shp,edge));
-                case EdgeFeatureImplementations.CurveClosed:return(CreateMoldClosedCurve(shp,edge));
-                case EdgeFeatureImplementations.Rectangle:	return(CreateMoldRectangleRC(shp,edge));
-                case EdgeFeatureImplementations.Ellipse:	return(CreateMoldEllipseRC(shp,edge));
-                case EdgeFeatureImplementations.Text:		return(CreateMoldTextRC(shp, edge));
-                case EdgeFeatureImplementations.TextP2:		return(CreateMoldTextP2(shp, edge));
-                case EdgeFeatureImplementations.Metafile:	return(CreateMoldMetafile(shp, edge));
-                case EdgeFeatureImplementations.Bitmap:		return(CreateMoldBitmap(shp, edge));
-                case EdgeFeatureImplementations.BitmapCP:	return(CreateMoldBitmapCP(shp, edge));
-                case EdgeFeatureImplementations.EdgeRectTemplate:	return(CreateMoldRectangleRC(shp,edge));
+                case (int)EEdge.LINE:
+                case (int)EEdge.LINES:		return(CreateMoldLines(shp,edge));
+                case (int)EEdge.POLYGON:	return(CreateMoldPolygon(shp,edge));
+                case (int)EEdge.CURVE:		return(CreateMoldCurve(shp,edge));
+                case (int)EEdge.CLOSEDCURVE:return(CreateMoldClosedCurve(shp,edge));
+                case (int)EEdge.RECTENGLE:	return(CreateMoldRectangleRC(shp,edge));
+                case (int)EEdge.ELLIPSE:	return(CreateMoldEllipseRC(shp,edge));
+                case (int)EEdge.TEXTBOX:		return(CreateMoldTextRC(shp, edge));
+                case (int)EEdge.FONTDRAWING:		return(CreateMoldTextP2(shp, edge));
+                case (int)EEdge.METAFILE:	return(CreateMoldMetafile(shp, edge));
+                case (int)EEdge.BITMAP:		return(CreateMoldBitmap(shp, edge));
+                case (int)EEdge.BITMAPCP:	return(CreateMoldBitmapCP(shp, edge));
+                case (int)EEdge.RECTANGLEX:	return(CreateMoldRectangleRC(shp,edge));
             }
             // Edge kinds not listed here produce no mold.
             return(null);
@@ -151,7 +151,7 @@ namespace WelmeRex.ShapeLib.VEShapeMolds {
                 var te = (ITextParamHolder)edge;
                 // The stored parameter is cloned so the dynamic handler can change the text
                 // without altering the edge's own parameter.
-                if((te.TextParam.TextBehavior == VETextParameter.TextBehaviors.LinkedAndReplaceSpecialChar) && dynamic_text_func != null) {
+                if((te.TextParam.TextBehavior == VETextParameter.TextBehaviors.Dynamic) && dynamic_text_func != null) {
                     var new_tp = (VETextParameter)te.TextParam.Clone();
                     return(dynamic_text_func(shp,edge,new_tp));
                 }
@@ -167,7 +167,7 @@ namespace WelmeRex.ShapeLib.VEShapeMolds {
         }
         public virtual bool IsTextEnclose(VETextParameter tp) {
             // A null parameter counts as not enclosed.
-            return(tp != null && tp.Enclose != null && (tp.Enclose.EncloseType != VETpEnclose.EncloseTypes.None));
+            return(tp != null && tp.Enclose != null && (tp.Enclose.EncloseType != VETpEnclose.Encloses.Nothing));
         }
 
         //==================== エンクロージャ部分 ========================
@@ -517,17 +517,19 @@ namespace WelmeRex.ShapeLib.VEShapeMolds {
                                 // The gravity rule changed the angle, so the text is turned 180°
                                 // about the centre of rect. The rect is then recentred on the
                                 // origin. For example, a 40x20 rect becomes (-20,-10,40,20).
+                                // rectTemp, which addText trims by the margins, moves with it.
                                 if(th != a) {
                                     matRev.Translate(rect.X + rect.Width/2, rect.Y + rect.Height/2);
                                     matRev.Rotate(180);
                                     var w2 = rect.Width / 2;
                                     var h2 = rect.Height / 2;
+                                    rectTemp.Offset(-w2 - rect.X, -h2 - rect.Y);
                                     rect.X = -w2;
                                     rect.Y = -h2;
                                 }
                             }
 
-                            if(addText(gpStr, edge, rect, fnt, sf, txt, vtp)) {
+                            if(addText(gpStr, edge, rectTemp, fnt, sf, txt, vtp)) {
                                 gpStr.Transform(matRev);
                             } else {
                                 // po is already a position in drawing coordinates, so the fallback
@@ -672,7 +674,7 @@ namespace WelmeRex.ShapeLib.VEShapeMolds {
 
             // Two-point text is skipped here, since its rectangle was already computed from the
             // measured text.
-            if((tp.TextFormat.Trim == StringFormatParameter.Trimmings.EllipsisCharacter) &&
+            if((tp.TextFormat.Trim == StringFormatParameter.Trimmings.AutoSize) &&
                     !(edge is VEEdgeTextP2)) {
                 SizeF sz;
                 using(Graphics g= RefControl.CreateGraphics()) {

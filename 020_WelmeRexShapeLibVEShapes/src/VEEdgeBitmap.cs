@@ -92,10 +92,9 @@ namespace WelmeRex.ShapeLib.VEShapes
       // If the stream ends early, fewer than lnum bytes come back and the Bitmap constructor gets
       // truncated data.
       byte[] lbytes = ReadByteBlock(r, lnum);
-      using (MemoryStream ms = new MemoryStream(lbytes))
+      MemoryStream ms = new MemoryStream(lbytes);
       {
-        // The bitmap is created while the MemoryStream is open; GDI+ may need the stream for the
-        // image's lifetime.
+        // The MemoryStream is left open: GDI+ needs the stream for the image's lifetime.
         Bitmap lbmp = new Bitmap(ms);
         BitmapImage = lbmp;
       }

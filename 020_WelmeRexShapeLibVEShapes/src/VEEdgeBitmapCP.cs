@@ -91,9 +91,9 @@ namespace WelmeRex.ShapeLib.VEShapes
       // On a short stream fewer bytes are returned, and the Bitmap constructor receives truncated
       // data.
       byte[] lbytes = ReadByteBlock(r, lnum);
-      using (MemoryStream ms = new MemoryStream(lbytes))
+      MemoryStream ms = new MemoryStream(lbytes);
       {
-        // Constructed while the stream is still open, since GDI+ can depend on it.
+        // The stream is left open, since GDI+ depends on it for the image's lifetime.
         Bitmap lbmp = new Bitmap(ms);
         BitmapImage = lbmp;
       }

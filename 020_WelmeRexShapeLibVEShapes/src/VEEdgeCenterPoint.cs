@@ -40,7 +40,7 @@ namespace WelmeRex.ShapeLib.VEShapes
       GdiPenParam = new PenParameter();
       GdiPenParam.Width = 10.0F;
       GdiBrushParam = new BrushParameter();
-      GdiBrushParam.ForeColor = Color.White;
+      GdiBrushParam.ForeColor = Color.FromArgb(255, 255, 255, 255);
       FillParam = new FillParameter();
       FillParam.SetDrawFlagFill(true); FillParam.SetDrawFlagFrame(true);
       RotationParam = new VEEdgeRotationParameter();

@@ -236,7 +236,7 @@ namespace WelmeRex.ShapeLib.VEShapes {
             }
 
         /// <summary>
-        /// Same layout, but driven by StringFormatParameter, which adds Stretch; the txt argument
+        /// Same layout, but driven by StringFormatParameter, which adds Justify; the txt argument
         /// is not read here.
         /// </summary>
         public static Pack3<Rectangle, Rectangle, PointF> CalcMeasureString (
@@ -287,10 +287,10 @@ namespace WelmeRex.ShapeLib.VEShapes {
                     gap.X = pointdistance - (sz.Width + m.Left + m.Right);
                        margin.X = pointdistance - (sz.Width + m.Right);
                     break;
-                // Stretch fills the whole length from one end to the other: distance 50 gives an
+                // Justify fills the whole length from one end to the other: distance 50 gives an
                 // outer width of 100, and the inner width is 100 minus the left and right margins,
                 // which goes negative when the margins are wider.
-                case StringFormatParameter.Alignments.Stretch:
+                case StringFormatParameter.Alignments.Justify:
                     gap.X = - pointdistance;
                        margin.X = - pointdistance + m.Left;
                     var fgap_margin = new Rectangle ( gap, new Size ( pointdistance*2, sz.Height + m.Top + m.Bottom ) );
@@ -328,9 +328,9 @@ namespace WelmeRex.ShapeLib.VEShapes {
                     gap.Y = pointdistance - (sz.Height + m.Top + m.Bottom);
                     margin.Y = pointdistance - (sz.Height + m.Bottom);
                     break;
-                // Vertical stretch: the same rule applied to height, using the top and bottom
+                // Vertical Justify: the same rule applied to height, using the top and bottom
                 // margins.
-                case StringFormatParameter.Alignments.Stretch:
+                case StringFormatParameter.Alignments.Justify:
                     gap.Y = - pointdistance;
                     margin.Y = - pointdistance + m.Top;
                     var fgap_margin = new Rectangle ( gap, new Size ( sz.Width + m.Left + m.Right, pointdistance*2 ) );

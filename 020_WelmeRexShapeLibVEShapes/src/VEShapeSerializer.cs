@@ -185,42 +185,49 @@ namespace WelmeRex.ShapeLib.VEShapes
         }
 
         /// <summary>
-        /// Maps a stored kind number to the class that reads it; adding a kind means adding a case
-        /// here, or streams holding it fail to load.
+        /// Maps a stored kind number to the class that reads it; a kind neither the hook nor a case
+        /// here knows makes streams holding it fail to load.
         /// </summary>
         protected VEEdge readVEEdge(BinaryReader r, int edge_kind)
         {
+            // Kinds supplied through the VEEdge.CreateReadEvt hook are tried first, as in
+            // VEEdge.ReadCreate.
+            if (VEEdge.CreateReadEvt != null)
+            {
+                VEEdge vne = VEEdge.CreateReadEvt(r, edge_kind);
+                if (vne != null) return vne;
+            }
             switch (edge_kind)
             {
-            case (int)VEEdge.EdgeKind.NormalLine:
+            case (int)EEdge.LINE:
                 return VEEdgeLine.ReadCreate(r);
-            case (int)VEEdge.EdgeKind.OtherLines:
+            case (int)EEdge.LINES:
                 return VEEdgeLines.ReadCreate(r);
-            case (int)VEEdge.EdgeKind.NormalPolygon:
+            case (int)EEdge.POLYGON:
                 return VEEdgePolygon.ReadCreate(r);
 
-            case (int)VEEdge.EdgeKind.NormalCurve:
+            case (int)EEdge.CURVE:
                 return VEEdgeCurve.ReadCreate(r);
-            case (int)VEEdge.EdgeKind.NormalClosedCurve:
+            case (int)EEdge.CLOSEDCURVE:
                 return VEEdgeClosedCurve.ReadCreate(r);
 
-            case (int)VEEdge.EdgeKind.RectangleRC:
+            case (int)EEdge.RECTENGLE:
                 return VEEdgeRectangleRC.ReadCreate(r);
-            case (int)VEEdge.EdgeKind.Etrect:
+            case (int)EEdge.ELLIPSE:
                 return VEEdgeEllipseRC.ReadCreate(r);
 
-            case (int)VEEdge.EdgeKind.TextRect:
+            case (int)EEdge.TEXTBOX:
                 return VEEdgeTextRect.ReadCreate(r);
-            case (int)VEEdge.EdgeKind.TextCircle:
+            case (int)EEdge.FONTDRAWING:
                 return VEEdgeTextP2.ReadCreate(r);
 
-            case (int)VEEdge.EdgeKind.Metafile:
+            case (int)EEdge.METAFILE:
                 return VEEdgeMetafile.ReadCreate(r);
-            case (int)VEEdge.EdgeKind.Bitmap:
+            case (int)EEdge.BITMAP:
                 return VEEdgeBitmap.ReadCreate(r);
-            case (int)VEEdge.EdgeKind.BitmapCP:
+            case (int)EEdge.BITMAPCP:
                 return VEEdgeBitmapCP.ReadCreate(r);
-            case (int)VEEdge.EdgeKind.RectExtra:
+            case (int)EEdge.RECTANGLEX:
                 return VEEdgeRectExtra.ReadCreate(r);
             // Returning null lets the caller decide how to report an unrecognized kind.
             default:

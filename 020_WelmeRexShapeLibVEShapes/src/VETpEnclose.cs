@@ -40,7 +40,7 @@ namespace WelmeRex.ShapeLib.VEShapes
             pen_prm.Width = 10;
             enc.GdiPenParam = pen_prm;
 
-            BrushParameter brs_prm = new BrushParameter(System.Drawing.Color.White);
+            BrushParameter brs_prm = new BrushParameter(System.Drawing.Color.FromArgb(255, 255, 255, 255));
             enc.GdiBrushParam = brs_prm;
 
             FillParameter fill_prm = new FillParameter(true, true);

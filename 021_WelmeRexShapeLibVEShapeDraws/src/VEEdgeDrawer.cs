@@ -96,19 +96,19 @@ namespace WelmeRex.ShapeLib.VEShapeDraws
 			// Feature IDs not listed here draw nothing.
 			switch (edge.EdgeFeat)
 			{
-				case (uint)VEShapeDrawer.DrawEdgeFeatID.LINE:					DrawLine			(shp , edge);		return ;
-				case (uint)VEShapeDrawer.DrawEdgeFeatID.LINES:					DrawLines			(shp , edge);		return ;
-				case (uint)VEShapeDrawer.DrawEdgeFeatID.POLYGON:				DrawPolygon			(shp , edge);		return ;
-				case (uint)VEShapeDrawer.DrawEdgeFeatID.CURVE:					DrawCurve			(shp , edge);		return ;
-				case (uint)VEShapeDrawer.DrawEdgeFeatID.CLOSED_CURVE:			DrawClosedCurve		(shp , edge);		return ;
-				case (uint)VEShapeDrawer.DrawEdgeFeatID.RECTANGLE_RC:			DrawRectangleRC		(shp , edge);		return ;
-				case (uint)VEShapeDrawer.DrawEdgeFeatID.ELLIPSE_RC:				DrawEllipseRC		(shp , edge);		return ;
-				case (uint)VEShapeDrawer.DrawEdgeFeatID.TEXT_RC:				DrawTextRC			(shp , edge);		return ;
-				case (uint)VEShapeDrawer.DrawEdgeFeatID.TEXT_P2:				DrawTextP2			(shp , edge);		return ;
-				case (uint)VEShapeDrawer.DrawEdgeFeatID.METAFILE:				DrawMetafile		(shp , edge);		return ;
-				case (uint)VEShapeDrawer.DrawEdgeFeatID.BITMAP:					DrawBitmap			(shp , edge);		return ;
-				case (uint)VEShapeDrawer.DrawEdgeFeatID.BITMAP_CP:				DrawBitmapCP		(shp , edge);		return ;
-				case (uint)VEShapeDrawer.DrawEdgeFeatID.RECTANGLE_CP:			DrawRectangleRC		(shp , edge);		return ;
+				case (int)EEdge.LINE:					DrawLine			(shp , edge);		return ;
+				case (int)EEdge.LINES:					DrawLines			(shp , edge);		return ;
+				case (int)EEdge.POLYGON:				DrawPolygon			(shp , edge);		return ;
+				case (int)EEdge.CURVE:					DrawCurve			(shp , edge);		return ;
+				case (int)EEdge.CLOSEDCURVE:			DrawClosedCurve		(shp , edge);		return ;
+				case (int)EEdge.RECTENGLE:			DrawRectangleRC		(shp , edge);		return ;
+				case (int)EEdge.ELLIPSE:				DrawEllipseRC		(shp , edge);		return ;
+				case (int)EEdge.TEXTBOX:				DrawTextRC			(shp , edge);		return ;
+				case (int)EEdge.FONTDRAWING:				DrawTextP2			(shp , edge);		return ;
+				case (int)EEdge.METAFILE:				DrawMetafile		(shp , edge);		return ;
+				case (int)EEdge.BITMAP:					DrawBitmap			(shp , edge);		return ;
+				case (int)EEdge.BITMAPCP:				DrawBitmapCP		(shp , edge);		return ;
+				case (int)EEdge.RECTANGLEX:			DrawRectangleRC		(shp , edge);		return ;
 			}
 		}
 
@@ -211,7 +211,7 @@ namespace WelmeRex.ShapeLib.VEShapeDraws
 			{
 				var holder = (ITextParamHolder)edge;
 
-				if (holder.TextParam.TextBehavior == VETextParameter.TextBehaviors.DYNAMIC)
+				if (holder.TextParam.TextBehavior == VETextParameter.TextBehaviors.Dynamic)
 				{
 					if (dynamic_text_func != null)
 					{
@@ -241,7 +241,7 @@ namespace WelmeRex.ShapeLib.VEShapeDraws
 		}
 		public virtual bool IsTextEnclose(VETextParameter tp)
 		{
-			return tp != null && tp.Enclose != null && tp.Enclose.EncloseType != VETpEnclose.EncloseTypes.DISABLE;
+			return tp != null && tp.Enclose != null && tp.Enclose.EncloseType != VETpEnclose.Encloses.Nothing;
 		}
 
 		public virtual Pen GetPen(IVEShape shp, VETpEnclose tpe)
@@ -563,6 +563,9 @@ namespace WelmeRex.ShapeLib.VEShapeDraws
 							// Graphics.Transform returns a copy, so the changed matrix has to be
 							// assigned back to take effect.
 							RefGraphics.Transform = m;
+							// The text box moves with rawRect, so the trimmed text lands on rawRect's
+							// centre, as in the mold.
+							dispRect.Offset(-(rawRect.X + rawRect.Width / 2), -(rawRect.Y + rawRect.Height / 2));
 
 							int cW = rawRect.Width / 2;
 							int cH = rawRect.Height / 2;
@@ -763,12 +766,12 @@ namespace WelmeRex.ShapeLib.VEShapeDraws
 			var fb   = GetFontBrush(shp, tp);
 
 			// VETextParameter 固有の処理
-			if (tp.TextFormat.Trim == StringFormatParameter.Trimmings.AUTO_WIDTH)
+			if (tp.TextFormat.Trim == StringFormatParameter.Trimmings.AutoSize)
 			{
 				// edge型によってはあるべきフォントサイズを算出する処理。
 				if (!(edge is VEEdgeTextP2))
 				{
-					// AUTO_WIDTH text, except on VEEdgeTextP2, gets a font size computed to fit
+					// AutoSize text, except on VEEdgeTextP2, gets a font size computed to fit
 					// the rectangle. A result below 1 point draws nothing.
 					var new_font_size = DrawStringUtility.CalculateFontSize(RefGraphics, tp.DispText, rectf, tp.GdiFontParam, tp.TextFormat);
 					if (new_font_size < 1.0f)
@@ -784,12 +787,12 @@ namespace WelmeRex.ShapeLib.VEShapeDraws
 
 			// Even spacing runs along the text direction: across the width for horizontal text,
 			// down the height for vertical text.
-			if (!tp.TextFormat.Vertically && tp.TextFormat.Alignment == StringFormatParameter.Alignments.EVEN_INTERVAL)
+			if (!tp.TextFormat.Vertically && tp.TextFormat.Alignment == StringFormatParameter.Alignments.Justify)
 			{
 				DrawStringHorizonEvenInterval(tp, sfmt, rectf, font, fb);
 				return;
 			}
-			if (tp.TextFormat.Vertically && tp.TextFormat.LineAlignment == StringFormatParameter.Alignments.EVEN_INTERVAL)
+			if (tp.TextFormat.Vertically && tp.TextFormat.LineAlignment == StringFormatParameter.Alignments.Justify)
 			{
 				DrawStringVerticalEvenInterval(tp, sfmt, rectf, font, fb);
 				return;

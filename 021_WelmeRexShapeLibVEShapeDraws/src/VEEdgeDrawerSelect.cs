@@ -5,7 +5,6 @@ using WelmeRex.ShapeLib.VEShapeCommons;
 using WelmeRex.ShapeLib.VEShapes;
 using WelmeRex.DrawUtil.DrawParameters;
 using WelmeRex.DrawUtil.DrawUtils;
-using WelmeRex.BaseUtil;
 
 namespace WelmeRex.ShapeLib.VEShapeDraws
 {

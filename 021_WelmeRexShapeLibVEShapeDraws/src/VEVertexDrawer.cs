@@ -68,7 +68,7 @@ namespace WelmeRex.ShapeLib.VEShapeDraws
       if (!IsVisible(vert))
         return;
 
-      bool bCTL = vert.Controllable;
+      bool bCTL = vert.Controllable > 0;
       Point pt = vert.GetPos(shp);
       OnDrawDefault(this.ref_g, pt);
     }

@@ -79,8 +79,8 @@ namespace WelmeRex.ShapeLib.VEShapeElements
         }
 
         /// <summary>
-        /// Edge kinds 200, 201 and 202 map to the rectangle, ellipse and text readers here; every
-        /// other kind falls back to the base reader.
+        /// Edge kinds 200, 201, 202 and 203 map to the rectangle, ellipse, text box and text readers
+        /// here; every other kind falls back to the base reader.
         /// </summary>
         public static new VEEdge ReadCreate(BinaryReader r, int edge_kind)
         {
@@ -91,6 +91,8 @@ namespace WelmeRex.ShapeLib.VEShapeElements
             case 201:
                 return VEIEdgeEllipseCP.ReadCreate(r);
             case 202:
+                return VEIEdgeTextBoxCP.ReadCreate(r);
+            case 203:
                 return VEIEdgeTextCP.ReadCreate(r);
             default:
                 return VEEdge.ReadCreate(r, edge_kind);

@@ -25,10 +25,6 @@ namespace WelmeRex.ShapeLib.VEShapeElements
         public VETextParameter TextParam { get; set; }
         public DrawGravityParameter DrawGravityParam { get; set; }
 
-        /// <summary>
-        /// Reports 202 even though VEIEdge.ReadCreate routes kind 202 to the text reader, not this
-        /// one.
-        /// </summary>
         public override int EdgeFeat
         {
             get

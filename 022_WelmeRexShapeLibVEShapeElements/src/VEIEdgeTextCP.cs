@@ -26,9 +26,6 @@ namespace WelmeRex.ShapeLib.VEShapeElements
         public VETextParameter TextParam { get; set; }
         public DrawGravityParameter DrawGravityParam { get; set; }
 
-        /// <summary>
-        /// Reports 203, a kind that VEIEdge.ReadCreate has no case for.
-        /// </summary>
         public override int EdgeFeat
         {
             get

@@ -100,7 +100,7 @@ namespace WelmeRex.ShapeLib.VEShapeElements
             foreach(IVEVertex v in verts.Values)
             {
                 
-                ((VEIVertex)v).Write(w);
+                ((VEVertex)v).Write(w);
             }
         }
         /// <summary>

@@ -479,7 +479,7 @@ namespace WelmeRex.CalendarLib.Forms.Data
                 int ver = r.ReadInt32();
                 if (ver != 1)
                 {
-                    throw new FormatException("バージョンの不一致 CalendarWeekDrawData");
+                    throw new FormatException("バージョンの不一致 CalendarCellDrawData");
                 }
             }
 
