@@ -177,9 +177,9 @@ namespace WelmeRex.Beldavia.BeldaviaDataUIs
             // buttonOK
             // 
             buttonOK.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            buttonOK.Location = new Point(292, 308);
+            buttonOK.Location = new Point(236, 308);
             buttonOK.Name = "buttonOK";
-            buttonOK.Size = new Size(84, 28);
+            buttonOK.Size = new Size(112, 28);
             buttonOK.TabIndex = 2;
             buttonOK.Text = "OK";
             buttonOK.UseVisualStyleBackColor = true;
@@ -189,9 +189,9 @@ namespace WelmeRex.Beldavia.BeldaviaDataUIs
             // 
             buttonCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             buttonCancel.DialogResult = DialogResult.Cancel;
-            buttonCancel.Location = new Point(384, 308);
+            buttonCancel.Location = new Point(356, 308);
             buttonCancel.Name = "buttonCancel";
-            buttonCancel.Size = new Size(84, 28);
+            buttonCancel.Size = new Size(112, 28);
             buttonCancel.TabIndex = 3;
             buttonCancel.Text = "キャンセル";
             buttonCancel.UseVisualStyleBackColor = true;

@@ -150,7 +150,7 @@ namespace WelmeRex.Beldavia.BeldaviaDataUIs
             {
                 num.Increment = 0.1m;
             }
-            num.Location = new Point(x + 128, y);
+            num.Location = new Point(x + 152, y);
             num.Maximum = max;
             num.Minimum = (decimals > 0) ? 0.01m : min;
             num.Size = new Size(96, 25);
@@ -175,9 +175,9 @@ namespace WelmeRex.Beldavia.BeldaviaDataUIs
             numericUpDownOutToInStep = addRow("歯先→歯底の間隔", 16, 176, 0, 999, 0, ref tab);
             numericUpDownInnerStep = addRow("歯底の間隔", 16, 216, 0, 999, 0, ref tab);
             numericUpDownInToOutStep = addRow("歯底→歯先の間隔", 16, 256, 0, 999, 0, ref tab);
-            numericUpDownScaleY = addRow("縦倍率", 272, 16, 0, 99, 2, ref tab);
-            numericUpDownScaleX = addRow("横倍率", 272, 56, 0, 99, 2, ref tab);
-            numericUpDownRotate = addRow("回転角度", 272, 96, 0, 360, 2, ref tab);
+            numericUpDownScaleY = addRow("縦倍率", 304, 16, 0, 99, 2, ref tab);
+            numericUpDownScaleX = addRow("横倍率", 304, 56, 0, 99, 2, ref tab);
+            numericUpDownRotate = addRow("回転角度", 304, 96, 0, 360, 2, ref tab);
             numericUpDownRotate.Minimum = 0;
             numericUpDownRotate.Increment = 1;
 
@@ -193,7 +193,7 @@ namespace WelmeRex.Beldavia.BeldaviaDataUIs
             AutoScaleDimensions = new SizeF(10F, 18F);
             AutoScaleMode = AutoScaleMode.Font;
             Name = "GearControl";
-            Size = new Size(520, 336);
+            Size = new Size(560, 336);
             ResumeLayout(false);
             PerformLayout();
         }

@@ -114,8 +114,9 @@ namespace WelmeRex.Beldavia.SolriTia
 
 			//Pdf独自描画
 			BeldaviaEdgePdf pdf = edge as BeldaviaEdgePdf;
-			// Edges with key 106 that are not BeldaviaEdgePdf get the plain rectangle only.
-			if (pdf == null)
+			// Edges with key 106 that are not BeldaviaEdgePdf, or hold no PDF (saved without one),
+			// get the plain rectangle only.
+			if (pdf == null || pdf.PdfDoc == null)
 			{
 				return;
 			}

@@ -133,9 +133,9 @@ namespace WelmeRex.Beldavia.SolriTia
 										using (new MatrixReleaser(e.Graphics, matrix))
 										{
 												e.Graphics.Transform = matrix;
-												// The device vertex size is passed as is, unlike the
-												// other trackers, which convert it to logical units.
-												using (var d = BeldaviaShapeDrawer.CreateSelectMulti(e.Graphics, pools, EdgeSizeDP, edge_width_lp))
+												// The device vertex size is converted to logical units,
+												// as the other trackers do.
+												using (var d = BeldaviaShapeDrawer.CreateSelectMulti(e.Graphics, pools, RefLogicalUnit.DP2LPVec(EdgeSizeDP), edge_width_lp))
 												{
 														d.Draw(Shape);
 												}

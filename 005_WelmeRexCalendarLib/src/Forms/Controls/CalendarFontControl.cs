@@ -50,7 +50,9 @@ namespace WelmeRex.CalendarLib.Forms.Controls
             part.Location = new Point(6, 24);
             part.TabIndex = 0;
             group.Controls.Add(part);
-            group.Size = new Size(part.Width + 12, part.Height + 32);
+            // Sized by its editor, so the editor is never clipped whatever the font scaling.
+            group.AutoSize = true;
+            group.AutoSizeMode = AutoSizeMode.GrowAndShrink;
             group.TabIndex = tab;
             group.TabStop = false;
             group.Text = text;
