@@ -37,8 +37,9 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 		public void UndoRedoEvt(AdtModel doc, IMvccCommand com)
 		{
 			// The hint carries no shape, so views must redraw from the whole model rather than a
-			// single changed shape.
+			// single changed shape. Undo and redo change the document, so it is marked modified.
 			doc.UpdateAllViews(new HintUndoRedo(null));
+			doc.SetModify();
 		}
 
 		/// <summary>

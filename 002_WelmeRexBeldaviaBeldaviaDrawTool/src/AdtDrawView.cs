@@ -290,6 +290,8 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
         public bool CanPaste()
         {
             IDataObject cbdata = Clipboard.GetDataObject();
+            // An empty clipboard gives null (always so under Mono until something is copied).
+            if (cbdata == null) { return false; }
             string[] cb_formats = cbdata.GetFormats();
             string[] cb_formats2 = cbdata.GetFormats(true);
 
@@ -299,8 +301,8 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
             // エンハンスドメタファイル
             if (cbdata.GetDataPresent(DataFormats.EnhancedMetafile) == true) { return true; }
 
-            // ビットマップ
-            if (cbdata.GetDataPresent(DataFormats.Bitmap) == true) { return true; }
+            // ビットマップ (PasteBitmap takes a "PNG" stream first; under Mono only that format reaches the clipboard)
+            if (cbdata.GetDataPresent(DataFormats.Bitmap) == true || cbdata.GetDataPresent("PNG") == true) { return true; }
 
             return false;
         }
@@ -327,7 +329,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
             }
 
             // ビットマップ
-            if (cbdata.GetDataPresent(DataFormats.Bitmap) == true)
+            if (cbdata.GetDataPresent(DataFormats.Bitmap) == true || cbdata.GetDataPresent("PNG") == true)
             {
                 PasteBitmap();
                 return;
@@ -637,8 +639,8 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
         /// PDFの挿入
         /// </summary>
         /// <param name="dat">PDFファイルデータ</param>
-        /// <param name="w">挿入サイズ幅(cm)</param>
-        /// <param name="h">挿入サイズ高(cm)</param>
+        /// <param name="w">挿入サイズ幅(mm)</param>
+        /// <param name="h">挿入サイズ高(mm)</param>
         /// <param name="pageno">ページ番号(0以上で使用)</param>
         public void ImportPDF(byte[] dat,double w,double h,int pageno)
         {
@@ -649,9 +651,8 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
                 // only when 0 or greater.
                 shp.GetEdgeMain().CreatePdfDoc(dat, w, h, pageno);
 
-                // Width and height arrive in centimetres; multiplying by 100 does not give
-                // hundredths of a millimetre (that would be 1000), so 10 cm becomes 1000 logical
-                // units here.
+                // Width and height arrive in millimetres (PdfPageSelectDlg.PdfWidthMM/PdfHeightMM);
+                // multiplying by 100 gives logical units of 0.01 mm, so 100 mm becomes 10000.
                 int wi = (int)(w * 100);
                 int he = (int)(h * 100);
 
@@ -1971,7 +1972,8 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 
             ShapeBase shp = (ShapeBase)shps[0];
             // The ID is copied and refreshed after each Apply, because an update can give the
-            // shape a new ID and later Apply calls must name the current one.
+            // shape a new ID and later Apply calls must name the current one. The selection
+            // follows the new ID, so a renamed shape stays selected.
             string suid = string.Copy(shp.Uid);
 
             using (TPropertySheet<ShapeBase> dlg = b.CreatePropertySheet(shp, Model.DocShapes.Dic))
@@ -1979,6 +1981,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
                 dlg.Apply += delegate (ShapeBase sdat, TPropertySheet<ShapeBase> ui)
                 {
                     RefController.ShapeUpdate(sdat, suid);
+                    SelectShapeIDs[SelectShapeIDs.IndexOf(suid)] = sdat.Uid;
                     suid = sdat.Uid;
                 };
                 dlg.Load += delegate (object sender, EventArgs e)

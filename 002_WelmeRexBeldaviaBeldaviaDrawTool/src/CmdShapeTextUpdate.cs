@@ -62,7 +62,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool {
         }
 
         public override void Undo() {
-            // Undo sends only a mold destroy hint and does not mark the model as modified.
+            // Undo sends only a mold destroy hint; AdtController.UndoRedoEvt marks the model modified.
             var shp = ref_model.DocShapes.Dic[shp_id];
             if (shp is ShapeTextRect) {
                 var st = shp as ShapeTextRect;

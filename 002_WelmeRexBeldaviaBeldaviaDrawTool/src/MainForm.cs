@@ -623,7 +623,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 				{
 					dlg.AddPastable("拡張メタファイル", DataFormats.EnhancedMetafile);
 				}
-				if (dat.GetDataPresent(DataFormats.Bitmap))
+				if (dat.GetDataPresent(DataFormats.Bitmap) || dat.GetDataPresent("PNG"))
 				{
 					dlg.AddPastable("ビットマップ", DataFormats.Bitmap);
 				}

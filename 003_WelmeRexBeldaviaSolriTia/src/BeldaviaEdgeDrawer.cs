@@ -129,6 +129,8 @@ namespace WelmeRex.Beldavia.SolriTia
 			// The two rectangle corners are converted with the Graphics transform; the resulting
 			// rectangle wRc is passed to Render.
 			var devPt = new Point[2] { rc.Location, new Point(rc.Right, rc.Bottom) };
+			// Through the Transform matrix (every caller draws with PageUnit Pixel): Mono's libgdiplus
+			// does not implement Graphics.TransformPoints.
 			RefGraphics.TransformPoints(CoordinateSpace.Device, CoordinateSpace.World, devPt);
 			var wRc = Rectangle.FromLTRB(devPt[0].X, devPt[0].Y, devPt[1].X, devPt[1].Y);
 

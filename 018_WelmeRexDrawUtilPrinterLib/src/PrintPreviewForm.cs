@@ -17,6 +17,9 @@ namespace WelmeRex.DrawUtil.PrinterLib
         private Button buttonPrint;
         private ComboBox comboBoxZoom;
         private PrintPreviewControl printPreviewControl1;
+        // Mono's PrintPreviewControl leaves its preview controller on the document, so the
+        // document's own controller is kept here for printing and given back on close.
+        private PrintController print_controller;
 
         public PrintPreviewForm(PrintDocument pd)
         {
@@ -26,12 +29,14 @@ namespace WelmeRex.DrawUtil.PrinterLib
             // document is attached.
             comboBoxZoom.SelectedIndex = 0;
 
+            print_controller = pd.PrintController;
             printPreviewControl1.Document = pd;
             printPreviewControl1.UseAntiAlias = true;
         }
 
         private void buttonPrint_Click(object sender, EventArgs e)
         {
+            printPreviewControl1.Document.PrintController = print_controller;
             printPreviewControl1.Document.Print();
         }
 
@@ -77,6 +82,10 @@ namespace WelmeRex.DrawUtil.PrinterLib
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                printPreviewControl1.Document.PrintController = print_controller;
             }
             base.Dispose(disposing);
         }
