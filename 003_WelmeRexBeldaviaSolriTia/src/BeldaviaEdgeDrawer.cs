@@ -131,7 +131,7 @@ namespace WelmeRex.Beldavia.SolriTia
 			var devPt = new Point[2] { rc.Location, new Point(rc.Right, rc.Bottom) };
 			// Through the Transform matrix (every caller draws with PageUnit Pixel): Mono's libgdiplus
 			// does not implement Graphics.TransformPoints.
-			RefGraphics.TransformPoints(CoordinateSpace.Device, CoordinateSpace.World, devPt);
+			using (var mat = RefGraphics.Transform) mat.TransformPoints(devPt);
 			var wRc = Rectangle.FromLTRB(devPt[0].X, devPt[0].Y, devPt[1].X, devPt[1].Y);
 
 			// Render's last argument (forPrinting) is true for every target except the display.
