@@ -3,6 +3,7 @@ using WelmeRex.ShapeLib.VEShapeCommons;
 using WelmeRex.ShapeLib.VEShapeDraws;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Linq;
 
 namespace WelmeRex.Beldavia.SolriTia {
@@ -51,9 +52,13 @@ namespace WelmeRex.Beldavia.SolriTia {
             List<List<Point>> wvlst = specialEdge.SpecialLineParam.GetWaveTops(pts);
             var pen = drawer.GetPen(shp, edge);
             foreach (var wv in wvlst) {
-                // DrawCurve passes a cardinal spline through the wave vertices, rounding the
-                // peaks; the zigzag style draws the same vertices with straight lines.
-                drawer.RefGraphics.DrawCurve(pen, wv.ToArray());
+                // AddCurve passes a cardinal spline through the wave vertices, rounding the
+                // peaks; the zigzag style draws the same vertices with straight lines. Drawn as a
+                // path: libgdiplus's DrawCurve skips the page-unit conversion on print surfaces.
+                using (var gpath = new GraphicsPath()) {
+                    gpath.AddCurve(wv.ToArray());
+                    drawer.RefGraphics.DrawPath(pen, gpath);
+                }
             }
         }
 

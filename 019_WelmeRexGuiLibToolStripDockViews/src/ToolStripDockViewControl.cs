@@ -42,6 +42,11 @@ namespace WelmeRex.GuiLib.ToolStripDockViews
 
 			TscHost = new ToolStripControlHost(this);
 			TscHost.AutoSize = false;
+			// Mono moves an item that does not fit into the overflow drop-down, and each move
+			// rescales this control to the other font; Never keeps it on the strip. Without font
+			// scaling, the strip's font does not change the width set on this control either.
+			TscHost.Overflow = ToolStripItemOverflow.Never;
+			this.AutoScaleMode = AutoScaleMode.None;
 			RefToolStrip.Items.Add(TscHost);
 			RefToolStrip.SizeChanged += RefToolStrip_SizeChanged;
 			RefToolStrip.LocationChanged += RefToolStrip_LocationChanged;
@@ -176,6 +181,13 @@ namespace WelmeRex.GuiLib.ToolStripDockViews
 		}
 
 		// Overidden methods
+
+		// Mono's ToolStripPanel sizes the strip to the host's preferred size, which would come from
+		// the docked children (only the grip); the width set here or by dragging is what counts.
+		public override Size GetPreferredSize(Size proposedSize)
+		{
+			return this.Size;
+		}
 
 		protected override void Dispose(bool disposing)
 		{

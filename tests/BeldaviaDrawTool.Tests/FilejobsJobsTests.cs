@@ -228,13 +228,18 @@ namespace BeldaviaDrawTool.Tests
             using (var f = new TestForm())
             {
                 f.Controller.ShapeAdd(ShapeRectangle.CreateShape());
+                var wave = ShapeSpecialLines.CreateShape();
+                wave.MoveIndexed(new Point(3000, 8000), true);  // a wave drawn at dpi/72 times its place would leave the page
+                f.Controller.ShapeAdd(wave);
                 var before = Pdfs();
                 using (Answer(p => { if (!Press("印刷")(p)) return false; p.Close(); return true; })) f.RunMenu("menuFilePrintPreview");
                 Assert.Contains(" re", NewPdfContents(before));
 
                 before = Pdfs();
                 f.RunMenu("menuFilePrint");
-                Assert.Contains(" re", NewPdfContents(before));
+                string pdf = NewPdfContents(before);
+                Assert.Contains(" re", pdf);
+                Assert.Contains(" c\n", pdf);  // the wave line's curves, on the page
             }
         }
 
