@@ -427,7 +427,9 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 
             foreach (ShapeBase shp_src in _addShapes)
             {
-                if (shp_src.Uid == null || shp_src.Uid == "")
+                // Converted shapes come from one template and may share its Uid, so an Uid that an
+                // earlier shape of this list has just taken is made anew as well.
+                if (shp_src.Uid == null || shp_src.Uid == "" || ref_model.DocShapes.Dic.ContainsKey(shp_src.Uid))
                 {
                     shp_src.Uid = ref_model.MakeShapeUid(shp_src);
                     if (shp_src.Uid == null)
