@@ -170,7 +170,7 @@ namespace WelmeRex.Beldavia.SolriTia
 					if (p.Length > 2)
 					{
 						if (polygon.StarPolygonParam.IsCurve)
-							RefGraphics.FillClosedCurve(br, p, GetFillMode(edge));
+							FillClosedCurvePath(br, p, GetFillMode(edge));
 						else
 							RefGraphics.FillPolygon(br, p, GetFillMode(edge));
 					}
@@ -187,7 +187,7 @@ namespace WelmeRex.Beldavia.SolriTia
 					// polygon so it stays visible as a line.
 					if (polygon.StarPolygonParam.IsCurve && p.Length > 2)
 					{
-						RefGraphics.DrawClosedCurve(pn, p);
+						DrawCurvePath(pn, p, true);
 					}
 					else if (p.Length > 1)
 					{
@@ -224,7 +224,7 @@ namespace WelmeRex.Beldavia.SolriTia
 				if (poly.Length > 2)
 				{
 					if (gear.GearParam.IsCurve)
-						RefGraphics.FillClosedCurve(br, poly, GetFillMode(edge));
+						FillClosedCurvePath(br, poly, GetFillMode(edge));
 					else
 						RefGraphics.FillPolygon(br, poly, GetFillMode(edge));
 				}
@@ -237,7 +237,7 @@ namespace WelmeRex.Beldavia.SolriTia
 				// A curve with two points or fewer falls back to the straight polygon outline.
 				if (gear.GearParam.IsCurve && poly.Length > 2)
 				{
-					RefGraphics.DrawClosedCurve(pn, poly);
+					DrawCurvePath(pn, poly, true);
 				}
 				else if (poly.Length > 1)
 				{

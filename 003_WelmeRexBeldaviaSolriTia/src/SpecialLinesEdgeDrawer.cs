@@ -3,7 +3,6 @@ using WelmeRex.ShapeLib.VEShapeCommons;
 using WelmeRex.ShapeLib.VEShapeDraws;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 using System.Linq;
 
 namespace WelmeRex.Beldavia.SolriTia {
@@ -52,13 +51,9 @@ namespace WelmeRex.Beldavia.SolriTia {
             List<List<Point>> wvlst = specialEdge.SpecialLineParam.GetWaveTops(pts);
             var pen = drawer.GetPen(shp, edge);
             foreach (var wv in wvlst) {
-                // AddCurve passes a cardinal spline through the wave vertices, rounding the
-                // peaks; the zigzag style draws the same vertices with straight lines. Drawn as a
-                // path: libgdiplus's DrawCurve skips the page-unit conversion on print surfaces.
-                using (var gpath = new GraphicsPath()) {
-                    gpath.AddCurve(wv.ToArray());
-                    drawer.RefGraphics.DrawPath(pen, gpath);
-                }
+                // A cardinal spline through the wave vertices rounds the peaks; the zigzag style
+                // draws the same vertices with straight lines.
+                drawer.DrawCurvePath(pen, wv.ToArray(), false);
             }
         }
 
@@ -69,7 +64,7 @@ namespace WelmeRex.Beldavia.SolriTia {
             List<List<Point>> wvlst = specialEdge.SpecialLineParam.GetCoilTops(pts);
             var pen = drawer.GetPen(shp, edge);
             foreach (var wv in wvlst) {
-                drawer.RefGraphics.DrawCurve(pen, wv.ToArray());
+                drawer.DrawCurvePath(pen, wv.ToArray(), false);
             }
         }
 

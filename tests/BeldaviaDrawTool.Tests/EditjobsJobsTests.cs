@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -17,46 +16,13 @@ using WelmeRex.DrawUtil.DrawParameters;
 using WelmeRex.GuiLib.PropertySheets;
 using WelmeRex.ShapeLib.VEShapes;
 using Xunit;
-using Timer = System.Windows.Forms.Timer;
+using static BeldaviaDrawTool.Tests.JobDriver;
 
 namespace BeldaviaDrawTool.Tests
 {
     // The Edit menu jobs, started from MainForm's menu items as a user's click starts them.
     public class EditjobsJobsTests
     {
-        class TestForm : MainForm
-        {
-            public AdtModel Model => model;
-            public AdtController Controller => controller;
-            public AdtDrawView View => view;
-            public void RunMenu(string menu) =>
-                ((ToolStripMenuItem)typeof(MainForm).GetField(menu, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this)).PerformClick();
-            public List<string> Uids => model.DocShapes.Seq.Select(s => s.Uid).ToList();
-            public string Add(ShapeBase s) => controller.ShapeAdd(s);
-            public void Select(params string[] ids) { view.SelectShapeIDs.Clear(); view.SelectShapeIDs.AddRange(ids); }
-            public ShapeBase Shape(string uid) => (ShapeBase)model.DocShapes.Dic[uid];
-        }
-
-        static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(All(k)));
-
-        static void Press(Form f, string text) => All(f).OfType<Button>().First(b => b.Text == text).PerformClick();
-
-        // Works the next modal dialog as a user would; one that is still open after 20 s is closed, so nothing hangs.
-        static IDisposable OnDialog<T>(Action<T> work) where T : Form
-        {
-            var t = new Timer { Interval = 100 };
-            var end = DateTime.Now.AddSeconds(20);
-            t.Tick += (s, e) =>
-            {
-                var top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-                if (top == null) return;
-                t.Stop();
-                if (top is T d && DateTime.Now < end) work(d); else top.Close();
-            };
-            t.Start();
-            return t;
-        }
-
         // The clipboard wants a single-threaded apartment.
         static void Sta(Action body)
         {
@@ -81,7 +47,7 @@ namespace BeldaviaDrawTool.Tests
         [Fact]
         public void UndoAndRedoReplayTheLastCommandAndMarkTheDocumentModified()
         {
-            using (var f = new TestForm())
+            using (var f = new JobDriver())
             {
                 string a = f.Add(Rect(0, 0));
                 f.Model.ResetModify();
@@ -102,7 +68,7 @@ namespace BeldaviaDrawTool.Tests
         {
             Sta(() =>
             {
-                using (var f = new TestForm())
+                using (var f = new JobDriver())
                 {
                     string r = f.Add(Rect(0, 0));
                     string s = f.Add(ShapeStarPolygon.CreateShape());
@@ -127,7 +93,7 @@ namespace BeldaviaDrawTool.Tests
         {
             Sta(() =>
             {
-                using (var f = new TestForm())
+                using (var f = new JobDriver())
                 using (var bmp = new Bitmap(96, 48))
                 {
                     bmp.SetResolution(96, 96);
@@ -150,7 +116,7 @@ namespace BeldaviaDrawTool.Tests
         {
             Sta(() =>
             {
-                using (var f = new TestForm())
+                using (var f = new JobDriver())
                 {
                     f.Select(f.Add(Rect(0, 0)));
                     f.RunMenu("menuEditCopy");
@@ -162,19 +128,19 @@ namespace BeldaviaDrawTool.Tests
                     Clipboard.SetDataObject(both);
 
                     var listed = new List<string>();
-                    using (OnDialog<PasteAsForm>(d =>
+                    using (Answer(On<PasteAsForm>(d =>
                     {
                         var list = All(d).OfType<ListBox>().Single();
                         listed.AddRange(list.Items.Cast<string>());
                         list.SelectedIndex = 1;
                         Press(d, "OK");
-                    }))
+                    })))
                         f.RunMenu("menuEditPasteAs");
 
                     Assert.Equal(new[] { "ドローツールデータ", "ビットマップ" }, listed);
                     Assert.IsType<ShapeBitmap>(f.Model.DocShapes.Seq.Last());
 
-                    using (OnDialog<PasteAsForm>(d => Press(d, "OK")))
+                    using (Answer(On<PasteAsForm>(d => Press(d, "OK"))))
                         f.RunMenu("menuEditPasteAs");
                     Assert.IsType<ShapeRectangle>(f.Model.DocShapes.Seq.Last());
                     Assert.Equal(3, f.Uids.Count);
@@ -185,7 +151,7 @@ namespace BeldaviaDrawTool.Tests
         [Fact]
         public void DeleteRemovesTheSelectionButNotLockedShapes()
         {
-            using (var f = new TestForm())
+            using (var f = new JobDriver())
             {
                 string a = f.Add(Rect(0, 0));
                 var locked = Rect(3000, 0);
@@ -205,7 +171,7 @@ namespace BeldaviaDrawTool.Tests
         [Fact]
         public void BringToFrontDrawsLastAndSendToBackDrawsFirst()
         {
-            using (var f = new TestForm())
+            using (var f = new JobDriver())
             {
                 string a = f.Add(Rect(0, 0)), b = f.Add(Rect(0, 0)), c = f.Add(Rect(0, 0));
                 f.Select(a);
@@ -232,21 +198,21 @@ namespace BeldaviaDrawTool.Tests
                 { ShapeSpecialLines.CreateShape, "シェイプ 線 特殊線" },
                 { ShapeCalendar.CreateShape, "シェイプ 線 ブラシ 塗りつぶし カレンダー生成 カレンダーセル カレンダー曜日色 カレンダーフォント" },
             };
-            using (var f = new TestForm())
+            using (var f = new JobDriver())
             {
                 foreach (var k in kinds)
                 {
                     string uid = f.Add(k.Key());
                     f.Select(uid);
                     string pages = null;
-                    using (OnDialog<TPropertySheet<ShapeBase>>(d =>
+                    using (Answer(On<TPropertySheet<ShapeBase>>(d =>
                     {
                         pages = string.Join(" ", All(d).OfType<TabControl>().Single().TabPages.Cast<TabPage>().Select(p => p.Text));
                         All(d).OfType<TextBox>().Single(t => t.Name == "textBoxUid").Text = uid + "_renamed";
                         var pen = All(d).OfType<PenParamControl>().FirstOrDefault();
                         if (pen != null) All(pen).OfType<NumericUpDown>().Single().Value = 80;
                         Press(d, "OK");
-                    }))
+                    })))
                         f.RunMenu("menuEditShapeProp");
 
                     Assert.Equal(k.Value, pages);
@@ -261,15 +227,15 @@ namespace BeldaviaDrawTool.Tests
         [Fact]
         public void CustomDataOfOneShapeIsEditedUndoably()
         {
-            using (var f = new TestForm())
+            using (var f = new JobDriver())
             {
                 string a = f.Add(Rect(0, 0));
                 f.Select(a);
-                using (OnDialog<CustomDataForm>(d =>
+                using (Answer(On<CustomDataForm>(d =>
                 {
                     All(d).OfType<DataGridView>().Single().Rows.Add("owner", "taro");
                     Press(d, "OK");
-                }))
+                })))
                     f.RunMenu("menuEditCustomData");
 
                 Assert.Equal("taro", f.Shape(a).CustomData["owner"]);
@@ -281,7 +247,7 @@ namespace BeldaviaDrawTool.Tests
         [Fact]
         public void StarGearAndCalendarConvertToPolygons()
         {
-            using (var f = new TestForm())
+            using (var f = new JobDriver())
             {
                 foreach (ShapeBase src in new ShapeBase[] { ShapeStarPolygon.CreateShape(), ShapeGear.CreateShape(), ShapeCalendar.CreateShape() })
                 {
@@ -303,7 +269,7 @@ namespace BeldaviaDrawTool.Tests
         [Fact]
         public void MetafileCopiesDrawTheSelectionOrTheWholeDrawingAtTheGraphicsDpi()
         {
-            using (var f = new TestForm())
+            using (var f = new JobDriver())
             using (var all = new Bitmap(300, 120))
             using (var sel = new Bitmap(300, 120))
             {
@@ -351,7 +317,7 @@ namespace BeldaviaDrawTool.Tests
             string path = Path.Combine(Path.GetTempPath(), "editjobs_" + Guid.NewGuid().ToString("N") + ".isd");
             try
             {
-                using (var f = new TestForm())
+                using (var f = new JobDriver())
                 {
                     var shp = ShapeMetafile.CreateShape();
                     VEEdgeMetafile edge = shp.GetEdgeMain();
@@ -372,7 +338,7 @@ namespace BeldaviaDrawTool.Tests
                     f.Model.FileName = path;
                     Assert.Null(f.Model.FileSave());
                 }
-                using (var g = new TestForm())
+                using (var g = new JobDriver())
                 using (var bmp = new Bitmap(150, 100))
                 {
                     g.FileOpen(path);

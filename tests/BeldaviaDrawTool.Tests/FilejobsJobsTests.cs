@@ -14,76 +14,19 @@ using WelmeRex.Beldavia.SolriTia;
 using WelmeRex.GuiLib.ExceptionDialogs;
 using WelmeRex.ShapeLib.VEShapes;
 using Xunit;
+using static BeldaviaDrawTool.Tests.JobDriver;
 
 namespace BeldaviaDrawTool.Tests
 {
     // The File menu jobs and the always-on ones, started from MainForm's menus and answered as a user would.
     public class FilejobsJobsTests
     {
-        class TestForm : MainForm
-        {
-            public AdtModel Model => model;
-            public AdtController Controller => controller;
-            public AdtDrawView View => view;
-            public T Item<T>(string name) => (T)typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
-            public void RunMenu(string menu) => Item<ToolStripMenuItem>(menu).PerformClick();
-        }
-
-        static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(All(k)));
-
-        static Func<Form, bool> Press(string text) => f =>
-        {
-            var b = All(f).OfType<ButtonBase>().FirstOrDefault(x => x.Text == text);
-            if (b == null) return false;
-            if (b is RadioButton r) r.Checked = true; else ((Button)b).PerformClick();
-            return true;
-        };
-
-        static Func<Form, bool> FileName(string path) => f =>
-        {
-            var name = All(f).OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
-            if (name == null || f.AcceptButton == null) return false;
-            name.Text = path;
-            ((Button)f.AcceptButton).PerformClick();
-            return true;
-        };
-
-        // Answers the modal dialogs of a job in order; a dialog no step expects is closed, so nothing waits for ever.
-        static IDisposable Answer(params Func<Form, bool>[] steps)
-        {
-            var queue = new Queue<Func<Form, bool>>(steps);
-            var handled = new HashSet<Form>();
-            var t = new Timer { Interval = 100 };
-            var end = DateTime.Now.AddSeconds(30);
-            t.Tick += (s, e) =>
-            {
-                var top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !handled.Contains(f));
-                if (top == null) return;
-                if (queue.Count > 0 && DateTime.Now < end)
-                {
-                    if (queue.Peek()(top)) { queue.Dequeue(); handled.Add(top); }
-                }
-                else top.Close();
-            };
-            t.Start();
-            return t;
-        }
-
-        // The settings file lives beside the running program; the layout jobs write it, so it is put back after.
-        static void KeepSettings(Action job)
-        {
-            string file = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "aiesdrawtool_config.dat");
-            byte[] old = File.Exists(file) ? File.ReadAllBytes(file) : null;
-            try { job(); }
-            finally { if (old != null) File.WriteAllBytes(file, old); else File.Delete(file); }
-        }
-
         static string TempIsd() => Path.Combine(Path.GetTempPath(), "filejobs_" + Guid.NewGuid().ToString("N") + ".isd");
 
-        static string Saved(Action<TestForm> fill)
+        static string Saved(Action<JobDriver> fill)
         {
             string path = TempIsd();
-            using (var f = new TestForm())
+            using (var f = new JobDriver())
             {
                 fill(f);
                 f.Model.FileName = path;
@@ -95,7 +38,7 @@ namespace BeldaviaDrawTool.Tests
         [Fact]
         public void NewAsksToSaveThenStartsEmpty()
         {
-            using (var f = new TestForm())
+            using (var f = new JobDriver())
             {
                 f.Controller.ShapeAdd(ShapeRectangle.CreateShape());
                 Assert.Equal("アイエスドローツール 無題 (更新)", f.Text);
@@ -115,7 +58,7 @@ namespace BeldaviaDrawTool.Tests
             string p2 = Saved(f => f.Controller.ShapeAdd(ShapeEllipse.CreateShape()));
             try
             {
-                using (var f = new TestForm())
+                using (var f = new JobDriver())
                 {
                     using (Answer(FileName(p1))) f.RunMenu("menuFileOpen");
                     Assert.IsType<ShapeRectangle>(Assert.Single(f.Model.DocShapes.Seq));
@@ -137,7 +80,7 @@ namespace BeldaviaDrawTool.Tests
             string path = TempIsd();
             try
             {
-                using (var f = new TestForm())
+                using (var f = new JobDriver())
                 {
                     var bmp = ShapeBitmap.CreateShape();
                     bmp.GetEdgeMain().BitmapImage = new Bitmap(5, 3);
@@ -174,7 +117,7 @@ namespace BeldaviaDrawTool.Tests
         [Fact]
         public void PageSettingsChangeIsUndoable()
         {
-            using (var f = new TestForm())
+            using (var f = new JobDriver())
             {
                 Assert.True(f.Model.PageSize.Landscape);
                 using (Answer(f2 => Press("縦(&P)")(f2) && Press("OK")(f2))) f.RunMenu("menuFileDocSize");
@@ -225,7 +168,7 @@ namespace BeldaviaDrawTool.Tests
         [Fact]
         public void PrintFromPreviewAndFromMenuGoesToThePdfPrinter()
         {
-            using (var f = new TestForm())
+            using (var f = new JobDriver())
             {
                 f.Controller.ShapeAdd(ShapeRectangle.CreateShape());
                 var wave = ShapeSpecialLines.CreateShape();
@@ -249,7 +192,7 @@ namespace BeldaviaDrawTool.Tests
             string path = TempIsd();
             KeepSettings(() =>
             {
-                var f = new TestForm();
+                var f = new JobDriver();
                 f.Show();
                 f.Controller.ShapeAdd(ShapeRectangle.CreateShape());
 
@@ -270,13 +213,13 @@ namespace BeldaviaDrawTool.Tests
         {
             KeepSettings(() =>
             {
-                var f = new TestForm();
+                var f = new JobDriver();
                 f.Show();
                 f.Bounds = new Rectangle(30, 40, 900, 650);
                 f.RunMenu("menuViewToolbarStd");
                 f.Close();
 
-                var g = new TestForm();
+                var g = new JobDriver();
                 g.Show();
                 Assert.Equal(new Rectangle(30, 40, 900, 650), g.Bounds);
                 Assert.False(g.Item<ToolStrip>("toolStripStd").Visible);
@@ -288,7 +231,7 @@ namespace BeldaviaDrawTool.Tests
         [Fact]
         public void PaintingFollowsZoomAndScroll()
         {
-            using (var f = new TestForm())
+            using (var f = new JobDriver())
             {
                 f.Show();
                 f.Size = new Size(1000, 800);
@@ -349,7 +292,7 @@ namespace BeldaviaDrawTool.Tests
                 return;
             }
 
-            var f = new TestForm();
+            var f = new JobDriver();
             string uid = f.Controller.ShapeAdd(ShapeTextRect.CreateShape());
             // A font of size 0 cannot be made, so drawing the text fails.
             ((ITextParamHolder)((ShapeTextRect)f.Model.DocShapes.Dic[uid]).GetMainEdge()).TextParam.GdiFontParam.Size = 0;

@@ -15,13 +15,9 @@ namespace BeldaviaDrawTool.Tests
     // The Drawing jobs: mouse, keys and drag and drop on the drawing, arriving through MainForm's own handlers.
     public class MousejobsJobsTests
     {
-        class TestForm : MainForm
+        class TestForm : JobDriver
         {
-            public AdtModel Model => model;
-            public AdtController Controller => controller;
-            public AdtDrawView View => view;
             public TemplateViewControl Templates => template_ctrl;
-            public T Field<T>(string name) => (T)typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
             public void Handler(string name, EventArgs e) =>
                 typeof(MainForm).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, new object[] { View.DrawCtrl, e });
 
@@ -48,7 +44,6 @@ namespace BeldaviaDrawTool.Tests
                 s.IsLocked = locked;
                 return Controller.ShapeAdd(s);
             }
-            public ShapeBase Shape(string uid) => (ShapeBase)Model.DocShapes.Dic[uid];
             public List<string> Selected => View.SelectShapeIDs.OrderBy(s => s).ToList();
         }
 
@@ -204,7 +199,7 @@ namespace BeldaviaDrawTool.Tests
                 string a = f.AddRect(1000, 1000, 5000, 4000);
                 object cursors = typeof(MainForm).GetField("AppCursors", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
                 Func<string, Cursor> cursor = name => (Cursor)cursors.GetType().GetProperty(name).GetValue(cursors);
-                var status = f.Field<ToolStripStatusLabel>("toolStripStatusLabelMsg");
+                var status = f.Item<ToolStripStatusLabel>("toolStripStatusLabelMsg");
                 var ctrl = f.View.DrawCtrl;
 
                 f.Mouse("Move", new Point(20000, 20000));
@@ -237,8 +232,8 @@ namespace BeldaviaDrawTool.Tests
                 string s = f.Controller.ShapeAdd(gear);
                 Rectangle g = VEShape.GetShapeRange(new List<VEShape> { f.Shape(s) });
                 var inGear = new Point(g.X + g.Width / 2, g.Y + g.Height / 2);
-                var noSel = f.Field<ContextMenuStrip>("contextMenuStripNoSel");
-                var sel = f.Field<ContextMenuStrip>("cmenuStripSelConvertPolygon");
+                var noSel = f.Item<ContextMenuStrip>("contextMenuStripNoSel");
+                var sel = f.Item<ContextMenuStrip>("cmenuStripSelConvertPolygon");
 
                 f.Mouse("Down", new Point(20000, 20000), MouseButtons.Right);
                 Assert.True(noSel.Visible);
@@ -248,9 +243,9 @@ namespace BeldaviaDrawTool.Tests
                 Assert.Equal(Sorted(s), f.Selected);
                 f.Mouse("Down", inGear, MouseButtons.Right);
                 Assert.True(sel.Visible);
-                Assert.True(f.Field<ToolStripMenuItem>("cmenuSelDrawProp").Enabled);
-                Assert.True(f.Field<ToolStripMenuItem>("cmenuSelConvertPolygon").Enabled);
-                f.Field<ToolStripMenuItem>("cmenuSelMoveBack").PerformClick();
+                Assert.True(f.Item<ToolStripMenuItem>("cmenuSelDrawProp").Enabled);
+                Assert.True(f.Item<ToolStripMenuItem>("cmenuSelConvertPolygon").Enabled);
+                f.Item<ToolStripMenuItem>("cmenuSelMoveBack").PerformClick();
                 sel.Close();
                 Assert.Equal(new[] { s, r }, f.Model.DocShapes.Seq.Select(x => x.Uid));
 
@@ -258,8 +253,8 @@ namespace BeldaviaDrawTool.Tests
                     f.Click(new Point(2000, 2000));
                 f.Mouse("Down", new Point(2000, 2000), MouseButtons.Right);
                 Assert.True(sel.Visible);
-                Assert.False(f.Field<ToolStripMenuItem>("cmenuSelDrawProp").Enabled);
-                Assert.False(f.Field<ToolStripMenuItem>("cmenuSelConvertPolygon").Enabled);
+                Assert.False(f.Item<ToolStripMenuItem>("cmenuSelDrawProp").Enabled);
+                Assert.False(f.Item<ToolStripMenuItem>("cmenuSelConvertPolygon").Enabled);
                 sel.Close();
             }
         }

@@ -11,10 +11,10 @@ namespace BeldaviaDrawTool.Tests
     // The template panel keeps the width it is given, dragged to, and saved, in its left tool strip.
     public class PanelfixJobsTests
     {
-        class TestForm : MainForm
+        class TestForm : JobDriver
         {
             public ToolStripDockViewControl Panel => docview_toolstrip;
-            public ToolStrip Strip => (ToolStrip)typeof(MainForm).GetField("toolStripTmpl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
+            public ToolStrip Strip => Item<ToolStrip>("toolStripTmpl");
         }
 
         static void Mouse(Control c, string on, int x) =>
@@ -23,11 +23,9 @@ namespace BeldaviaDrawTool.Tests
         [Fact]
         public void TemplatePanelTakesItsWidthDragAndSavedWidth()
         {
-            string file = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "aiesdrawtool_config.dat");
-            byte[] old = File.Exists(file) ? File.ReadAllBytes(file) : null;
-            try
+            JobDriver.KeepSettings(() =>
             {
-                File.Delete(file);
+                File.Delete(Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), EnvironmentData.FileName));
                 var f = new TestForm();
                 f.Show();
                 Application.DoEvents();
@@ -48,8 +46,7 @@ namespace BeldaviaDrawTool.Tests
                 Assert.Equal(188, g.Panel.Width);
                 Assert.True(g.Strip.Width >= 188);
                 g.Close();
-            }
-            finally { if (old != null) File.WriteAllBytes(file, old); else File.Delete(file); }
+            });
         }
     }
 }

@@ -15,13 +15,9 @@ namespace BeldaviaDrawTool.Tests
     public class ProgramTests
     {
         // Opens MainForm's own model, controller, view and key bindings to the test.
-        class TestMainForm : MainForm
+        class TestMainForm : JobDriver
         {
-            public AdtModel Model => model;
-            public AdtController Controller => controller;
-            public AdtDrawView View => view;
             public ShortcutCommand Bindings => KeyBind;
-            public bool PressKey(Keys k) { var m = new Message(); return ProcessCmdKey(ref m, k); }
         }
 
         static List<string> Uids(AdtModel m) => m.DocShapes.Seq.Select(s => s.Uid).ToList();

@@ -14,57 +14,18 @@ using WelmeRex.DrawUtil.DrawFW;
 using WelmeRex.GuiLib.PdfPageSelect;
 using WelmeRex.ShapeLib.VEShapes;
 using Xunit;
+using static BeldaviaDrawTool.Tests.JobDriver;
 
 namespace BeldaviaDrawTool.Tests
 {
     // The View, Tools and Help menu jobs, started from MainForm's menus, toolbar, keys and wheel, with their dialogs answered as a user would.
     public class ViewjobsJobsTests
     {
-        class TestForm : MainForm
+        class TestForm : JobDriver
         {
-            public AdtModel Model => model;
-            public AdtController Controller => controller;
-            public AdtDrawView View => view;
             public EnvironmentData Env => env_data;
-            public T Item<T>(string name) => (T)typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
-            public void RunMenu(string menu) => Item<ToolStripMenuItem>(menu).PerformClick();
-            public bool PressKey(Keys k) { var m = new Message(); return ProcessCmdKey(ref m, k); }
             public int Zoom => view.LogicalUnit.ScalingIndex;
         }
-
-        static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(All(k)));
-
-        static void Press(Form f, string text) => All(f).OfType<Button>().First(b => b.Text == text).PerformClick();
-
-        // Answers the modal dialogs of a job in order; a dialog no step expects, or one still open after 30 s, is closed.
-        static IDisposable Answer(params Func<Form, bool>[] steps)
-        {
-            var queue = new Queue<Func<Form, bool>>(steps);
-            var handled = new HashSet<Form>();
-            var t = new Timer { Interval = 100 };
-            var end = DateTime.Now.AddSeconds(30);
-            t.Tick += (s, e) =>
-            {
-                var top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !handled.Contains(f));
-                if (top == null) return;
-                if (queue.Count > 0 && DateTime.Now < end)
-                {
-                    if (queue.Peek()(top)) { queue.Dequeue(); handled.Add(top); }
-                }
-                else top.Close();
-            };
-            t.Start();
-            return t;
-        }
-
-        static Func<Form, bool> FileName(string path) => f =>
-        {
-            var name = All(f).OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
-            if (name == null || f.AcceptButton == null) return false;
-            name.Text = path;
-            ((Button)f.AcceptButton).PerformClick();
-            return true;
-        };
 
         static ShapeTextRect Text(string s)
         {
