@@ -1084,6 +1084,13 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 				// The transform maps to device pixels, so PageUnit must be Pixel. Otherwise GDI+
 				// would scale a second time.
 				e.Graphics.PageUnit = GraphicsUnit.Pixel;    // 描画ユニットだけはピクセルで返して
+				if (sender is System.Drawing.Printing.PrintDocument doc3 && !doc3.PrintController.IsPreview)
+				{
+					// On to points with PageUnit Point: GDI+ reaches the same device pixels, and libgdiplus
+					// print surfaces (which draw text in raw page units as points) place text in place too.
+					trl_mx.Scale(72f / e.Graphics.DpiX, 72f / e.Graphics.DpiY, System.Drawing.Drawing2D.MatrixOrder.Append);
+					e.Graphics.PageUnit = GraphicsUnit.Point;
+				}
 				e.Graphics.Transform = trl_mx;
 
 				view.Print(e.Graphics);

@@ -129,9 +129,13 @@ namespace WelmeRex.Beldavia.SolriTia
 			// The two rectangle corners are converted with the Graphics transform; the resulting
 			// rectangle wRc is passed to Render.
 			var devPt = new Point[2] { rc.Location, new Point(rc.Right, rc.Bottom) };
-			// Through the Transform matrix (every caller draws with PageUnit Pixel): Mono's libgdiplus
-			// does not implement Graphics.TransformPoints.
-			using (var mat = RefGraphics.Transform) mat.TransformPoints(devPt);
+			// Through the Transform matrix and the page unit (Pixel, or Point when printing): Mono's
+			// libgdiplus does not implement Graphics.TransformPoints.
+			using (var mat = RefGraphics.Transform)
+			{
+				if (RefGraphics.PageUnit == GraphicsUnit.Point) mat.Scale(scaleX / 72f, scaleY / 72f, MatrixOrder.Append);
+				mat.TransformPoints(devPt);
+			}
 			var wRc = Rectangle.FromLTRB(devPt[0].X, devPt[0].Y, devPt[1].X, devPt[1].Y);
 
 			// Render's last argument (forPrinting) is true for every target except the display.

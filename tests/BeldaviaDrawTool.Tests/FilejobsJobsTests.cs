@@ -134,7 +134,7 @@ namespace BeldaviaDrawTool.Tests
         static List<string> Pdfs() => new[] { Path.Combine(Environment.GetEnvironmentVariable("HOME") ?? "/root", "PDF"), "/var/spool/cups-pdf" }
             .Where(Directory.Exists).SelectMany(d => Directory.GetFiles(d, "*.pdf", SearchOption.AllDirectories)).ToList();
 
-        // Waits (at most a minute) for the CUPS PDF printer to write a new file, and gives its page contents.
+        // Waits (at most a minute) for the CUPS PDF printer to write a new file, and gives its page contents and text.
         static string NewPdfContents(List<string> before)
         {
             var end = DateTime.Now.AddSeconds(60);
@@ -160,8 +160,11 @@ namespace BeldaviaDrawTool.Tests
                     using (var r = new StreamReader(z, Encoding.GetEncoding("ISO-8859-1"))) sb.Append(r.ReadToEnd());
                 }
                 catch (InvalidDataException) { }
+                catch (IOException) { }  // Mono's DeflateStream on a font's stream
                 at = stop + 9;
             }
+            using (var text = Process.Start(new ProcessStartInfo("pdftotext", "\"" + file + "\" -") { UseShellExecute = false, RedirectStandardOutput = true }))
+                sb.Append(text.StandardOutput.ReadToEnd());  // the page's text (the streams may be LZW, which DeflateStream cannot read)
             return sb.ToString();
         }
 
@@ -174,6 +177,10 @@ namespace BeldaviaDrawTool.Tests
                 var wave = ShapeSpecialLines.CreateShape();
                 wave.MoveIndexed(new Point(3000, 8000), true);  // a wave drawn at dpi/72 times its place would leave the page
                 f.Controller.ShapeAdd(wave);
+                var text = ShapeTextRect.CreateShape();
+                ((ITextParamHolder)text.GetMainEdge()).TextParam.DispText = "Printed";
+                text.MoveIndexed(new Point(3000, 8000), true);  // text placed at dpi/72 times its place is clipped away
+                f.Controller.ShapeAdd(text);
                 var before = Pdfs();
                 using (Answer(p => { if (!Press("印刷")(p)) return false; p.Close(); return true; })) f.RunMenu("menuFilePrintPreview");
                 Assert.Contains(" re", NewPdfContents(before));
@@ -183,6 +190,7 @@ namespace BeldaviaDrawTool.Tests
                 string pdf = NewPdfContents(before);
                 Assert.Contains(" re", pdf);
                 Assert.Contains(" c\n", pdf);  // the wave line's curves, on the page
+                Assert.Contains("Printed", pdf);  // the text box's string, on the page
             }
         }
 
