@@ -174,7 +174,7 @@ namespace WelmeRex.Beldavia.SolriTia
 					if (p.Length > 2)
 					{
 						if (polygon.StarPolygonParam.IsCurve)
-							FillClosedCurvePath(br, p, GetFillMode(edge));
+							RefGraphics.FillClosedCurve(br, p, GetFillMode(edge));
 						else
 							RefGraphics.FillPolygon(br, p, GetFillMode(edge));
 					}
@@ -191,7 +191,7 @@ namespace WelmeRex.Beldavia.SolriTia
 					// polygon so it stays visible as a line.
 					if (polygon.StarPolygonParam.IsCurve && p.Length > 2)
 					{
-						DrawCurvePath(pn, p, true);
+						RefGraphics.DrawClosedCurve(pn, p);
 					}
 					else if (p.Length > 1)
 					{
@@ -228,7 +228,7 @@ namespace WelmeRex.Beldavia.SolriTia
 				if (poly.Length > 2)
 				{
 					if (gear.GearParam.IsCurve)
-						FillClosedCurvePath(br, poly, GetFillMode(edge));
+						RefGraphics.FillClosedCurve(br, poly, GetFillMode(edge));
 					else
 						RefGraphics.FillPolygon(br, poly, GetFillMode(edge));
 				}
@@ -241,7 +241,7 @@ namespace WelmeRex.Beldavia.SolriTia
 				// A curve with two points or fewer falls back to the straight polygon outline.
 				if (gear.GearParam.IsCurve && poly.Length > 2)
 				{
-					DrawCurvePath(pn, poly, true);
+					RefGraphics.DrawClosedCurve(pn, poly);
 				}
 				else if (poly.Length > 1)
 				{

@@ -51,9 +51,9 @@ namespace WelmeRex.Beldavia.SolriTia {
             List<List<Point>> wvlst = specialEdge.SpecialLineParam.GetWaveTops(pts);
             var pen = drawer.GetPen(shp, edge);
             foreach (var wv in wvlst) {
-                // A cardinal spline through the wave vertices rounds the peaks; the zigzag style
-                // draws the same vertices with straight lines.
-                drawer.DrawCurvePath(pen, wv.ToArray(), false);
+                // DrawCurve passes a cardinal spline through the wave vertices, rounding the
+                // peaks; the zigzag style draws the same vertices with straight lines.
+                drawer.RefGraphics.DrawCurve(pen, wv.ToArray());
             }
         }
 
@@ -64,7 +64,7 @@ namespace WelmeRex.Beldavia.SolriTia {
             List<List<Point>> wvlst = specialEdge.SpecialLineParam.GetCoilTops(pts);
             var pen = drawer.GetPen(shp, edge);
             foreach (var wv in wvlst) {
-                drawer.DrawCurvePath(pen, wv.ToArray(), false);
+                drawer.RefGraphics.DrawCurve(pen, wv.ToArray());
             }
         }
 

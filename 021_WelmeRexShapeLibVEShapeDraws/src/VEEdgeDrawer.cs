@@ -340,25 +340,7 @@ namespace WelmeRex.ShapeLib.VEShapeDraws
 			if (!IsVisible(shp, edge)) return;
 
 			var p = GetPen(shp, edge);
-			DrawCurvePath(p, pts, false);
-		}
-		// Curves go through a path: libgdiplus leaves the page-unit conversion out of DrawCurve,
-		// DrawClosedCurve and FillClosedCurve on print surfaces, so printed curves were misplaced.
-		public void DrawCurvePath(Pen pen, Point[] pts, bool closed)
-		{
-			using (var gpath = new GraphicsPath())
-			{
-				if (closed) gpath.AddClosedCurve(pts); else gpath.AddCurve(pts);
-				RefGraphics.DrawPath(pen, gpath);
-			}
-		}
-		public void FillClosedCurvePath(Brush brush, Point[] pts, FillMode mode)
-		{
-			using (var gpath = new GraphicsPath(mode))
-			{
-				gpath.AddClosedCurve(pts);
-				RefGraphics.FillPath(brush, gpath);
-			}
+			RefGraphics.DrawCurve(p, pts);
 		}
 		public virtual void DrawPolygon(IVEShape shp, IVEEdge edge)
 		{
@@ -406,12 +388,12 @@ namespace WelmeRex.ShapeLib.VEShapeDraws
 			if (IsFill(edge))
 			{
 				var b = GetBrush(shp, edge);
-				FillClosedCurvePath(b, pts, GetFillMode(edge));
+				RefGraphics.FillClosedCurve(b, pts, GetFillMode(edge));
 			}
 			if (IsDrawFrame(edge))
 			{
 				var p = GetPen(shp, edge);
-				DrawCurvePath(p, pts, true);
+				RefGraphics.DrawClosedCurve(p, pts);
 			}
 		}
 		public virtual void DrawRectangleRC(IVEShape shp, IVEEdge edge)
