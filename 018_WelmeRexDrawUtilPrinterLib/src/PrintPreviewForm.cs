@@ -30,8 +30,19 @@ namespace WelmeRex.DrawUtil.PrinterLib
             comboBoxZoom.SelectedIndex = 0;
 
             print_controller = pd.PrintController;
+            // Mono's preview controller makes each page image from the paper size alone and ignores
+            // Landscape, so a landscape page is previewed on the same paper turned.
+            if (Type.GetType("Mono.Runtime") != null) pd.QueryPageSettings += TurnLandscapePaper;
             printPreviewControl1.Document = pd;
             printPreviewControl1.UseAntiAlias = true;
+        }
+
+        private void TurnLandscapePaper(object sender, QueryPageSettingsEventArgs e)
+        {
+            if (!((PrintDocument)sender).PrintController.IsPreview || !e.PageSettings.Landscape) return;
+            PaperSize paper = e.PageSettings.PaperSize;
+            e.PageSettings.PaperSize = new PaperSize(paper.PaperName, paper.Height, paper.Width);
+            e.PageSettings.Landscape = false;
         }
 
         private void buttonPrint_Click(object sender, EventArgs e)
@@ -86,6 +97,7 @@ namespace WelmeRex.DrawUtil.PrinterLib
             if (disposing)
             {
                 printPreviewControl1.Document.PrintController = print_controller;
+                printPreviewControl1.Document.QueryPageSettings -= TurnLandscapePaper;
             }
             base.Dispose(disposing);
         }

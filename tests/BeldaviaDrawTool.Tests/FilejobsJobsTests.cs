@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
+using System.Drawing.Printing;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -181,9 +182,12 @@ namespace BeldaviaDrawTool.Tests
                 ((ITextParamHolder)text.GetMainEdge()).TextParam.DispText = "Printed";
                 text.MoveIndexed(new Point(3000, 8000), true);  // text placed at dpi/72 times its place is clipped away
                 f.Controller.ShapeAdd(text);
+                var previews = new List<SizeF>();  // the preview pages as the PrintPage handler draws on them, in pixels
+                f.Item<PrintDocument>("printDocument1").PrintPage += (s, e) => { if (((PrintDocument)s).PrintController.IsPreview) previews.Add(e.Graphics.VisibleClipBounds.Size); };
                 var before = Pdfs();
-                using (Answer(p => { if (!Press("印刷")(p)) return false; p.Close(); return true; })) f.RunMenu("menuFilePrintPreview");
+                using (Answer(p => { if (previews.Count == 0 || !Press("印刷")(p)) return false; p.Close(); return true; })) f.RunMenu("menuFilePrintPreview");
                 Assert.Contains(" re", NewPdfContents(before));
+                Assert.All(previews, page => Assert.True(page.Width > page.Height, "a landscape preview page, not " + page));
 
                 before = Pdfs();
                 f.RunMenu("menuFilePrint");
