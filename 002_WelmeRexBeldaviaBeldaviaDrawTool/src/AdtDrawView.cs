@@ -289,7 +289,11 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
         /// </summary>
         public bool CanPaste()
         {
-            IDataObject cbdata = Clipboard.GetDataObject();
+            IDataObject cbdata;
+            // Mono's X11 clipboard throws on what another program offers and it cannot convert (an
+            // image read as a string): such a clipboard has nothing to paste.
+            try { cbdata = Clipboard.GetDataObject(); }
+            catch (ExecutionEngineException) { return false; }
             // An empty clipboard gives null (always so under Mono until something is copied).
             if (cbdata == null) { return false; }
             string[] cb_formats = cbdata.GetFormats();

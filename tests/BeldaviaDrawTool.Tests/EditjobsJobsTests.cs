@@ -5,6 +5,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using WelmeRex.Beldavia.BeldaviaDataUIs;
@@ -107,6 +108,88 @@ namespace BeldaviaDrawTool.Tests
                     Point sp = shp.GetVertexSP().GetPos(shp), ep = shp.GetVertexEP().GetPos(shp);
                     Assert.Equal(new Size(2540, 1270), new Size(ep.X - sp.X, ep.Y - sp.Y));
                     Assert.Equal(f.Uids, f.View.SelectShapeIDs);
+                }
+            });
+        }
+
+        // Another X client holding the clipboard, as a program offering an image does (xclip -t image/png):
+        // it answers every target asked for with the image's bytes, which Mono's X11 clipboard cannot read as text.
+        sealed class ForeignClipboard : IDisposable
+        {
+            const string X = "libX11.so.6";
+            [DllImport(X)] static extern IntPtr XOpenDisplay(IntPtr name);
+            [DllImport(X)] static extern int XCloseDisplay(IntPtr d);
+            [DllImport(X)] static extern IntPtr XDefaultRootWindow(IntPtr d);
+            [DllImport(X)] static extern IntPtr XCreateSimpleWindow(IntPtr d, IntPtr parent, int x, int y, uint w, uint h, uint border, UIntPtr fg, UIntPtr bg);
+            [DllImport(X)] static extern IntPtr XInternAtom(IntPtr d, string name, bool onlyIfExists);
+            [DllImport(X)] static extern int XSetSelectionOwner(IntPtr d, IntPtr selection, IntPtr owner, IntPtr time);
+            [DllImport(X)] static extern int XPending(IntPtr d);
+            [DllImport(X)] static extern int XNextEvent(IntPtr d, IntPtr ev);
+            [DllImport(X)] static extern int XChangeProperty(IntPtr d, IntPtr w, IntPtr property, IntPtr type, int format, int mode, byte[] data, int count);
+            [DllImport(X)] static extern int XSendEvent(IntPtr d, IntPtr w, bool propagate, IntPtr mask, IntPtr ev);
+            [DllImport(X)] static extern int XFlush(IntPtr d);
+
+            readonly IntPtr display = XOpenDisplay(IntPtr.Zero);
+            readonly Thread owner;
+            volatile bool stop;
+
+            public ForeignClipboard()
+            {
+                IntPtr win = XCreateSimpleWindow(display, XDefaultRootWindow(display), 0, 0, 1, 1, 0, UIntPtr.Zero, UIntPtr.Zero);
+                XSetSelectionOwner(display, XInternAtom(display, "CLIPBOARD", false), win, IntPtr.Zero);
+                XFlush(display);
+                owner = new Thread(Serve) { IsBackground = true };
+                owner.Start();
+            }
+
+            void Serve()
+            {
+                byte[] png = { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 0xFF, 0xFE };
+                IntPtr ev = Marshal.AllocHGlobal(192);  // XEvent; 64-bit field offsets below
+                while (!stop)
+                {
+                    if (XPending(display) == 0) { Thread.Sleep(10); continue; }
+                    XNextEvent(display, ev);
+                    if (Marshal.ReadInt32(ev) != 30) continue;  // SelectionRequest
+                    IntPtr requestor = Marshal.ReadIntPtr(ev, 40), selection = Marshal.ReadIntPtr(ev, 48), target = Marshal.ReadIntPtr(ev, 56),
+                        property = Marshal.ReadIntPtr(ev, 64), time = Marshal.ReadIntPtr(ev, 72);
+                    XChangeProperty(display, requestor, property, target, 8, 0, png, png.Length);
+                    Marshal.WriteInt32(ev, 0, 31);  // SelectionNotify to the requestor
+                    Marshal.WriteIntPtr(ev, 32, requestor);
+                    Marshal.WriteIntPtr(ev, 40, selection);
+                    Marshal.WriteIntPtr(ev, 48, target);
+                    Marshal.WriteIntPtr(ev, 56, property);
+                    Marshal.WriteIntPtr(ev, 64, time);
+                    XSendEvent(display, requestor, false, IntPtr.Zero, ev);
+                    XFlush(display);
+                }
+                Marshal.FreeHGlobal(ev);
+            }
+
+            public void Dispose()
+            {
+                stop = true;
+                owner.Join();
+                XCloseDisplay(display);
+            }
+        }
+
+        [Fact]
+        public void EditMenuAndCtrlVTakeAClipboardMonoCannotReadAsNothingToPaste()
+        {
+            Sta(() =>
+            {
+                using (var f = new JobDriver())
+                using (new ForeignClipboard())
+                {
+                    f.Show();
+                    var menu = f.Item<ToolStripMenuItem>("menuEdit");
+                    menu.ShowDropDown();
+                    Assert.False(f.Item<ToolStripMenuItem>("menuEditPaste").Enabled || f.Item<ToolStripMenuItem>("menuEditPasteAs").Enabled);
+                    menu.HideDropDown();
+
+                    Assert.True(f.PressKey(Keys.Control | Keys.V));
+                    Assert.Empty(f.Uids);
                 }
             });
         }
