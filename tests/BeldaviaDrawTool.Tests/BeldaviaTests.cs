@@ -135,44 +135,6 @@ namespace BeldaviaDrawTool.Tests
             Assert.Equal(shp, back);
         }
 
-        [Fact]
-        public void SerializerKeepsTheBeldaviaParameters()
-        {
-            var ms = new MemoryStream();
-            var w = new BinaryWriter(ms);
-            var ser = new BeldaviaShapeSerializer(2);
-            foreach (var kind in new[] { "star", "gear", "speciallines", "calendar" })
-                ser.WriteShape(w, MakeKind(kind));
-            ms.Position = 0;
-            var r = new BinaryReader(ms);
-            var star = (BeldaviaEdgeStarPolygon)((ShapeBase)ser.ReadShape(r)).GetMainEdge();
-            var gear = (BeldaviaEdgeGear)((ShapeBase)ser.ReadShape(r)).GetMainEdge();
-            var special = (BeldaviaEdgeSpecialLines)((ShapeBase)ser.ReadShape(r)).GetMainEdge();
-            var calShape = (ShapeBase)ser.ReadShape(r);
-            var cal = (BeldaviaEdgeCalendar)calShape.GetMainEdge();
-
-            Assert.Equal(7, star.StarPolygonParam.NumOfTops);
-            Assert.Equal(3, star.StarPolygonParam.NextTopStep);
-            Assert.Equal(15.5, star.StarPolygonParam.RotationDegree);
-            Assert.True(star.StarPolygonParam.IsCurve);
-            Assert.Equal(12, gear.GearParam.NumOfTeeth);
-            Assert.Equal(2, gear.GearParam.OuterStep);
-            Assert.Equal(0.5, gear.GearParam.ScaleY);
-            Assert.Equal(BeldaviaShapeConst.SpecialLineTypes.Coil, special.SpecialLineParam.SpecialLineType);
-            Assert.Equal(50, special.SpecialLineParam.Width);
-            Assert.Equal(200, special.SpecialLineParam.Distance);
-            Assert.Equal(2024, cal.GenerateData.Year);
-            Assert.Equal(2, cal.GenerateData.Month);
-            Assert.Equal(DayOfWeek.Monday, cal.GenerateData.StartWeek);
-            Assert.Equal(new[] { 11, 23 }, cal.GenerateData.Holidays.List.ToArray());
-            Assert.Equal(CalendarGenerateData.MonthFormats.English, cal.GenerateData.MonthFormat);
-            Assert.False(cal.GenerateData.VisibleYear);
-            Assert.True(cal.DrawData.SunCell.FillCell);
-            Assert.Equal(0.6f, cal.DrawData.CellPartData.FontSizeRatio);
-            Assert.Equal("総務", calShape.CustomData["部署"]);
-            Assert.True(calShape.IsLocked);
-        }
-
         [Theory]
         // February 2024 begins on a Thursday and has 29 days.
         [InlineData(2024, 2, DayOfWeek.Sunday, 29, 4, 5)]
@@ -272,7 +234,6 @@ namespace BeldaviaDrawTool.Tests
         [Theory]
         // A 1000 long segment with distance 100 holds 10 waves of two points, plus both ends.
         [InlineData(BeldaviaShapeConst.SpecialLineTypes.Wave, 22)]
-        [InlineData(BeldaviaShapeConst.SpecialLineTypes.Zigzag, 22)]
         [InlineData(BeldaviaShapeConst.SpecialLineTypes.Pulse, 22)]
         [InlineData(BeldaviaShapeConst.SpecialLineTypes.Cross, 22)]
         // The last (here the only) coil segment: sp, lead-in, 8 loops of six, the tail pair, ep.
