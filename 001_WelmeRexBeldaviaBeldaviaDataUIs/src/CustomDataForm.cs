@@ -177,9 +177,9 @@ namespace WelmeRex.Beldavia.BeldaviaDataUIs
             // buttonOK
             // 
             buttonOK.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            buttonOK.Location = new Point(236, 308);
+            buttonOK.Location = new Point(312, 311);
             buttonOK.Name = "buttonOK";
-            buttonOK.Size = new Size(112, 28);
+            buttonOK.Size = new Size(75, 25);
             buttonOK.TabIndex = 2;
             buttonOK.Text = "OK";
             buttonOK.UseVisualStyleBackColor = true;
@@ -189,9 +189,9 @@ namespace WelmeRex.Beldavia.BeldaviaDataUIs
             // 
             buttonCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             buttonCancel.DialogResult = DialogResult.Cancel;
-            buttonCancel.Location = new Point(356, 308);
+            buttonCancel.Location = new Point(393, 311);
             buttonCancel.Name = "buttonCancel";
-            buttonCancel.Size = new Size(112, 28);
+            buttonCancel.Size = new Size(75, 25);
             buttonCancel.TabIndex = 3;
             buttonCancel.Text = "キャンセル";
             buttonCancel.UseVisualStyleBackColor = true;
@@ -199,8 +199,6 @@ namespace WelmeRex.Beldavia.BeldaviaDataUIs
             // CustomDataForm
             // 
             AcceptButton = buttonOK;
-            AutoScaleDimensions = new SizeF(10F, 18F);
-            AutoScaleMode = AutoScaleMode.Font;
             CancelButton = buttonCancel;
             ClientSize = new Size(480, 348);
             Controls.Add(buttonCancel);

@@ -166,7 +166,7 @@ namespace WelmeRex.ShapeLib.VEShapeUIs
             // 
             buttonReset.Location = new Point(16, 136);
             buttonReset.Name = "buttonReset";
-            buttonReset.Size = new Size(184, 28);
+            buttonReset.Size = new Size(184, 30);
             buttonReset.TabIndex = 5;
             buttonReset.Text = "元の大きさに戻す";
             buttonReset.UseVisualStyleBackColor = true;
