@@ -553,6 +553,8 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
                 // Undo puts the original instances back, not clones, so a later Execute replaces
                 // them again.
                 ref_model.DocShapes.Replace( shp_src.Uid, shp_src );
+
+				ref_model.UpdateAllViews( HintShapeID.Create( shp_src.Uid ) );
             }
         }
     }
