@@ -194,7 +194,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 
 			try
 			{
-				using (FileStream st = new FileStream( file_name, FileMode.Open ) )
+				using (FileStream st = new FileStream( file_name, FileMode.Open, FileAccess.Read, FileShare.Read ) )
 				{
 					using (BinaryReader br = new BinaryReader(st) )
 					{

@@ -61,6 +61,8 @@ namespace BeldaviaDrawTool.Tests
             {
                 using (var f = new JobDriver())
                 {
+                    // Another program reading the file, sharing it for reading only, does not keep it from opening.
+                    using (new FileStream(p1, FileMode.Open, FileAccess.Read, FileShare.Read))
                     using (Answer(FileName(p1))) f.RunMenu("menuFileOpen");
                     Assert.IsType<ShapeRectangle>(Assert.Single(f.Model.DocShapes.Seq));
                     Assert.Equal("アイエスドローツール " + p1, f.Text);
