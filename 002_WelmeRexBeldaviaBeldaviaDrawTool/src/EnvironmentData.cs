@@ -206,6 +206,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
             this.ToolStdSetting = env.ToolStdSetting.Clone() as ToolBarSetting;
             this.ToolShapeSetting = env.ToolShapeSetting.Clone() as ToolBarSetting;
             this.ToolShapeViewRect = env.ToolShapeViewRect;
+            this.KeyCom = env.KeyCom.Clone() as ShortcutCommand;
             this.BynaryRegion = env.BynaryRegion;
             return true;            
         }
