@@ -1246,6 +1246,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
                 ptDot = DrawCtrl.TrimPosition(ptDot);
 
                 List<ShapeBase> shps = data.GetShapes(ptDot);
+                if (shps == null) { return; }
 
                 List<string> ids = RefController.ShapeAdd(shps);
                 if (ids == null) { return; }

@@ -105,6 +105,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 		}
 		public List<ShapeBase> GetShapes(Point cp) {
 			List<ShapeBase> shps = GetShapes();
+			if (shps == null) return null;
 			Rectangle rc = VEShape.GetShapeRange(shps);
 			Point psCenter = new Point(rc.X + rc.Width / 2, rc.Y + rc.Height / 2);
 			Point gap = new Point(cp.X - psCenter.X, cp.Y - psCenter.Y);
