@@ -48,9 +48,8 @@ namespace WelmeRex.Beldavia.SolriTia {
 
             double len = WelmeRex.DrawUtil.DrawUtils.PointUtil.Distance(sp, ep);
             // The short-segment check also means Distance of zero is never used as a divisor on
-            // this path unless len is also zero, in which case the plain segment is returned
-            // before the division.
-            if (len < Distance) {
+            // this path; such a segment is returned plain before the division.
+            if (len < Distance || this.Distance == 0) {
                 //十分短い場合はsp->epの直線
                 return new List<Point>() { sp, ep };
             }
@@ -132,7 +131,7 @@ namespace WelmeRex.Beldavia.SolriTia {
             double len = WelmeRex.DrawUtil.DrawUtils.PointUtil.Distance(sp, ep);
             // Coils need at least three spacings; shorter segments are drawn straight, so num is
             // at least 3 below.
-            if (len < this.Distance * 3) {
+            if (len < this.Distance * 3 || this.Distance == 0) {
                 //十分短い場合はsp->epの直線
                 return new List<Point>() { sp, ep };
             }
@@ -225,7 +224,7 @@ namespace WelmeRex.Beldavia.SolriTia {
         private List<Point> GetCoilTops2(Point sp, Point ep) {
             //距離をはかる
             double len = WelmeRex.DrawUtil.DrawUtils.PointUtil.Distance(sp, ep);
-            if (len < this.Distance * 3) {
+            if (len < this.Distance * 3 || this.Distance == 0) {
                 //十分短い場合はsp->epの直線
                 return new List<Point>() { sp, ep };
             }
@@ -323,7 +322,7 @@ namespace WelmeRex.Beldavia.SolriTia {
         private List<Point> GetPulseTops(Point sp, Point ep) {
             //距離をはかる
             double len = WelmeRex.DrawUtil.DrawUtils.PointUtil.Distance(sp, ep);
-            if (len < this.Distance) {
+            if (len < this.Distance || this.Distance == 0) {
                 //十分短い場合はsp->epの直線
                 return new List<Point>() { sp, ep };
             }
@@ -403,7 +402,7 @@ namespace WelmeRex.Beldavia.SolriTia {
         private List<Point> GetCrossTops(Point sp, Point ep) {
             //距離をはかる
             double len = WelmeRex.DrawUtil.DrawUtils.PointUtil.Distance(sp, ep);
-            if (len < this.Distance) {
+            if (len < this.Distance || this.Distance == 0) {
                 //十分短い場合はsp->epの直線
                 return new List<Point>() { sp, ep };
             }
@@ -491,7 +490,9 @@ namespace WelmeRex.Beldavia.SolriTia {
         }
 
         public override int GetHashCode() {
-            return base.GetHashCode();
+            unchecked {
+                return (((int)this.SpecialLineType * 397) ^ this.Width) * 397 ^ this.Distance;
+            }
         }
 
         public override bool Equals(object obj) {

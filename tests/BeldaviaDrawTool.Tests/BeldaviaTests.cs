@@ -269,6 +269,12 @@ namespace BeldaviaDrawTool.Tests
             Assert.Equal(62, tops[0].Count);
             // Shorter than three distances: a straight line.
             Assert.Equal(new List<Point> { new Point(1000, 0), new Point(1000, 250) }, tops[1]);
+
+            // Spacing 0, as a new parameter has it: every kind draws each segment straight.
+            var plain = new SpecialLineParameter { Width = 50 };
+            var pts = new[] { new Point(0, 0), new Point(1000, 0), new Point(1000, 1000) };
+            foreach (var lines in new[] { plain.GetWaveTops(pts), plain.GetCoilTops(pts), plain.GetPulseTops(pts), plain.GetCrossTops(pts) })
+                Assert.Equal(new[] { new List<Point> { pts[0], pts[1] }, new List<Point> { pts[1], pts[2] } }, lines);
         }
 
         // Needs the polygon template (polygon.shp) among the embedded resources: ToShapePolygon
