@@ -133,6 +133,11 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
         /// </summary>
         public virtual string IsDeletableVertex(string vid, Point pt)
         {
+            if (!IsDeletableVertex())
+            {
+                return null;
+            }
+
             VEEdgeExtendableVertex edge = GetEdgeExtendable();   // 拡張可能辺を取得する
 
             // At least two vertices always remain, so the start and end points are never reduced
