@@ -162,10 +162,10 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
 			VEVertex v3 = GetVertexCP();
 			Point sp = v1.GetPos ( this );
 			Point cp = v3.GetPos ( this );
-			// Size is twice nothing: the absolute offset from the centre point per axis, e.g. sp
-			// (130,90) and cp (100,50) give 30 x 40. Zero when sp sits on cp.
-			int tw = Math.Abs ( sp.X - cp.X );
-			int th = Math.Abs ( sp.Y - cp.Y );
+			// Size is twice the absolute offset from the centre point per axis, e.g. sp
+			// (130,90) and cp (100,50) give 60 x 80. Zero when sp sits on cp.
+			int tw = Math.Abs ( sp.X - cp.X ) * 2;
+			int th = Math.Abs ( sp.Y - cp.Y ) * 2;
 			GetEdgeMain().ImportSizeParam.EdgeSize = new Size ( tw, th );
 		}
 
