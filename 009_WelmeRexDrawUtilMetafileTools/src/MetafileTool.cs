@@ -11,6 +11,9 @@ namespace WelmeRex.DrawUtil.MetafileTools {
         [System.Runtime.InteropServices.DllImport("gdi32.dll")]
         private static extern IntPtr SetEnhMetaFileBits(uint byteArraySize, byte[] byteArray);
 
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteEnhMetaFile(IntPtr hemf);
+
         [System.Runtime.InteropServices.DllImport("user32.dll")]
         private static extern bool OpenClipboard(IntPtr hWndNewOwner);
 
@@ -24,7 +27,12 @@ namespace WelmeRex.DrawUtil.MetafileTools {
         private static extern IntPtr GetClipboardData(int wFormat);
 
         public static byte[] GetEMFByteArray(Metafile mf) {
-            return GetEMFByteArray(mf.GetHenhmetafile());
+            IntPtr hemf = mf.GetHenhmetafile();
+            try {
+                return GetEMFByteArray(hemf);
+            } finally {
+                DeleteEnhMetaFile(hemf);
+            }
         }
 
         /// <summary>
