@@ -80,6 +80,10 @@ namespace WelmeRex.GuiLib.PdfPageSelect {
 				dlg.Filter = "pdf|*.pdf";
 
 				if ( dlg.ShowDialog( f ) == DialogResult.OK ) {
+					if ( _pdfView != null ) {
+						_pdfView.Dispose();
+						_pdfView = null;
+					}
 					try {
 						_pdfFileImage = System.IO.File.ReadAllBytes(dlg.FileName);
 					} catch ( Exception ) {
@@ -218,6 +222,10 @@ namespace WelmeRex.GuiLib.PdfPageSelect {
 		protected override void Dispose(bool disposing) {
 			if ( disposing && ( components != null ) ) {
 				components.Dispose();
+			}
+			if ( disposing && ( _pdfView != null ) ) {
+				_pdfView.Dispose();
+				_pdfView = null;
 			}
 			base.Dispose( disposing );
 		}
