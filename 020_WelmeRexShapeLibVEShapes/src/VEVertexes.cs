@@ -279,8 +279,8 @@ namespace WelmeRex.ShapeLib.VEShapes
         }
 
         /// <summary>
-        /// Only the first value in dictionary order feeds the hash, and equal collections can
-        /// enumerate in different orders and so hash differently.
+        /// Every id and value feeds the hash through a sum, so equal collections hash alike
+        /// whatever their enumeration order.
         /// </summary>
         public override Int32 GetHashCode()
         {
@@ -288,12 +288,12 @@ namespace WelmeRex.ShapeLib.VEShapes
             {
                 return 0;
             }
-            foreach (IVEVertex v in verts.Values)
+            Int32 h = 0;
+            foreach (KeyValuePair<string, IVEVertex> kv in verts)
             {
-                if (v == null) { return 0; }
-                return v.GetHashCode();
+                h = unchecked(h + (kv.Key.GetHashCode() ^ (kv.Value == null ? 0 : kv.Value.GetHashCode())));
             }
-            return 0;
+            return h;
         }
 
         public override Boolean Equals(Object obj)
