@@ -112,6 +112,7 @@ namespace WelmeRex.ShapeLib.VEShapeElements
                 var s0 = new VEShape();
                 s0.Read(r);
                 var s1 = new VEIShape((VEVertexes)VEIVertexes.CreateFromVertexes((VEVertexes)s0.Vertexes), (VEEdges)s0.Edges);
+                s1.Uid = s0.Uid;
                 s1.UpdateRefShape();
                 return s1;
             case 1:
