@@ -30,13 +30,17 @@ namespace WelmeRex.ShapeLib.VEShapeElements
         }
 
         /// <summary>
-        /// A shape that is not VEIShape writes nothing, so the stream gets no entry for it.
+        /// A shape that is not VEIShape is written by the base serializer.
         /// </summary>
         public override void WriteShape(IVEShape shp, BinaryWriter w)
         {
             if(shp is VEIShape)
             {
                 ((VEIShape)shp).Write(w);
+            }
+            else
+            {
+                base.WriteShape(shp, w);
             }
         }
 
