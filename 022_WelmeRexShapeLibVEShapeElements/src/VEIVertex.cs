@@ -28,7 +28,7 @@ namespace WelmeRex.ShapeLib.VEShapeElements
         }
         public VEIVertex( VEVertex v ) : base( v.RawPos, v.Uid)
         {
-
+            Controllable = v.Controllable;
         }
 
         public override int VertexType { get{ return (int)EnumVertexType.IElements; } } 
