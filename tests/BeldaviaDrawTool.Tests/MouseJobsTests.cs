@@ -13,7 +13,7 @@ using Xunit;
 namespace BeldaviaDrawTool.Tests
 {
     // The Drawing jobs: mouse, keys and drag and drop on the drawing, arriving through MainForm's own handlers.
-    public class MousejobsJobsTests
+    public class MouseJobsTests
     {
         class TestForm : JobDriver
         {

@@ -22,7 +22,7 @@ using static BeldaviaDrawTool.Tests.JobDriver;
 namespace BeldaviaDrawTool.Tests
 {
     // The Edit menu jobs, started from MainForm's menu items as a user's click starts them.
-    public class EditjobsJobsTests
+    public class EditJobsTests
     {
         // The clipboard wants a single-threaded apartment.
         static void Sta(Action body)

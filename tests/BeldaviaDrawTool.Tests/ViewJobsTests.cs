@@ -19,7 +19,7 @@ using static BeldaviaDrawTool.Tests.JobDriver;
 namespace BeldaviaDrawTool.Tests
 {
     // The View, Tools and Help menu jobs, started from MainForm's menus, toolbar, keys and wheel, with their dialogs answered as a user would.
-    public class ViewjobsJobsTests
+    public class ViewJobsTests
     {
         class TestForm : JobDriver
         {
@@ -270,7 +270,7 @@ namespace BeldaviaDrawTool.Tests
             Assert.Equal("アイエスドローツール|バージョン " + typeof(MainForm).Assembly.GetName().Version, shown);
         }
 
-        // Issue 12: the dialog lists both pages with previews, cuts page 2 out as a one-page PDF of its size, and the
+        // The dialog lists both pages with previews, cuts page 2 out as a one-page PDF of its size, and the
         // PDF shape made from it shows the page through BeldaviaShapeDrawer, on the drawing and in print.
         [Fact]
         public void ImportPdfAddsTheChosenPageAsPdfShape()

@@ -9,7 +9,7 @@ using Xunit;
 namespace BeldaviaDrawTool.Tests
 {
     // The template panel keeps the width it is given, dragged to, and saved, in its left tool strip.
-    public class PanelfixJobsTests
+    public class TemplatePanelJobsTests
     {
         class TestForm : JobDriver
         {

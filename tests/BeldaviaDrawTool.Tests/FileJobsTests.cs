@@ -20,7 +20,7 @@ using static BeldaviaDrawTool.Tests.JobDriver;
 namespace BeldaviaDrawTool.Tests
 {
     // The File menu jobs and the always-on ones, started from MainForm's menus and answered as a user would.
-    public class FilejobsJobsTests
+    public class FileJobsTests
     {
         static string TempIsd() => Path.Combine(Path.GetTempPath(), "filejobs_" + Guid.NewGuid().ToString("N") + ".isd");
 
@@ -289,7 +289,7 @@ namespace BeldaviaDrawTool.Tests
                 // The dialog ends the process, so the job runs in a runner of its own.
                 mark = Path.GetTempFileName();
                 var psi = new ProcessStartInfo("mono", string.Format("\"{0}\" \"{1}\" -noshadow -method {2}.{3}",
-                    Environment.GetCommandLineArgs()[0], typeof(FilejobsJobsTests).Assembly.Location, typeof(FilejobsJobsTests).FullName, nameof(PaintFailureShowsTheExceptionDialogThenEnds)))
+                    Environment.GetCommandLineArgs()[0], typeof(FileJobsTests).Assembly.Location, typeof(FileJobsTests).FullName, nameof(PaintFailureShowsTheExceptionDialogThenEnds)))
                 { UseShellExecute = false, RedirectStandardOutput = true };
                 psi.EnvironmentVariables["FILEJOBS_PAINT_MARK"] = mark;
                 using (var p = Process.Start(psi))
