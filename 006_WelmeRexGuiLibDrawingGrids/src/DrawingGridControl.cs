@@ -463,13 +463,13 @@ namespace WelmeRex.GuiLib.DrawingGrids
             int     m_left  = rcDraw.Left    - rcPage.Left;
             int     m_top   = rcDraw.Top     - rcPage.Top;
             int     m_right = rcPage.Right   - rcDraw.Right;
-            int     m_button= rcPage.Bottom  - rcDraw.Bottom;
+            int     m_bottom= rcPage.Bottom  - rcDraw.Bottom;
 
             /// 代入
             this.page_margin.Left   = m_left;
             this.page_margin.Top    = m_top;
             this.page_margin.Right  = m_right;
-            this.page_margin.Bottom = m_button;
+            this.page_margin.Bottom = m_bottom;
         
             /// ページ矩形を更新
             this.UpdateLusPageRect();
@@ -705,8 +705,7 @@ namespace WelmeRex.GuiLib.DrawingGrids
             Rectangle doc_rect_lp = Rectangle.Inflate(this.doc_rect_lp.Value, this.doc_inflate_size.Width, this.doc_inflate_size.Height);
 
             /// Docに便乗して大きくする
-            Rectangle rc = Rectangle.Union(this.PageArea, doc_rect_lp);
-            return rc;
+            return Rectangle.Union(this.PageArea, doc_rect_lp);
         }
 
         /// <summary>
@@ -722,8 +721,7 @@ namespace WelmeRex.GuiLib.DrawingGrids
             Rectangle doc_rect_lp = Rectangle.Inflate(this.doc_rect_lp.Value, this.doc_inflate_size.Width, this.doc_inflate_size.Height);
 
             /// Docに便乗して大きくする
-            Rectangle rc = Rectangle.Union(this.DrawArea, doc_rect_lp);
-            return rc;
+            return Rectangle.Union(this.DrawArea, doc_rect_lp);
         }
     }
 
@@ -844,7 +842,7 @@ namespace WelmeRex.GuiLib.DrawingGrids
 
             // By default lines span the visible rectangle. The Draw and Page modes limit them to
             // that area; any other mode keeps the visible span.
-            int top_lu      = rect.Left;
+            int left_lu     = rect.Left;
             int right_lu    = rect.Right;
             int top         = rect.Top;
             int bottom      = rect.Bottom;
@@ -853,7 +851,7 @@ namespace WelmeRex.GuiLib.DrawingGrids
             {
                 case (DGridPageParams.CoordinateModes.DrawRange):
                     /// Draw相対
-                    top_lu      = this.RefPageParam.DrawArea.Left;
+                    left_lu     = this.RefPageParam.DrawArea.Left;
                     right_lu    = this.RefPageParam.DrawArea.Right;
                     top         = this.RefPageParam.DrawArea.Top;
                     bottom      = this.RefPageParam.DrawArea.Bottom;
@@ -861,7 +859,7 @@ namespace WelmeRex.GuiLib.DrawingGrids
 
                 case (DGridPageParams.CoordinateModes.PageRange):
                     /// ページ相対
-                    top_lu      = this.RefPageParam.PageArea.Left;
+                    left_lu     = this.RefPageParam.PageArea.Left;
                     right_lu    = this.RefPageParam.PageArea.Right;
                     top         = this.RefPageParam.PageArea.Top;
                     bottom      = this.RefPageParam.PageArea.Bottom;
@@ -886,13 +884,13 @@ namespace WelmeRex.GuiLib.DrawingGrids
                 // appear.
                 if (i % this.RefRsV.MainStep == 0)
                 {
-                    Point p0 = new Point(top_lu, i);
+                    Point p0 = new Point(left_lu, i);
                     Point p1 = new Point(right_lu, i);
                     g.DrawLine(divMajorPen, p0, p1);
                 }
                 else
                 {
-                    Point p0 = new Point(top_lu, i);
+                    Point p0 = new Point(left_lu, i);
                     Point p1 = new Point(right_lu, i);
                     g.DrawLine(divMinorPen, p0, p1);
                 }
@@ -989,8 +987,7 @@ namespace WelmeRex.GuiLib.DrawingGrids
             var matOld = e.Graphics.Transform;
             if (this.RefLus != null)
             {
-                var matNew =this.RefLus.MakePaintMatrix(e.Graphics);
-                e.Graphics.Transform = matNew;
+                e.Graphics.Transform = this.RefLus.MakePaintMatrix(e.Graphics);
 
                 /// 論理的な描画範囲
                 rc = this.RefLus.DP2LP(rc);

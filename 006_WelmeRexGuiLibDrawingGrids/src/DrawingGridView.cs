@@ -95,9 +95,9 @@ namespace WelmeRex.GuiLib.DrawingGrids
             // The page starts as an A4 landscape rectangle at 0,0 in HM units with no margin.
             this.page_param = new DGridPageParams();
 
-            System.Drawing.Rectangle sz = new System.Drawing.Rectangle(new System.Drawing.Point(0, 0), LUnits.LogicalUnitScalingBase.PageSizeHM_A4L);
+            System.Drawing.Rectangle pageRect = new System.Drawing.Rectangle(new System.Drawing.Point(0, 0), LUnits.LogicalUnitScalingBase.PageSizeHM_A4L);
             // The scaling is bound to this view, not to the inner drawing control.
-            this.page_param.Init(this, sz);
+            this.page_param.Init(this, pageRect);
 
             // Must follow Init: the control reads Lus and the ruler scales through this object,
             // and Init creates those.

@@ -388,14 +388,14 @@ namespace WelmeRex.GuiLib.DrawParamUIs
 			// Margins holds whole hundredths, so each side is scaled down by 100 for the
 			// two-decimal fields: Left 250 shows as 2.50. A side above 10,000,000 would go past
 			// the field Maximum of 100000, and setting Value then throws.
-			decimal dd1 = (decimal)m.Left;
-			decimal dd2 = (decimal)m.Right;
-			decimal dd3 = (decimal)m.Top;
-			decimal dd4 = (decimal)m.Bottom;
-			this.numericUD_Left.Value = dd1 / 100;
-			this.numericUD_Right.Value = dd2 / 100;
-			this.numericUD_Top.Value = dd3 / 100;
-			this.numericUD_Bottom.Value = dd4 / 100;
+			decimal left = m.Left;
+			decimal right = m.Right;
+			decimal top = m.Top;
+			decimal bottom = m.Bottom;
+			this.numericUD_Left.Value = left / 100;
+			this.numericUD_Right.Value = right / 100;
+			this.numericUD_Top.Value = top / 100;
+			this.numericUD_Bottom.Value = bottom / 100;
 		}
 	
 		/// <summary>
@@ -407,14 +407,14 @@ namespace WelmeRex.GuiLib.DrawParamUIs
 			// With two decimal places, Value * 100 is always a whole number, so the int cast drops
 			// nothing: 2.50 gives 250. The largest field value, 100000, gives 10,000,000, which
 			// fits in an int.
-			int n1 = (int)(this.numericUD_Left.Value * 100);
-			int n2 = (int)(this.numericUD_Right.Value * 100);
-			int n3 = (int)(this.numericUD_Top.Value * 100);
-			int n4 = (int)(this.numericUD_Bottom.Value * 100);
-			m.Top = n3;
-			m.Left = n1;
-			m.Bottom = n4;
-			m.Right = n2;
+			int left = (int)(this.numericUD_Left.Value * 100);
+			int right = (int)(this.numericUD_Right.Value * 100);
+			int top = (int)(this.numericUD_Top.Value * 100);
+			int bottom = (int)(this.numericUD_Bottom.Value * 100);
+			m.Top = top;
+			m.Left = left;
+			m.Bottom = bottom;
+			m.Right = right;
 		}
 
 		/// <summary>
@@ -425,9 +425,9 @@ namespace WelmeRex.GuiLib.DrawParamUIs
 		{
 			// All four sides are overwritten by GetData, so the defaults of the new Margins never
 			// reach the caller.
-			Margins mmmm = new Margins();
-			GetData(mmmm);
-			return mmmm;
+			Margins margins = new Margins();
+			GetData(margins);
+			return margins;
 		}
 
 		protected override void Dispose(bool disposing)

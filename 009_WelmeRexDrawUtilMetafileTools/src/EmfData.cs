@@ -49,8 +49,7 @@ namespace WelmeRex.DrawUtil.MetafileTools {
                 // If the header bytes fail to parse, Header stays null and offset stays 0, so the
                 // loop reparses the same record and the header case ignores it.
                 if(ntype == (int)EmfPlusRecordType.EmfHeader) {
-                    var header = EmrEnhmetaHeader.Create(dat);
-                    Header = header;
+                    Header = EmrEnhmetaHeader.Create(dat);
                     offset += nsize;
                 }
             }
@@ -138,14 +137,14 @@ namespace WelmeRex.DrawUtil.MetafileTools {
             }
 
             //The original size of the EMF
-            double ideuiWidth = Header.Frame.Width;
-            double ideuiheight = Header.Frame.Height;
+            double frameWidth = Header.Frame.Width;
+            double frameHeight = Header.Frame.Height;
             //Active target size
-            double dewWidth = (double)drawSize.Width;
-            double dewHeight = (double)drawSize.Height;
+            double drawWidth = drawSize.Width;
+            double drawHeight = drawSize.Height;
             //Resize ratio
-            double scaleX = ideuiWidth / dewWidth;
-            double scaleY = ideuiheight / dewHeight;
+            double scaleX = frameWidth / drawWidth;
+            double scaleY = frameHeight / drawHeight;
 
             Matrix mtx = new Matrix();
             mtx.Scale((float)(1.0 / scaleX), (float)(1.0 / scaleY));

@@ -73,8 +73,7 @@ namespace WelmeRex.DrawUtil.MetafileTools {
                 try {
                     if(IsClipboardFormatAvailable(CF_ENHMETAFILE) != 0) {
                         IntPtr h = GetClipboardData(CF_ENHMETAFILE);
-                        byte[] buf = GetEMFByteArray(h);
-                        return CreateMetafileFromBits(buf);
+                        return CreateMetafileFromBits(GetEMFByteArray(h));
                     }
                 }finally {
                     // The clipboard is closed in finally so an exception while copying the data

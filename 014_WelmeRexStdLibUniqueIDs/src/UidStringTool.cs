@@ -37,18 +37,18 @@ namespace WelmeRex.StdLib.UniqueIDs
                 for (;;)
                 {
                     string val = index.ToString();
-                    bool found = true;
+                    bool unused = true;
                     // Each candidate enumerates the sequence again, so a lazy sequence is re-run
                     // per attempt and must yield the same items each time.
                     foreach(var elem in dats)
                     {
                         if(val == elem)
                         {
-                            found = false;
+                            unused = false;
                             break;
                         }
                     }
-                    if (found)
+                    if (unused)
                     {
                         return val;
                     }
@@ -74,17 +74,17 @@ namespace WelmeRex.StdLib.UniqueIDs
             for (;;)
             {
                 string val = index.ToString();
-                bool found = true;
+                bool unused = true;
                 foreach (var elem in dats)
                 {
                     var uid = elem.Uid;
                     if (val == uid)
                     {
-                        found = false;
+                        unused = false;
                         break;
                     }
                 }
-                if (found)
+                if (unused)
                 {
                     return val;
                 }

@@ -147,16 +147,12 @@ namespace WelmeRex.DrawUtil.GdiUtils
             }
             // Layout after the optional header: kind, fore ARGB, back ARGB, hatch style, each a
             // 32-bit int, 16 bytes in all.
-            var v = (int)brush_kind;
-            w.Write(v);
+            w.Write((int)brush_kind);
             // ToArgb packs alpha into the top byte, so an opaque color such as black is written as
             // a negative int; FromArgb on read restores it exactly.
-            int fa = fore_col.ToArgb();
-            w.Write(fa);
-            int ba = back_col.ToArgb();
-            w.Write(ba);
-            var hs = (int)hatch_style;
-            w.Write(hs);
+            w.Write(fore_col.ToArgb());
+            w.Write(back_col.ToArgb());
+            w.Write((int)hatch_style);
         }
 
         /// <summary>

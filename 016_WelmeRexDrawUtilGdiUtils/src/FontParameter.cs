@@ -266,8 +266,7 @@ namespace WelmeRex.DrawUtil.GdiUtils
             // then underline, strikeout and neutral name.
             w.Write(name);
             w.Write(size);
-            var u = (int)unit;
-            w.Write(u);
+            w.Write((int)unit);
             w.Write(bold);
             w.Write(italic);
             if (!FontParameter.UseOldFileFormat)
@@ -432,8 +431,7 @@ namespace WelmeRex.DrawUtil.GdiUtils
             var lst = FontFamily.Families;
             try
             {
-                var ret = lst.First(fm => { return fm.Name == fontName; });
-                return ret;
+                return lst.First(fm => { return fm.Name == fontName; });
             }
             catch
             {
@@ -445,8 +443,7 @@ namespace WelmeRex.DrawUtil.GdiUtils
             var lst = FontFamily.Families;
             try
             {
-                var ret = lst.First(fm => { return fm.GetName(0) == fontName; });
-                return ret;
+                return lst.First(fm => { return fm.GetName(0) == fontName; });
             }
             catch
             {

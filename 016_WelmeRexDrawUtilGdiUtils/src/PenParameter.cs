@@ -37,16 +37,16 @@ namespace WelmeRex.DrawUtil.GdiUtils
         /// <param name="c">色</param>
         /// <param name="s_cap">始点キャップ</param>
         /// <param name="e_cap">終点キャップ</param>
-        /// <param name="line_cap">破線・点線のキャップ。</param>
+        /// <param name="d_cap">破線・点線のキャップ。</param>
         /// <param name="al">線描画の基準</param>
-        public PenParameter(DashStyle s, float w, Color c, LineCap s_cap, LineCap e_cap, DashCap line_cap, PenAlignment al)
+        public PenParameter(DashStyle s, float w, Color c, LineCap s_cap, LineCap e_cap, DashCap d_cap, PenAlignment al)
         {
             this.style = s;
             this.width = w;
             this.col = c;
             this.start_cap = s_cap;
             this.end_cap = e_cap;
-            this.dash_cap = line_cap;
+            this.dash_cap = d_cap;
             this.alignment = al;
         }
 
@@ -174,19 +174,13 @@ namespace WelmeRex.DrawUtil.GdiUtils
             }
             // Layout after the optional header: style, width as float, ARGB color, start cap, end
             // cap, dash cap, alignment, 28 bytes in all.
-            var v = (int)style;
-            w.Write(v);
+            w.Write((int)style);
             w.Write(width);
-            int c = col.ToArgb();
-            w.Write(c);
-            var s = (int)start_cap;
-            w.Write(s);
-            var e = (int)end_cap;
-            w.Write(e);
-            var l = (int)dash_cap;
-            w.Write(l);
-            var al = (int)alignment;
-            w.Write(al);
+            w.Write(col.ToArgb());
+            w.Write((int)start_cap);
+            w.Write((int)end_cap);
+            w.Write((int)dash_cap);
+            w.Write((int)alignment);
         }
 
         /// <summary>
@@ -227,16 +221,16 @@ namespace WelmeRex.DrawUtil.GdiUtils
         /// <param name="c">色</param>
         /// <param name="s_cap">始点キャップ</param>
         /// <param name="e_cap">終点キャップ</param>
-        /// <param name="line_cap">線のキャップ指定</param>
+        /// <param name="d_cap">線のキャップ指定</param>
         /// <param name="al">アライメント指定</param>
-        public void SetAll(DashStyle s, float w, Color c, LineCap s_cap, LineCap e_cap, DashCap line_cap, PenAlignment al)
+        public void SetAll(DashStyle s, float w, Color c, LineCap s_cap, LineCap e_cap, DashCap d_cap, PenAlignment al)
         {
             this.style = s;
             this.width = w;
             this.col = c;
             this.start_cap = s_cap;
             this.end_cap = e_cap;
-            this.dash_cap = line_cap;
+            this.dash_cap = d_cap;
             this.alignment = al;
         }
 
