@@ -27,7 +27,7 @@ namespace WelmeRex.Beldavia.SolriTia
 			// Feature key 110 must match the case in BeldaviaEdgeDrawer.Draw and
 			// BeldaviaEdgeMoldCreator.CreateMold, or the calendar falls back to the base drawer and
 			// mold.
-			get { return 110; }
+			get { return (int)BeldaviaShapeConst.ExtEdgeTypes.Calendar; }
 		}
 
 		/// <summary>

@@ -49,31 +49,31 @@ namespace WelmeRex.Beldavia.SolriTia
 		{
 			switch (edge.EdgeFeat)
 			{
-				case 106:
+				case (int)BeldaviaShapeConst.ExtEdgeTypes.PdfRC:
 					{
 						DrawPdfRectRC(shp, edge);
 					}
 					break;
 
-				case 107:
+				case (int)BeldaviaShapeConst.ExtEdgeTypes.StarPolygon:
 					{
 						DrawStarPolygon(shp, edge);
 					}
 					break;
 
-				case 108:
+				case (int)BeldaviaShapeConst.ExtEdgeTypes.Gear:
 					{
 						DrawGear(shp, edge);
 					}
 					break;
 
-				case 109:
+				case (int)BeldaviaShapeConst.ExtEdgeTypes.SpecialLines:
 					{
 						SpecialLinesEdgeDrawer.Draw(this, shp, edge);
 					}
 					break;
 
-				case 110:
+				case (int)BeldaviaShapeConst.ExtEdgeTypes.Calendar:
 					{
 						CalendarEdgeDrawer.Draw(this, shp, edge);
 					}
@@ -139,8 +139,8 @@ namespace WelmeRex.Beldavia.SolriTia
 			var wRc = Rectangle.FromLTRB(devPt[0].X, devPt[0].Y, devPt[1].X, devPt[1].Y);
 
 			// Render's last argument (forPrinting) is true for every target except the display.
-			bool isFore = (this.DrawTarget != VEShapeDrawer.DrawTargets.Display);
-			pdf.PdfDoc.Render(pdf.PdfPageNo, RefGraphics, scaleX, scaleY, wRc, isFore);
+			bool forPrinting = (this.DrawTarget != VEShapeDrawer.DrawTargets.Display);
+			pdf.PdfDoc.Render(pdf.PdfPageNo, RefGraphics, scaleX, scaleY, wRc, forPrinting);
 		}
 
 		/// <summary>

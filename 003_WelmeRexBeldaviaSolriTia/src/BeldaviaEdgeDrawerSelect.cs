@@ -99,7 +99,7 @@ namespace WelmeRex.Beldavia.SolriTia
 		{
 			// Only the PDF rectangle is redrawn here; every other key uses the normal per-type
 			// drawing with the selection pens and brushes.
-			if (edge.EdgeFeat == 106)
+			if (edge.EdgeFeat == (int)BeldaviaShapeConst.ExtEdgeTypes.PdfRC)
 			{
 				DrawSelectPdfRectRC(shp, edge);
 			}

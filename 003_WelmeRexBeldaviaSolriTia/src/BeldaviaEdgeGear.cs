@@ -22,7 +22,7 @@ namespace WelmeRex.Beldavia.SolriTia
 		public override Int32 EdgeFeat
 		{
 			// Feature key 108; it must match the cases in the drawer and the mold creator.
-			get { return 108; }
+			get { return (int)BeldaviaShapeConst.ExtEdgeTypes.Gear; }
 		}
 
 		public GearParameter GearParam

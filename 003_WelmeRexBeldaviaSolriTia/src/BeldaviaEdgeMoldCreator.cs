@@ -41,27 +41,27 @@ namespace WelmeRex.Beldavia.SolriTia
 			// matches the drawn shape.
 			switch (edge.EdgeFeat)
 			{
-				case 106:
+				case (int)BeldaviaShapeConst.ExtEdgeTypes.PdfRC:
 					{
 						return this.CreateMoldPdfRectRC(shp, edge);
 					}
 
-				case 107:
+				case (int)BeldaviaShapeConst.ExtEdgeTypes.StarPolygon:
 					{
 						return this.CreateMoldStarPolygon(shp, edge);
 					}
 
-				case 108:
+				case (int)BeldaviaShapeConst.ExtEdgeTypes.Gear:
 					{
 						return this.CreateMoldGear(shp, edge);
 					}
 
-				case 109:
+				case (int)BeldaviaShapeConst.ExtEdgeTypes.SpecialLines:
 					{
 						return SpecialLinesEdgeMoldCreator.CreateMold(this, shp, edge);
 					}
 
-				case 110:
+				case (int)BeldaviaShapeConst.ExtEdgeTypes.Calendar:
 					{
 						return CalendarEdgeMoldCreator.CreateMold(this, shp, edge);
 					}

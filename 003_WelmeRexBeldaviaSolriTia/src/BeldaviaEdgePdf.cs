@@ -28,7 +28,7 @@ namespace WelmeRex.Beldavia.SolriTia
 		/// </summary>
 		public override Int32 EdgeFeat
 		{
-			get { return 106; }
+			get { return (int)BeldaviaShapeConst.ExtEdgeTypes.PdfRC; }
 		}
 
 		/// <summary>
@@ -106,7 +106,7 @@ namespace WelmeRex.Beldavia.SolriTia
 			// reads back as null.
 			if (this.PdfByteImage == null)
 			{
-				w.Write((Int32)0);
+				w.Write(0);
 			}
 			else
 			{

@@ -23,7 +23,7 @@ namespace WelmeRex.Beldavia.SolriTia
 		public override Int32 EdgeFeat
 		{
 			// Feature key 109; it must match the cases in the drawer and the mold creator.
-			get { return 109; }
+			get { return (int)BeldaviaShapeConst.ExtEdgeTypes.SpecialLines; }
 		}
 
 		public SpecialLineParameter SpecialLineParam

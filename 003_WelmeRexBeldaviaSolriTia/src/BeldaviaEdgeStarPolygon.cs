@@ -22,7 +22,7 @@ namespace WelmeRex.Beldavia.SolriTia
 		public override Int32 EdgeFeat
 		{
 			// Feature key 107; it must match the cases in the drawer and the mold creator.
-			get { return 107; }
+			get { return (int)BeldaviaShapeConst.ExtEdgeTypes.StarPolygon; }
 		}
 
 		public StarPolygonParameter StarPolygonParam

@@ -178,7 +178,7 @@ namespace WelmeRex.Beldavia.SolriTia
 				/// <param name="rectSelDP"></param>
 				public void InvalidateShapeArea(Rectangle rectSelDP)
 				{
-						var rectFirst = Rectangle.Empty;
+						var rectUnion = Rectangle.Empty;
 						foreach (var shp in Selecting)
 						{
 								// Every selected shape's mold comes from MoldFunc, so this tracker
@@ -187,16 +187,16 @@ namespace WelmeRex.Beldavia.SolriTia
 								var rect = mold.RectArea;
 								// Rectangle.Union with Empty would stretch to the origin, so the
 								// first area seeds the union instead.
-								if (rectFirst.IsEmpty)
-										rectFirst = rect;
+								if (rectUnion.IsEmpty)
+										rectUnion = rect;
 								else
-										rectFirst = Rectangle.Union(rectFirst, rect);
+										rectUnion = Rectangle.Union(rectUnion, rect);
 						}
 						// With no selected shapes only the box itself is repainted, padded the
 						// same way.
-						if (!rectFirst.IsEmpty)
+						if (!rectUnion.IsEmpty)
 						{
-								var rectRedrawDP = RefLogicalUnit.LP2DP(rectFirst);
+								var rectRedrawDP = RefLogicalUnit.LP2DP(rectUnion);
 								var rectShapeDP = Rectangle.Union(rectSelDP, rectRedrawDP);
 								rectShapeDP.Inflate(InflateSizeDP, InflateSizeDP);
 								RefCtrl.Invalidate(rectShapeDP);

@@ -18,8 +18,7 @@ namespace WelmeRex.Beldavia.SolriTia
 				public static BeldaviaVertexDrawer CreateDefault(Graphics g, int vert_size)
 				{
 						var vd = new BeldaviaVertexDrawer();
-						var gis = VEVertexGdis.CreateDefault();
-						vd.VertexGdis = gis;
+						vd.VertexGdis = VEVertexGdis.CreateDefault();
 						vd.RefGraphics = g;
 						vd.DefaultSize = vert_size;
 						return vd;

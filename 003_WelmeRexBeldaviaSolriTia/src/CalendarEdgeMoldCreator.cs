@@ -33,8 +33,7 @@ namespace WelmeRex.Beldavia.SolriTia
 								pathWork.AddRectangle(rect);
 								// The path is disposed after this returns, so the mold must not
 								// keep using it.
-								var ret = moldCreator.CreateMold(pathWork);
-								return ret;
+								return moldCreator.CreateMold(pathWork);
 						}
 				}
 		}

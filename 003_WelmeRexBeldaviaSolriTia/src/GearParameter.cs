@@ -68,10 +68,10 @@ namespace WelmeRex.Beldavia.SolriTia
 			// up in angle with the other. For example, 8 teeth with steps 1,1,1,1 gives n = 4 and
 			// nn = 32.
 			int nn = NumOfTeeth * n;
-			Point[] p_out = GetCircleTops(nn, Radius);
-			// This circle uses Radius + TeethSize, so points taken from p_in lie on the larger
-			// circle and points from p_out lie on Radius.
-			Point[] p_in = GetCircleTops(nn, Radius + TeethSize);
+			Point[] p_inner = GetCircleTops(nn, Radius);
+			// This circle uses Radius + TeethSize, so points taken from p_outer lie on the larger
+			// circle and points from p_inner lie on Radius.
+			Point[] p_outer = GetCircleTops(nn, Radius + TeethSize);
 			
 			List<Point> ret_pts = new List<Point>(NumOfTeeth * 4);
 			int ct = 0;
@@ -80,23 +80,23 @@ namespace WelmeRex.Beldavia.SolriTia
 			{
 				// Each tooth adds 2 to 4 points, since a zero OuterStep or InnerStep drops that
 				// corner. The modulo wraps the last tooth back to index 0.
-				ret_pts.Add(p_in[wk_start % nn]);
+				ret_pts.Add(p_outer[wk_start % nn]);
 				ct++;
 				if(OuterStep > 0)
 				{
 					wk_start += OuterStep;
-					ret_pts.Add(p_in[wk_start % nn]);
+					ret_pts.Add(p_outer[wk_start % nn]);
 					ct++;
 				}
 
 				wk_start += OutToInStep;
-				ret_pts.Add(p_out[wk_start % nn]);
+				ret_pts.Add(p_inner[wk_start % nn]);
 				ct++;
 
 				if(InnerStep > 0)
 				{
 					wk_start += InnerStep;
-					ret_pts.Add(p_out[wk_start % nn]);
+					ret_pts.Add(p_inner[wk_start % nn]);
 					ct++;
 				}
 

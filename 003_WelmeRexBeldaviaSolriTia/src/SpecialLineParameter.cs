@@ -62,7 +62,7 @@ namespace WelmeRex.Beldavia.SolriTia {
             }
             // Width is the peak offset on each side of the centre line, so the full wave amplitude
             // is twice Width.
-            PointF swid = new PointF((float)(vec.X * this.Width), (float)(vec.Y * this.Width));
+            PointF swid = new PointF(vec.X * this.Width, vec.Y * this.Width);
             PointF ewid = new PointF(-swid.X, -swid.Y);
 
             // One full wave per Distance; the remainder is spread evenly because ratios divide by
@@ -169,11 +169,11 @@ namespace WelmeRex.Beldavia.SolriTia {
                 double rto1 = ((double)(i + 1)) / num;//(O)
                 // i + 1.9 - 0.1 equals i + 1.8; Q and W sit 0.1 of a spacing inside S and U so
                 // each loop bends back on itself.
-                double rto2 = ((double)(i + 1.9 - 0.1)) / num;//(Q)
-                double rto3 = ((double)(i + 1.9)) / num;//(S)
-                double rto4 = ((double)(i + 1.5)) / num;//(T)
-                double rto5 = ((double)(i + 1.1)) / num;//(U)
-                double rto6 = ((double)(i + 1.1 + 0.1)) / num;//(W)
+                double rto2 = (i + 1.9 - 0.1) / num;//(Q)
+                double rto3 = (i + 1.9) / num;//(S)
+                double rto4 = (i + 1.5) / num;//(T)
+                double rto5 = (i + 1.1) / num;//(U)
+                double rto6 = (i + 1.1 + 0.1) / num;//(W)
 
                 //タイク
                 Point ptO = new Point((int)(rto1 * dx + swid.X), (int)(rto1 * dy + swid.Y));
@@ -194,12 +194,12 @@ namespace WelmeRex.Beldavia.SolriTia {
             {
                 //タイク位置(比率)
                 double rto1 = ((double)(num)) / num;//(O)
-                double rto2 = ((double)(num - 1 + 1.9 - 0.1)) / num;//(Q)
-                double rto3 = ((double)(num - 1 + 1.9)) / num;//(S)
+                double rto2 = (num - 1 + 1.9 - 0.1) / num;//(Q)
+                double rto3 = (num - 1 + 1.9) / num;//(S)
                 // T at num + 0.5 lies half a spacing beyond ep along the segment, so the last loop
                 // overshoots the endpoint before returning.
-                double rto4 = ((double)(num + 0.5)) / num;//(T)
-                double rto5 = ((double)(num - 1 + 1.1)) / num;//(U)
+                double rto4 = (num + 0.5) / num;//(T)
+                double rto5 = (num - 1 + 1.1) / num;//(U)
 
                 //タイク
                 Point ptO = new Point((int)(rto1 * dx + swid.X), (int)(rto1 * dy + swid.Y));
@@ -259,11 +259,11 @@ namespace WelmeRex.Beldavia.SolriTia {
             for (int i = 0; i < num - 2; i++) {
                 //タイク位置(比率)
                 double rto1 = ((double)(i + 1)) / num;//(O)
-                double rto2 = ((double)(i + 1.9 - 0.1)) / num;//(Q)
-                double rto3 = ((double)(i + 1.9)) / num;//(S)
-                double rto4 = ((double)(i + 1.5)) / num;//(T)
-                double rto5 = ((double)(i + 1.1)) / num;//(U)
-                double rto6 = ((double)(i + 1.1 + 0.1)) / num;//(W)
+                double rto2 = (i + 1.9 - 0.1) / num;//(Q)
+                double rto3 = (i + 1.9) / num;//(S)
+                double rto4 = (i + 1.5) / num;//(T)
+                double rto5 = (i + 1.1) / num;//(U)
+                double rto6 = (i + 1.1 + 0.1) / num;//(W)
 
                 //タイク
                 Point ptO = new Point((int)(rto1 * dx + swid.X), (int)(rto1 * dy + swid.Y));
@@ -286,7 +286,7 @@ namespace WelmeRex.Beldavia.SolriTia {
                 double rto1 = ((double)(num - 1)) / num;//(O)
                 // W at num - 0.35 mirrors the 0.35 lead-in at sp, so the coil tails off
                 // symmetrically before ep.
-                double rto6 = ((double)(num - 2 + 1.9 - 0.25)) / num;//(W)
+                double rto6 = (num - 2 + 1.9 - 0.25) / num;//(W)
 
                 //タイク
                 Point ptO = new Point((int)(rto1 * dx + swid.X), (int)(rto1 * dy + swid.Y));
@@ -411,7 +411,7 @@ namespace WelmeRex.Beldavia.SolriTia {
             if (!PointUtil.CrossDirection(sp, ep, out PointF vec)) {
                 return new List<Point>() { sp, ep };
             }
-            PointF swid = new PointF((float)(vec.X * this.Width), (float)(vec.Y * this.Width));
+            PointF swid = new PointF(vec.X * this.Width, vec.Y * this.Width);
             PointF ewid = new PointF(-swid.X, -swid.Y);
 
             int num = (int)len / this.Distance;

@@ -30,11 +30,11 @@ namespace WelmeRex.Beldavia.SolriTia {
 		public Point[] GetTops() {
 			var pts = new Point[this.NumOfTops];
 			// Converts degrees to radians, for example 90 gives pi / 2.
-			var rad = (this.RotationDegree / 360.0) * 3.141592653589793 * 2;
+			var rad = (this.RotationDegree / 360.0) * System.Math.PI * 2;
 
 			for(int i = 0; i < this.NumOfTops; i++) {
 				// Angles are spread evenly, for example 5 tops give a step of 72 degrees.
-				var th	= 3.141592653589793 * 2 / this.NumOfTops * i;		// 角度
+				var th	= System.Math.PI * 2 / this.NumOfTops * i;		// 角度
 
 				// 0 時方向スタートで初頂点開始
 				var y	= -System.Math.Cos(th) * this.Radius * this.ScaleY;

@@ -213,19 +213,19 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
         {
             switch (edge_kind)
             {
-                case 106:
+                case (int)BeldaviaShapeConst.ExtEdgeTypes.PdfRC:
                     return BeldaviaEdgePdf.ReadCreate(r);
 
-                case 107:
+                case (int)BeldaviaShapeConst.ExtEdgeTypes.StarPolygon:
                     return BeldaviaEdgeStarPolygon.ReadCreate(r);
 
-                case 108:
+                case (int)BeldaviaShapeConst.ExtEdgeTypes.Gear:
                     return BeldaviaEdgeGear.ReadCreate(r);
 
-                case 109:
+                case (int)BeldaviaShapeConst.ExtEdgeTypes.SpecialLines:
                     return BeldaviaEdgeSpecialLines.ReadCreate(r);
 
-                case 110:
+                case (int)BeldaviaShapeConst.ExtEdgeTypes.Calendar:
                     return BeldaviaEdgeCalendar.ReadCreate(r);
 
                 default:

@@ -88,7 +88,7 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
             r_shp.ReadInt32();
             DrawingSerialize.ReadRectangle(r_shp);
 
-            VEShape shape_def = (VEShape)VEIShape.ReadCreate(r_shp);
+            VEShape shape_def = VEIShape.ReadCreate(r_shp);
 
             shape_data = new ShapeArrowLine();
             shape_data.CopyResource(shape_def);
@@ -105,7 +105,7 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
         {
             get
             {
-                return 107;
+                return (int)ShapeKinds.ArrowLine;
             }
         }
 
@@ -227,11 +227,11 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
         /// </summary>
         private void UpdateLineWidth(string vertName, int width)
         {
-            VEIVertex v_sr = (VEIVertex)Vertexes.GetByID(vertName);
+            VEIVertex v = (VEIVertex)Vertexes.GetByID(vertName);
 
-            Point p_sr = v_sr.VertElems.ElmIdx.GetIndexPos(v_sr);
+            Point p = v.VertElems.ElmIdx.GetIndexPos(v);
 
-            v_sr.VertElems.ElmIdx.SetByIndexedPos(new Point(p_sr.X, width), v_sr);
+            v.VertElems.ElmIdx.SetByIndexedPos(new Point(p.X, width), v);
         }
 
         private void UpdateLinePos(string vertName, int x, int y)

@@ -70,13 +70,13 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
             r_shp.ReadInt32();
             DrawingSerialize.ReadRectangle(r_shp);
 
-            VEShape shape_def = (VEShape)VEIShape.ReadCreate(r_shp);
+            VEShape shape_def = VEIShape.ReadCreate(r_shp);
 
             shape_data = new ShapeBitmap();
             shape_data.CopyResource(shape_def);
 
             // フレーム描画は実行しない
-            ((VEEdgeRectangleRC)shape_data.GetEdgeMain()).FillParam.SetDrawFlagFrame(false);
+            shape_data.GetEdgeMain().FillParam.SetDrawFlagFrame(false);
         }
 
         /// <summary>
@@ -86,7 +86,7 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
         {
             get
             {
-                return 102;
+                return (int)ShapeKinds.Bitmap;
             }
         }
 

@@ -77,7 +77,7 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
 			IconObj = new Icon ( assembly.GetManifestResourceStream ( "WelmeRex.Beldavia.BeldaviaShapes.calendar.ico") );
 		}
 
-		public override int ShapeKind { get { return ( 108 ); } }
+		public override int ShapeKind { get { return ( (int)ShapeKinds.Calendar ); } }
 		public override string BaseName { get { return ( "calendar" ); } }
 		public override string ShapeDispName { get { return ( "カレンダー" ); } }
 

@@ -31,12 +31,12 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
 			Rectangle draw_area = RectUtil.Point2Rect ( source_lines[0], source_lines[1] );
 
 			// カレンダー描画に必要はスタイルを取得する
-			PenParameter  param1 = (PenParameter)cal.GdiPenParam.Clone();
-			BrushParameter param2 = (BrushParameter)cal.GdiBrushParam.Clone();
-			FillParameter param3 = (FillParameter)cal.FillParam.Clone();
+			PenParameter  defaultPen = (PenParameter)cal.GdiPenParam.Clone();
+			BrushParameter defaultBrush = (BrushParameter)cal.GdiBrushParam.Clone();
+			FillParameter fillParam = (FillParameter)cal.FillParam.Clone();
 
 			// 分解を実行する
-			return ( SeparateParts ( draw_area, cal.GenerateData, cal.DrawData, param1, param2, param3 ) );
+			return ( SeparateParts ( draw_area, cal.GenerateData, cal.DrawData, defaultPen, defaultBrush, fillParam ) );
 		}
 
 		/// <summary>
@@ -237,8 +237,8 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
 				var dow = (DayOfWeek)org_dow;
 
 				// 該当曜日のセル情報(Header)
-				var part = drawData.WeekHeaderCell;
-				var cell = drawData.WeekHeaderPartData;
+				var cell = drawData.WeekHeaderCell;
+				var part = drawData.WeekHeaderPartData;
 
 				// 曜日文字を得る
 				string dow_string = generateData.GetWeekLabel(dow);
@@ -247,21 +247,21 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
 				temp_shape.GetVertexEP().SetPos(temp_shape,new Point(area.Right,area.Bottom), true );
 
 
-				float size = Math.Min ( area.Width, area.Height ) * cell.FontSizeRatio;
-				edge.TextParam.GdiFontParam = (FontParameter)cell.FontParam.Clone();
+				float size = Math.Min ( area.Width, area.Height ) * part.FontSizeRatio;
+				edge.TextParam.GdiFontParam = (FontParameter)part.FontParam.Clone();
 				edge.TextParam.GdiFontParam.Size = size;
-				edge.TextParam.GdiFontBrushParam = new BrushParameter ( part.CellFontColor );
-				edge.TextParam.TextFormat = (StringFormatParameter)cell.FontFormat.Clone();
+				edge.TextParam.GdiFontBrushParam = new BrushParameter ( cell.CellFontColor );
+				edge.TextParam.TextFormat = (StringFormatParameter)part.FontFormat.Clone();
 				edge.TextParam.DispText = dow_string;
 
-				var m_area = cell.ApplyMargin(area);
+				var m_area = part.ApplyMargin(area);
 				Margins margin = new Margins ( m_area.Left - area.Left, 0, m_area.Top - area.Top, 0 );
 				edge.TextParam.Margin = margin;
 
-				edge.GdiBrushParam = new BrushParameter( part.CellBackColor);
+				edge.GdiBrushParam = new BrushParameter( cell.CellBackColor);
 				edge.GdiPenParam = (PenParameter)defaultPen.Clone();
 				edge.FillParam = (FillParameter)fillParam.Clone();
-				edge.FillParam.SetDrawFlagFill(part.FillCell);
+				edge.FillParam.SetDrawFlagFill(cell.FillCell);
 
 				list.Add(temp_shape);
 			}

@@ -114,7 +114,7 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
 		// 本体エッジ取得
 		public override VEEdge GetMainEdge()
 		{
-			return (VEEdge)GetEdgeMain();
+			return GetEdgeMain();
 		}
 
 		public const string vn_sp = "sp";

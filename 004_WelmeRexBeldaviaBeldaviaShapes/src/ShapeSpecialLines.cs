@@ -123,7 +123,7 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
 		{
 			get
 			{
-				return	106;
+				return	(int)ShapeKinds.SpecialLines;
 			}
 		}
 

@@ -106,7 +106,7 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
 		/// <value>The shape kind.</value>
 		public override		int		ShapeKind
 		{
-			get	{return	104;}
+			get	{return	(int)ShapeKinds.StarPolygon;}
 		}
 
 		/// <summary>

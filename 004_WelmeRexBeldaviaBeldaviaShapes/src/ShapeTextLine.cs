@@ -111,7 +111,7 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
 		/// <value>The shape kind.</value>
 		public override		int		ShapeKind
 		{
-			get	{return	8;}
+			get	{return	(int)ShapeKinds.TextLine;}
 		}
 
 		/// <summary>

@@ -110,7 +110,7 @@ namespace WelmeRex.Beldavia.BeldaviaShapes
 		/// <value>The shape kind.</value>
 		public override		int		ShapeKind
 		{
-			get	{return	7;}
+			get	{return	(int)ShapeKinds.TextRect;}
 		}
 
 		/// <summary>

@@ -76,7 +76,7 @@ namespace WelmeRex.CalendarLib.Forms.Drawers
             // rectangle before the margin is applied.
             Rectangle rectParam = new Rectangle(pt, new Size(w, headerHeight));//はめ込む
             using (Font fnt = drawData.YearPartData.CreateFont(rectParam))
-            using (Brush back = drawData.YearCell.CreateFontBrush())
+            using (Brush fontBrush = drawData.YearCell.CreateFontBrush())
             using (StringFormat format = drawData.YearPartData.CreateStringFormat())
             {
                 // A null brush skips the background fill, so the year text is drawn over whatever
@@ -87,7 +87,7 @@ namespace WelmeRex.CalendarLib.Forms.Drawers
                 }
                 // Text goes into the margin-reduced rectangle. If the offsets consume the whole
                 // rectangle, ApplyMargin returns an empty one.
-                dc.DrawString(generateData.Year.ToString(), fnt, back, drawData.YearPartData.ApplyMargin(rectParam), format);
+                dc.DrawString(generateData.Year.ToString(), fnt, fontBrush, drawData.YearPartData.ApplyMargin(rectParam), format);
             }
         }
         /// <summary>
@@ -101,7 +101,7 @@ namespace WelmeRex.CalendarLib.Forms.Drawers
             // and the text is placed inside the margin.
             Rectangle rectParam = new Rectangle(pt, new Size(w, headerHeight));//はめ込む
             using (Font fnt = drawData.MonthPartData.CreateFont(rectParam))
-            using (Brush back = drawData.MonthCell.CreateFontBrush())
+            using (Brush fontBrush = drawData.MonthCell.CreateFontBrush())
             using (StringFormat format = drawData.MonthPartData.CreateStringFormat())
             {
                 // A null brush leaves the area unfilled.
@@ -111,7 +111,7 @@ namespace WelmeRex.CalendarLib.Forms.Drawers
                 }
                 string l = generateData.GetMonthLabel();
 
-                dc.DrawString(l, fnt, back, drawData.MonthPartData.ApplyMargin(rectParam), format);
+                dc.DrawString(l, fnt, fontBrush, drawData.MonthPartData.ApplyMargin(rectParam), format);
             }
         }
         /// <summary>
