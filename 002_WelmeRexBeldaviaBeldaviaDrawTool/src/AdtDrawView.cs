@@ -562,8 +562,8 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
             int w = (int)(wi * 2540);
             int h = (int)(he * 2540);
 
-            int w2 = (int)(w / 2);
-            int h2 = (int)(h / 2);
+            int w2 = w / 2;
+            int h2 = h / 2;
 
             b2.GetVertexSP().SetPos(b2, new Point(-w2, -h2), true);
             b2.GetVertexEP().SetPos(b2, new Point(w2, h2), true);
@@ -612,8 +612,8 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
                 int w = (int)(wi * 2540);
                 int h = (int)(he * 2540);
 
-                int w2 = (int)(w / 2);
-                int h2 = (int)(h / 2);
+                int w2 = w / 2;
+                int h2 = h / 2;
 
                 b2.GetVertexSP().SetPos(b2, new Point(-w2, -h2), true);
                 b2.GetVertexEP().SetPos(b2, new Point(w2, h2), true);
@@ -660,8 +660,8 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
                 int wi = (int)(w * 100);
                 int he = (int)(h * 100);
 
-                int wi2 = (int)(wi / 2);
-                int he2 = (int)(he / 2);
+                int wi2 = wi / 2;
+                int he2 = he / 2;
 
                 shp.GetVertexSP().SetPos(shp, new Point(-wi2, -he2), true);
                 shp.GetVertexEP().SetPos(shp, new Point(wi2, he2), true);
@@ -848,8 +848,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
                     // stretch the area to (0,0).
                     if (area.HasValue == false)
                     {
-                        Rectangle r = ret.RectArea;
-                        area = r;
+                        area = ret.RectArea;
                     }
                     else
                     {
@@ -1355,14 +1354,14 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
             SelectShapeIDs.Clear();
 
             // The start vertex gets the tracker's start position and the end vertex follows the
-            // pointer; the local names are swapped relative to the vertices they hold.
-            VEVertex vEP = shp.GetVertexSP();
+            // pointer.
+            VEVertex vSP = shp.GetVertexSP();
             VEVertex vNow = shp.GetVertexEP();
 
             // 頂点はトラックから操作する
             vertex_tracker.StartTracking(ptDP, shp, vNow);
 
-            vEP.SetPos(shp, vertex_tracker.StartPosLP, true);
+            vSP.SetPos(shp, vertex_tracker.StartPosLP, true);
             vNow.SetPos(shp, vertex_tracker.NowPosLP, true);
 
             curr_tracker = vertex_tracker;

@@ -58,7 +58,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 				}
 
 				// The incoming string is copied so the stored name is not the caller's instance.
-				file_name = (string)(((string)value).Clone() );
+				file_name = (string)(value.Clone() );
 
 				if (this.RefMainForm != null)
 					this.RefMainForm.UpdateTitle();
@@ -77,7 +77,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 					return;
 				}
 
-				doc_name = (string)(((string)value).Clone() );
+				doc_name = (string)(value.Clone() );
 			}
 		}
 

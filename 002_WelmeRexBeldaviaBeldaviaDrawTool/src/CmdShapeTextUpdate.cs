@@ -44,16 +44,14 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool {
             if (shp is ShapeTextRect) {
                 var st = shp as ShapeTextRect;
                 var edge = st.GetEdgeMain();
-                var tmp = edge.TextParam.DispText;
                 // The old text is recorded here, during Execute, so Undo depends on Execute having
                 // run first.
-                this.shp_txt_old = string.Copy(tmp);
+                this.shp_txt_old = string.Copy(edge.TextParam.DispText);
                 edge.TextParam.DispText = this.shp_txt_new;
             } else if (shp is ShapeTextLine) {
                 var st = shp as ShapeTextLine;
                 var edge = st.GetEdgeMain();
-                var tmp = edge.TextParam.DispText;
-                this.shp_txt_old = string.Copy(tmp);
+                this.shp_txt_old = string.Copy(edge.TextParam.DispText);
                 edge.TextParam.DispText = this.shp_txt_new;
             }
             ref_model.UpdateAllViews(HintMoldDestroy.Create(shp_id));

@@ -198,36 +198,22 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 		/// </summary>
 		public void UpdateShortcut()
 		{
-			var newstr = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.FileNew);
-			menuFileNew.ShortcutKeyDisplayString = newstr;
-			var openstr = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.FileOpen);
-			menuFileOpen.ShortcutKeyDisplayString = openstr;
-			var savestr = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.FileSave);
-			menuFileSave.ShortcutKeyDisplayString = savestr;
-			var saveasstr = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.FileSaveAs);
-			menuFileSaveAs.ShortcutKeyDisplayString = saveasstr;
+			menuFileNew.ShortcutKeyDisplayString = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.FileNew);
+			menuFileOpen.ShortcutKeyDisplayString = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.FileOpen);
+			menuFileSave.ShortcutKeyDisplayString = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.FileSave);
+			menuFileSaveAs.ShortcutKeyDisplayString = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.FileSaveAs);
 
-			var copystr = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.EditCopy);
-			menuEditCopy.ShortcutKeyDisplayString = copystr;
-			var cutstr = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.EditCut);
-			menuEditCut.ShortcutKeyDisplayString = cutstr;
-			var pastestr = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.EditPaste);
-			menuEditPaste.ShortcutKeyDisplayString = pastestr;
-			var undostr = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.EditUndo);
-			menuEditUndo.ShortcutKeyDisplayString = undostr;
-			var redostr = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.EditRedo);
-			menuEditRedo.ShortcutKeyDisplayString = redostr;
-			var deletestr = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.EditDelete);
-			menuEditDelete.ShortcutKeyDisplayString = deletestr;
-			var propstr = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.EditProp);
-			menuEditShapeProp.ShortcutKeyDisplayString = propstr;
-			var customstr = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.EditCustomData);
-			menuEditCustomData.ShortcutKeyDisplayString = customstr;
+			menuEditCopy.ShortcutKeyDisplayString = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.EditCopy);
+			menuEditCut.ShortcutKeyDisplayString = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.EditCut);
+			menuEditPaste.ShortcutKeyDisplayString = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.EditPaste);
+			menuEditUndo.ShortcutKeyDisplayString = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.EditUndo);
+			menuEditRedo.ShortcutKeyDisplayString = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.EditRedo);
+			menuEditDelete.ShortcutKeyDisplayString = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.EditDelete);
+			menuEditShapeProp.ShortcutKeyDisplayString = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.EditProp);
+			menuEditCustomData.ShortcutKeyDisplayString = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.EditCustomData);
 
-			var zoominstr = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.ViewZoomIn);
-			menuViewZoomIn.ShortcutKeyDisplayString = zoominstr;
-			var zoomoutstr = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.ViewZoomOut);
-			menuViewZoomOut.ShortcutKeyDisplayString = zoomoutstr;
+			menuViewZoomIn.ShortcutKeyDisplayString = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.ViewZoomIn);
+			menuViewZoomOut.ShortcutKeyDisplayString = KeyBind.ShortcutKeyStr(ShortcutCommand.Coms.ViewZoomOut);
 		}
 
 		#region ファイルメニュー及び関数定義

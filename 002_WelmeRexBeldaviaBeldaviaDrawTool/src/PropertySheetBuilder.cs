@@ -243,7 +243,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 				},
 			};
 
-			(( ShapeEditControl )pg.UserInterface ).SetData( shp, shps );
+			pg.UserInterface.SetData( shp, shps );
 
 			// The shape page writes into pdat, the page data; that is the same clone as sdat
 			// because CreatePropertySheet passes data for both.
@@ -293,7 +293,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 				},
 			};
 
-			(( PenParamControl )pg.UserInterface ).SetData( have_prm.GdiPenParam );
+			pg.UserInterface.SetData( have_prm.GdiPenParam );
 
 			pg.Apply += delegate ( ShapeBase sdat, IPenParamHolder pdat, PenParamControl ui ) {
 				// Apply reads the pen parameter from the sheet data's main edge, not from the page
@@ -323,7 +323,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 				},
 			};
 
-			(( BrushParamControl )pg.UserInterface ).SetData( have_prm.GdiBrushParam );
+			pg.UserInterface.SetData( have_prm.GdiBrushParam );
 
 			pg.Apply += delegate ( ShapeBase sdat, IBrushParamHolder pdat, BrushParamControl ui ) {
 				// Same pattern as the pen page: the brush parameter is reached through sdat's main
@@ -354,7 +354,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 				},
 			};
 
-			(( FillParamControl )pg.UserInterface ).SetupData( have_prm.FillParam );
+			pg.UserInterface.SetupData( have_prm.FillParam );
 
 			pg.Apply += delegate ( ShapeBase sdat, IFillParamHolder pdat, FillParamControl ui ) {
 				IFillParamHolder main = ( IFillParamHolder )sdat.GetMainEdge();
@@ -383,7 +383,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 				},
 			};
 
-			(( TextParamControl )pg.UserInterface ).SetupData( have_prm.TextParam, false );
+			pg.UserInterface.SetupData( have_prm.TextParam, false );
 
 			// The text page data is have_prm.TextParam, but Apply writes into main.TextParam taken
 			// from sdat, so both must be the same object for edits to land.
@@ -410,7 +410,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 				},
 			};
 
-			(( FontParamControl )pg.UserInterface ).SetData( fp );
+			pg.UserInterface.SetData( fp );
 			// Apply goes back to the text parameter's GdiFontParam on sdat, so the fp passed in
 			// only serves to show the starting values.
 			pg.Apply += delegate ( ShapeBase sdat, FontParameter pdat, FontParamControl ui ) {
@@ -435,7 +435,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 						Dock = DockStyle.Fill, AutoScroll = true,
 				},
 			};
-			(( BrushParamControl )pg.UserInterface ).SetData( bp );
+			pg.UserInterface.SetData( bp );
 			pg.Apply += delegate ( ShapeBase sdat, BrushParameter pdat, BrushParamControl ui ) {
 				ITextParamHolder main = ( ITextParamHolder )sdat.GetMainEdge();
 
@@ -459,7 +459,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 				},
 			};
 
-			(( StringFormatParamControl )pg.UserInterface ).SetupData( sfp );
+			pg.UserInterface.SetupData( sfp );
 			pg.Apply += delegate ( ShapeBase sdat, StringFormatParameter pdat, StringFormatParamControl ui ) {
 				ITextParamHolder main = ( ITextParamHolder )sdat.GetMainEdge();
 
@@ -487,7 +487,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 				},
 			};
 
-			(( MarginsControl )pg.UserInterface ).SetupData( m );
+			pg.UserInterface.SetupData( m );
 			pg.Apply += delegate ( ShapeBase sdat, Margins pdat, MarginsControl ui ) {
 				ITextParamHolder main = ( ITextParamHolder )sdat.GetMainEdge();
 
@@ -511,7 +511,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 				},
 			};
 
-			(( FontOutlineControl )pg.UserInterface ).SetData( textParam.IsOutline, textParam.GdiPenParam );
+			pg.UserInterface.SetData( textParam.IsOutline, textParam.GdiPenParam );
 			pg.Apply += delegate ( ShapeBase sdat, VETextParameter pdat, FontOutlineControl ui ) {
 				ITextParamHolder main = ( ITextParamHolder )sdat.GetMainEdge();
 
@@ -538,7 +538,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 				},
 			};
 
-			(( TpEncloseControl )pg.UserInterface ).SetupData( enc );
+			pg.UserInterface.SetupData( enc );
 			pg.Apply += delegate ( ShapeBase sdat, VETpEnclose pdat, TpEncloseControl ui ) {
 				ITextParamHolder main = ( ITextParamHolder )sdat.GetMainEdge();
 
@@ -561,7 +561,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 						Dock = DockStyle.Fill, AutoScroll = true,
 				},
 			};
-			(( PenParamControl )pg.UserInterface ).SetData( pen );
+			pg.UserInterface.SetData( pen );
 			// Enclose and its pen are known to be non-null here only because CreatePropertySheet
 			// adds this page under those checks; building this page on its own skips that guard.
 			pg.Apply += delegate ( ShapeBase sdat, PenParameter pdat, PenParamControl ui ) {
@@ -586,7 +586,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 						Dock = DockStyle.Fill, AutoScroll = true,
 				},
 			};
-			(( BrushParamControl )pg.UserInterface ).SetData( brs );
+			pg.UserInterface.SetData( brs );
 			pg.Apply += delegate ( ShapeBase sdat, BrushParameter pdat, BrushParamControl ui ) {
 				ITextParamHolder main = ( ITextParamHolder )sdat.GetMainEdge();
 
@@ -609,7 +609,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 						Dock = DockStyle.Fill, AutoScroll = true,
 				},
 			};
-			(( FillParamControl )pg.UserInterface ).SetupData( fp );
+			pg.UserInterface.SetupData( fp );
 			pg.Apply += delegate ( ShapeBase sdat, FillParameter pdat, FillParamControl ui ) {
 				ITextParamHolder main = ( ITextParamHolder )sdat.GetMainEdge();
 
@@ -633,7 +633,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 				},
 			};
 
-			(( EdgeImportSizeControl )pg.UserInterface ).SetupUI( have_prm.ImportSizeParam );
+			pg.UserInterface.SetupUI( have_prm.ImportSizeParam );
 
 			pg.Apply += delegate ( ShapeBase sdat, IEdgeImportSizeParamHolder pdat, EdgeImportSizeControl ui ) {
 				// This is the only GdiUtil or DrawParameters page that writes through pdat rather
@@ -662,7 +662,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 				},
 			};
 
-			(( DrawGravityParamControl )pg.UserInterface ).SetupUI( have_prm.DrawGravityParam );
+			pg.UserInterface.SetupUI( have_prm.DrawGravityParam );
 
 			pg.Apply += delegate ( ShapeBase sdat, DrawGravityParameter pdat, DrawGravityParamControl ui ) {
 				IDrawGravityParamHolder main = ( IDrawGravityParamHolder )sdat.GetMainEdge();
@@ -693,7 +693,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 				},
 			};
 
-			(( StarPolygonControl )pg.UserInterface ).SetData( param );
+			pg.UserInterface.SetData( param );
 
 			// The cast to BeldaviaEdgeStarPolygon matches the type check that decided whether this
 			// page exists.
@@ -720,7 +720,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 				},
 			};
 
-			(( GearControl )pg.UserInterface ).SetData( param );
+			pg.UserInterface.SetData( param );
 
 			// The gear parameter is filled in place on the main edge of sdat.
 			pg.Apply += delegate ( ShapeBase sdat, GearParameter pdat, GearControl ui ) {
@@ -746,7 +746,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 					},
 			};
 
-			(( SpecialLineControl )pg.UserInterface ).SetData( param );
+			pg.UserInterface.SetData( param );
 
 			// The special line parameter is filled in place on the main edge of sdat.
 			pg.Apply += delegate ( ShapeBase sdat, SpecialLineParameter pdat, SpecialLineControl ui ) {
@@ -774,7 +774,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 				},
 			};
 
-			(( CalendarGenerateControl )pg.UserInterface ).Setup( param );
+			pg.UserInterface.Setup( param );
 
 			pg.Apply += delegate ( ShapeBase sdat, CalendarGenerateData pdat, CalendarGenerateControl ui ) {
 				BeldaviaEdgeCalendar main = ( BeldaviaEdgeCalendar )sdat.GetMainEdge();
@@ -801,7 +801,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 				},
 			};
 
-			(( CalendarPartControl )pg.UserInterface ).Setup( param );
+			pg.UserInterface.Setup( param );
 
 			pg.Apply += delegate ( ShapeBase sdat, CalendarPartData pdat, CalendarPartControl ui ) {
 				BeldaviaEdgeCalendar main = ( BeldaviaEdgeCalendar )sdat.GetMainEdge();
@@ -828,7 +828,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 				},
 			};
 
-			(( CalendarColorControl )pg.UserInterface ).Setup( param );
+			pg.UserInterface.Setup( param );
 
 			// The colour page updates DrawData in place, so it does not replace the CellPartData
 			// that the cell page set.
@@ -855,7 +855,7 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 				},
 			};
 
-			(( CalendarFontControl )pg.UserInterface ).Setup( param );
+			pg.UserInterface.Setup( param );
 
 			// The font page also updates the shared DrawData in place; it and the colour page both
 			// write into the same object.

@@ -90,8 +90,8 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 						BeldaviaShapeSerializer sr = new BeldaviaShapeSerializer(fh.ReadedVerID);
 						for (int i = 0; i < cntGen; i++)
 						{
-							ShapeBase letterShp = (ShapeBase)sr.ReadShape(r);
-							shps.Add(letterShp);
+							ShapeBase shp = (ShapeBase)sr.ReadShape(r);
+							shps.Add(shp);
 						}
 					}
 				}

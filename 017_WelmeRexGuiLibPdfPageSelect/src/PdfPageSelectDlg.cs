@@ -130,26 +130,24 @@ namespace WelmeRex.GuiLib.PdfPageSelect {
 			SizeF size = _pdfView.PageSizes[page];
 
 			float aspect = size.Width / size.Height;
-			float aspect2 = (float)panelView.Width / (float)panelView.Height;
+			float panelAspect = (float)panelView.Width / (float)panelView.Height;
 			Rectangle rc = panelView.ClientRectangle;
 			// A page narrower than the panel fills its height and is centred horizontally;
 			// otherwise it fills the width and is centred vertically.
-			if ( aspect<aspect2 ) {
+			if ( aspect<panelAspect ) {
 				float h = panelView.ClientRectangle.Height;
 				float w = h * aspect;
 				// One pixel less, because DrawRectangle covers width + 1 pixels and the frame
 				// would clip at the edge.
 				rc.Width = (int)w-1;
 				rc.Height = (int)h-1;
-				int x = ( panelView.ClientRectangle.Width-rc.Width ) / 2;
-				rc.X = x;
+				rc.X = ( panelView.ClientRectangle.Width-rc.Width ) / 2;
 			} else {
 				float w = panelView.ClientRectangle.Width;
 				float h = w / aspect;
 				rc.Width = (int)w-1;
 				rc.Height = (int)h-1;
-				int y = ( panelView.ClientRectangle.Height-rc.Height ) / 2;
-				rc.Y = y;
+				rc.Y = ( panelView.ClientRectangle.Height-rc.Height ) / 2;
 			}
 			e.Graphics.DrawRectangle( Pens.Black, rc );
 
