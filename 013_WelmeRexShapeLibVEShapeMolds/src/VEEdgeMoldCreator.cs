@@ -106,8 +106,8 @@ namespace WelmeRex.ShapeLib.VEShapeMolds {
         /// <summary>系統固有の線をカスタマイズ</summary>
         public virtual Pen GetPen(IVEEdge edge) {
             if(edge is IPenParamHolder) {
-                var pen = (IPenParamHolder)edge;
-                Pen p = RefPool.GetPoolPen(pen.GdiPenParam);
+                var holder = (IPenParamHolder)edge;
+                Pen p = RefPool.GetPoolPen(holder.GdiPenParam);
                 // The pen is forced solid because a dashed pen would make Widen produce separate
                 // pieces, leaving gaps where clicks on the drawn line would miss.
                 p.DashStyle = DashStyle.Solid;
@@ -157,7 +157,7 @@ namespace WelmeRex.ShapeLib.VEShapeMolds {
                 }
                 return(te.TextParam);
             }
-            return((VETextParameter)null);
+            return(null);
         }
         public virtual Margins GetMargin(VETextParameter tp) {
             if(tp.Margin != null)
@@ -265,8 +265,7 @@ namespace WelmeRex.ShapeLib.VEShapeMolds {
                         // When no frame is drawn, the outline is still widened with the default
                         // pen, so the edge stays selectable by its border.
                         gp.AddPolygon(pts);
-                        Pen dpen = DefaultPen;
-                        gp.Widen(dpen);
+                        gp.Widen(DefaultPen);
                     }
                     // The interior is added only for filled figures. An unfilled polygon is hit
                     // only on its widened border, so clicks inside it fall through.
@@ -335,8 +334,7 @@ namespace WelmeRex.ShapeLib.VEShapeMolds {
                         gp.Widen(pen);
                     } else {
                         gp.AddClosedCurve(pts);
-                        Pen dpen = DefaultPen;
-                        gp.Widen(dpen);
+                        gp.Widen(DefaultPen);
                     }
                     if(IsFill(edge))
                         gp.AddClosedCurve(pts);
@@ -467,11 +465,11 @@ namespace WelmeRex.ShapeLib.VEShapeMolds {
                 pts = new Point[] { pts[0], pts[0] + new Size(1,0) };
 
             var vtp         = GetText(shp, edge);
-            var edges       = pts[0];
-            var edge2       = pts[1];
+            var sp       = pts[0];
+            var ep       = pts[1];
             // The baseline angle is taken from the two points. For example, (0,0) to (10,10) gives
             // π/4, which is 45°. Vertical text is turned back a further quarter turn.
-            double th		= Math.Atan2(edge2.Y - edges.Y, edge2.X - edges.X);
+            double th		= Math.Atan2(ep.Y - sp.Y, ep.X - sp.X);
             if(vtp.IsTextVertical)
                 th		   -= Math.PI/2;
             Font fnt        = GetFont(vtp);
@@ -487,7 +485,7 @@ namespace WelmeRex.ShapeLib.VEShapeMolds {
             }
             Margins m       = GetMargin(vtp);
             var t = VEEdgeTextP2.CalcMeasureString(sz, vtp.TextFormat, m,
-                    edges, edge2, txt);
+                    sp, ep, txt);
             var rectTemp    = t.Member1;
             var rect        = t.Member2;
             var po          = t.Member3;
@@ -620,11 +618,11 @@ namespace WelmeRex.ShapeLib.VEShapeMolds {
             var meicp			= (VEEdgeBitmapCP)edge;
             using(var gp		= new GraphicsPath(fm)) {
                 using(var m	    = new Matrix()) {
-                    float rot = (float)((VEEdgeCenterPoint)meicp).RotationParam.GetRotationDegree(edge.RefShape);
+                    float rot = (float)meicp.RotationParam.GetRotationDegree(edge.RefShape);
                     m.Translate(pts[0].X, pts[0].Y);
                     m.Rotate(rot);
                     Rectangle rect		= RectUtil.Point2Rect(
-                        new Point(0,0), ((VEEdgeSizeParameter)((VEEdgeImportCP)meicp).ImportSizeParam).EdgeSize);
+                        new Point(0,0), meicp.ImportSizeParam.EdgeSize);
                     gp.AddRectangle(rect);
                     gp.Transform(m);
                     return(CreateMold(gp));

@@ -33,7 +33,7 @@ namespace WelmeRex.ShapeLib.VEShapes
 
     #region Public Members
     public override int EdgeFeat
-    { get { return 102; } }
+    { get { return (int)WelmeRex.ShapeLib.VEShapeCommons.EEdge.BITMAP; } }
     public Bitmap BitmapImage
     {
       get { return bitmap_image; }
@@ -95,8 +95,7 @@ namespace WelmeRex.ShapeLib.VEShapes
       MemoryStream ms = new MemoryStream(lbytes);
       {
         // The MemoryStream is left open: GDI+ needs the stream for the image's lifetime.
-        Bitmap lbmp = new Bitmap(ms);
-        BitmapImage = lbmp;
+        BitmapImage = new Bitmap(ms);
       }
     }
 

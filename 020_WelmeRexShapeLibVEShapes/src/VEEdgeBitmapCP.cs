@@ -33,7 +33,7 @@ namespace WelmeRex.ShapeLib.VEShapes
 
     #region Public Members
     public override int EdgeFeat
-    { get { return 104; } }
+    { get { return (int)WelmeRex.ShapeLib.VEShapeCommons.EEdge.BITMAPCP; } }
     public Bitmap BitmapImage
     {
       get { return bitmap_image; }
@@ -94,8 +94,7 @@ namespace WelmeRex.ShapeLib.VEShapes
       MemoryStream ms = new MemoryStream(lbytes);
       {
         // The stream is left open, since GDI+ depends on it for the image's lifetime.
-        Bitmap lbmp = new Bitmap(ms);
-        BitmapImage = lbmp;
+        BitmapImage = new Bitmap(ms);
       }
     }
 

@@ -20,7 +20,7 @@ namespace WelmeRex.ShapeLib.VEShapes
     { }
 
     public override int EdgeFeat
-    { get { return 5; } }
+    { get { return (int)WelmeRex.ShapeLib.VEShapeCommons.EEdge.CLOSEDCURVE; } }
 
     /// <summary>
     /// The extra level keeps room for later fields; Read must consume it in the same position.

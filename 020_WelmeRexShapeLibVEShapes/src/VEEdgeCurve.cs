@@ -20,7 +20,7 @@ namespace WelmeRex.ShapeLib.VEShapes
     { }
 
     public override int EdgeFeat
-    { get { return 4; } }
+    { get { return (int)WelmeRex.ShapeLib.VEShapeCommons.EEdge.CURVE; } }
 
     /// <summary>
     /// The extra level follows base data; Read must consume it in the same position.

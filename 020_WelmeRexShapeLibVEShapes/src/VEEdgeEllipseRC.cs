@@ -19,7 +19,7 @@ namespace WelmeRex.ShapeLib.VEShapes
     { }
 
     public override int EdgeFeat
-    { get { return 7; } }
+    { get { return (int)WelmeRex.ShapeLib.VEShapeCommons.EEdge.ELLIPSE; } }
 
     /// <summary>
     /// The extra level follows base data; Read must consume it in the same position.

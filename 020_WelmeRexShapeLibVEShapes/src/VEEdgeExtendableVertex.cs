@@ -31,7 +31,7 @@ namespace WelmeRex.ShapeLib.VEShapes
     { }
 
     public override int EdgeFeat
-    { get { return 2; } }
+    { get { return (int)EEdge.LINES; } }
     public bool IsFixed
     {
       get { return is_fixed; }

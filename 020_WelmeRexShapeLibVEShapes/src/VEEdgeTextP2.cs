@@ -28,7 +28,7 @@ namespace WelmeRex.ShapeLib.VEShapes {
         /// <summary>
         /// Feature code 9 tells this edge type apart from the others; VEEdgeTextRect uses 8.
         /// </summary>
-        public override int EdgeFeat { get { return 9; } }
+        public override int EdgeFeat { get { return (int)EEdge.FONTDRAWING; } }
         public VETextParameter               TextParam { get; set; }
         public DrawGravityParameter DrawGravityParam { get; set; }
 
@@ -144,11 +144,11 @@ namespace WelmeRex.ShapeLib.VEShapes {
             ) {
             // Half of the vector from sp to ep. For sp(0,0) and ep(60,80): core is (30,40), half
             // is (30,40) and the radius is 50.
-            float hratio = (ep.X - sp.X)/2.0f;
-            float vratio = (ep.Y - sp.Y)/2.0f;
-            PointF core = new PointF ( sp.X + hratio, sp.Y + vratio );
-            int halfx = (int) Math.Round ( hratio );
-            int halfy = (int) Math.Round ( vratio );
+            float half_dx = (ep.X - sp.X)/2.0f;
+            float half_dy = (ep.Y - sp.Y)/2.0f;
+            PointF core = new PointF ( sp.X + half_dx, sp.Y + half_dy );
+            int halfx = (int) Math.Round ( half_dx );
+            int halfy = (int) Math.Round ( half_dy );
             // The measured size is rounded up so the text rectangle never comes out smaller than
             // what was measured.
             Size sz = new Size ( (int) Math.Ceiling ( szf.Width ), (int) Math.Ceiling ( szf.Height ) );
@@ -247,9 +247,9 @@ namespace WelmeRex.ShapeLib.VEShapes {
             , Point ep
             , string txt
             ) {
-            float hratio = (ep.X - sp.X)/2.0f;
-            float vratio = (ep.Y - sp.Y)/2.0f;
-            var core = new PointF ( sp.X + hratio, sp.Y + vratio );
+            float half_dx = (ep.X - sp.X)/2.0f;
+            float half_dy = (ep.Y - sp.Y)/2.0f;
+            var core = new PointF ( sp.X + half_dx, sp.Y + half_dy );
             Size sz = new Size ( (int) Math.Ceiling ( szf.Width ), (int) Math.Ceiling ( szf.Height ) );
 
                Point margin = new Point ( 0, 0 );
@@ -257,10 +257,10 @@ namespace WelmeRex.ShapeLib.VEShapes {
             if ( m == null ) m = new Margins ( 0, 0, 0, 0 );
 
 
-            double seminormal_distance = ( (ep.X - sp.X)/2.0 );
+            double horizontal_distance = ( (ep.X - sp.X)/2.0 );
             double vertical_distance   = ( (ep.Y - sp.Y)/2.0 );
             // Half the sp–ep distance, rounded; sp(0,0) and ep(60,80) give 50.
-            int pointdistance = (int) Math.Round ( Math.Sqrt ( Math.Pow ( seminormal_distance, 2.0 ) + Math.Pow ( vertical_distance, 2.0 ) ) );
+            int pointdistance = (int) Math.Round ( Math.Sqrt ( Math.Pow ( horizontal_distance, 2.0 ) + Math.Pow ( vertical_distance, 2.0 ) ) );
 
 
             if ( !sfp.Vertically ) {

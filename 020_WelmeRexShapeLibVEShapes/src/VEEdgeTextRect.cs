@@ -34,7 +34,7 @@ namespace WelmeRex.ShapeLib.VEShapes {
                /// <summary>
                /// Feature code 8 identifies this text-in-rectangle edge when it is saved.
                /// </summary>
-               public override int EdgeFeat { get { return 8; } }
+               public override int EdgeFeat { get { return (int)EEdge.TEXTBOX; } }
         public VETextParameter TextParam { get; set; }
 
 

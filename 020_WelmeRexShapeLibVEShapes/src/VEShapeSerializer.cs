@@ -77,7 +77,7 @@ namespace WelmeRex.ShapeLib.VEShapes
 
             //頂点インタフェースの読み取り
             Int32 VertVer = r.ReadInt32();
-            if (VertVer != 0)
+            if (VertVer != (int)EnumVertexField.Normal)
             {
                 throw new VerException(typeof(VEVertexes));
             }
@@ -123,7 +123,7 @@ namespace WelmeRex.ShapeLib.VEShapes
             {
                 //バージョンチェック
                 Int32 ver_vt = r.ReadInt32();
-                if (ver_vt != 0)
+                if (ver_vt != (int)EnumVertexType.Normal)
                 {
                     throw new VerException(typeof(VEVertex));
                 }

@@ -209,28 +209,28 @@ namespace WelmeRex.ShapeLib.VEShapes
             // argument order used by ReadVer1.
             if (this.Margin != null)
             {
-                w.Write((Boolean)true);
-                w.Write((Int32)this.Margin.Left);
-                w.Write((Int32)this.Margin.Right);
-                w.Write((Int32)this.Margin.Top);
-                w.Write((Int32)this.Margin.Bottom);
+                w.Write(true);
+                w.Write(this.Margin.Left);
+                w.Write(this.Margin.Right);
+                w.Write(this.Margin.Top);
+                w.Write(this.Margin.Bottom);
             }
             else
             {
-                w.Write((Boolean)false);
+                w.Write(false);
             }
 
             if (this.Enclose != null)
             {
-                w.Write((Boolean)true);
+                w.Write(true);
                 this.Enclose.Write(w);
             }
             else
             {
-                w.Write((Boolean)false);
+                w.Write(false);
             }
 
-            w.Write((Boolean)this.IsOutline);
+            w.Write(this.IsOutline);
             this.GdiPenParam.Write(w);
         }
 
@@ -245,7 +245,7 @@ namespace WelmeRex.ShapeLib.VEShapes
             {
                 case 1:
                     this.ReadVer1(r);
-                    this.IsOutline = (Boolean)false;
+                    this.IsOutline = false;
                     this.GdiPenParam = new PenParameter();
                     break;
                 case 2:
@@ -268,7 +268,7 @@ namespace WelmeRex.ShapeLib.VEShapes
             this.TextFormat = StringFormatParameter.ReadCreate(r);
 
             Boolean re_margin = r.ReadBoolean();
-            if (re_margin == (Boolean)true)
+            if (re_margin == true)
             {
                 Int32 ml = r.ReadInt32();
                 Int32 mr = r.ReadInt32();
@@ -282,7 +282,7 @@ namespace WelmeRex.ShapeLib.VEShapes
             }
 
             Boolean re_enc = r.ReadBoolean();
-            if (re_enc == (Boolean)true)
+            if (re_enc == true)
             {
                 this.Enclose = VETpEnclose.ReadCreate(r);
             }
@@ -297,10 +297,8 @@ namespace WelmeRex.ShapeLib.VEShapes
             // shared fields are read by ReadVer1.
             this.ReadVer1(r);
 
-            Boolean isOtl = r.ReadBoolean();
-            this.IsOutline = (Boolean)isOtl;
-            PenParameter pen_prm = PenParameter.ReadCreate(r);
-            this.GdiPenParam = pen_prm;
+            this.IsOutline = r.ReadBoolean();
+            this.GdiPenParam = PenParameter.ReadCreate(r);
         }
 
         public static VETextParameter ReadCreate(BinaryReader r)

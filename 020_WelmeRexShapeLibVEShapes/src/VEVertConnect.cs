@@ -35,7 +35,7 @@ namespace WelmeRex.ShapeLib.VEShapes
         /// </summary>
         public virtual void Write(BinaryWriter w)
         {
-            w.Write((Int32)this.ExtFeat);
+            w.Write(this.ExtFeat);
         }
 
         public abstract void Read(System.IO.BinaryReader r);

@@ -45,7 +45,7 @@ namespace WelmeRex.ShapeLib.VEShapes
 
         public virtual Int32 VertexType
         {
-            get { return 0; }
+            get { return (int)EnumVertexType.Normal; }
         }
 
         public String Uid
@@ -133,15 +133,15 @@ namespace WelmeRex.ShapeLib.VEShapes
             Int32 ver;
 
             //共通 
-            w.Write((Int32)this.VertexType);
+            w.Write(this.VertexType);
 
             ver = 3;
 
-            w.Write((Int32)ver);
+            w.Write(ver);
             NullSerialize.Write(w, this.uid);
             w.Write(this.raw_pos.X);
             w.Write(this.raw_pos.Y);
-            w.Write((Int32)this.vert_feat);
+            w.Write(this.vert_feat);
             w.Write((Int32)this.CursorType);
             NullSerialize.Write(w, this.help_msg);
         }
@@ -170,24 +170,24 @@ namespace WelmeRex.ShapeLib.VEShapes
 
             switch (ver)
             {
-                case (Int32)1:
+                case 1:
                     {
                         // Version 1 stored a flag that must be false; a true value is rejected as
                         // unsupported.
                         Boolean isAsciiCurs = r.ReadBoolean();
-                        if ((Boolean)isAsciiCurs != false)
+                        if (isAsciiCurs != false)
                         {
                             throw new VerException(typeof(VEVertex));
                         }
                     }
-                    this.CursorType = 0;
+                    this.CursorType = VEConst.CursorTypes.Cursor_Normal;
                     break;
-                case (Int32)2:
+                case 2:
                     // Versions before 3 keep no help text, so help_msg keeps whatever value it
                     // already had.
-                    this.CursorType = 0;
+                    this.CursorType = VEConst.CursorTypes.Cursor_Normal;
                     break;
-                case (Int32)3:
+                case 3:
                     this.CursorType = (VEConst.CursorTypes)r.ReadInt32();
                     this.help_msg = NullSerialize.ReadString(r);
                     break;
@@ -199,7 +199,7 @@ namespace WelmeRex.ShapeLib.VEShapes
         public static VEVertex ReadCreate(BinaryReader r)
         {
             Int32 vt = r.ReadInt32();//共通
-            if (vt != 0)
+            if (vt != (int)EnumVertexType.Normal)
             {
                 throw new VerException(typeof(VEVertex));
             }

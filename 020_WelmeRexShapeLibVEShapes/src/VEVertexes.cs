@@ -43,7 +43,7 @@ namespace WelmeRex.ShapeLib.VEShapes
         /// </summary>
         public virtual int VertexesType
         {
-            get { return 0; }
+            get { return (int)EnumVertexField.Normal; }
         }
 
         /// <summary>
@@ -189,14 +189,14 @@ namespace WelmeRex.ShapeLib.VEShapes
         public virtual void Write(BinaryWriter w)
         {
             //共通記述
-            w.Write((Int32)this.VertexesType);
+            w.Write(this.VertexesType);
 
             //バージョン管理
             Int32 ver = 1;
-            w.Write((Int32)ver);
+            w.Write(ver);
 
             //各クラス記述
-            w.Write((Int32)verts.Values.Count);
+            w.Write(verts.Values.Count);
             foreach (IVEVertex v in verts.Values)
             {
                 ((VEVertex)v).Write(w);
@@ -237,7 +237,7 @@ namespace WelmeRex.ShapeLib.VEShapes
 
             switch (t)
             {
-                case 0:
+                case (int)EnumVertexField.Normal:
                     VEVertexes v = new VEVertexes();
                     v.Read(r);
                     return v;

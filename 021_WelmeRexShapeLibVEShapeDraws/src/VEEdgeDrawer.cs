@@ -689,7 +689,7 @@ namespace WelmeRex.ShapeLib.VEShapeDraws
 				{
 					// The image is scaled into a rectangle centred on pts[0] with the import size,
 					// then rotated with it.
-					var rect = RectUtil.Point2Rect(center_pt, ((VEEdgeImportCP)bmp_edge).ImportSizeParam.EdgeSize);
+					var rect = RectUtil.Point2Rect(center_pt, bmp_edge.ImportSizeParam.EdgeSize);
 
 					if (IsFill(edge))
 					{
@@ -822,9 +822,9 @@ namespace WelmeRex.ShapeLib.VEShapeDraws
 			// cells at x, x+25, x+50 and x+75.
 			float width = rectf.Width / tp.DispText.Length;
 			float x = rectf.X;
-			for (int tpe = 0; tpe < tp.DispText.Length; tpe++)
+			for (int i = 0; i < tp.DispText.Length; i++)
 			{
-				string one_char = new string(tp.DispText[tpe], 1);
+				string one_char = new string(tp.DispText[i], 1);
 				var rect_cell = new RectangleF(x, rectf.Y, width, rectf.Height);
 				{
 					try
@@ -844,9 +844,9 @@ namespace WelmeRex.ShapeLib.VEShapeDraws
 			// Example: 120 px high with 3 characters gives cells 40 px high at y, y+40 and y+80.
 			float height = rectf.Height / tp.DispText.Length;
 			float y = rectf.Y;
-			for (int tpe = 0; tpe < tp.DispText.Length; tpe++)
+			for (int i = 0; i < tp.DispText.Length; i++)
 			{
-				string one_char = new string(tp.DispText[tpe], 1);
+				string one_char = new string(tp.DispText[i], 1);
 				var rect_cell = new RectangleF(rectf.X, y, rectf.Width, height);
 				{
 					try
@@ -897,9 +897,9 @@ namespace WelmeRex.ShapeLib.VEShapeDraws
 
 		public virtual void DrawTextEnclose(IVEShape shp, VETpEnclose tpe, Rectangle rcEnc )
 		{
-			var penMedian = this.GetPen(shp, tpe);
-			var bEncLine  = this.GetBrush(shp, tpe);
-			DrawStringUtility.DrawEnclose(RefGraphics, rcEnc, IsDrawFrame(tpe), IsFill(tpe), penMedian, bEncLine);
+			var encPen = this.GetPen(shp, tpe);
+			var encBrush  = this.GetBrush(shp, tpe);
+			DrawStringUtility.DrawEnclose(RefGraphics, rcEnc, IsDrawFrame(tpe), IsFill(tpe), encPen, encBrush);
 		}
 
 		#endregion

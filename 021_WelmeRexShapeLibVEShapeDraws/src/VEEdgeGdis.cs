@@ -20,11 +20,11 @@ namespace WelmeRex.ShapeLib.VEShapeDraws
       VEEdgeGdis lst = new VEEdgeGdis();
       Pen pen = new Pen(Color.Black, 1.0f);
       lst.Pens.Add(pen);
-      Brush bkBrush = (Brush)new SolidBrush(Color.White);
+      Brush bkBrush = new SolidBrush(Color.White);
       lst.Brushes.Add(bkBrush);
       Font font = new Font("ＭＳ 明朝", 12);
       lst.Fonts.Add(font);
-      Brush strBrush = (Brush)new SolidBrush(Color.Black);
+      Brush strBrush = new SolidBrush(Color.Black);
       lst.Brushes.Add(strBrush);
       StringFormat strFmt = new StringFormat();
       lst.StringFormats.Add(strFmt);
@@ -37,11 +37,11 @@ namespace WelmeRex.ShapeLib.VEShapeDraws
       Pen pen = new Pen(Color.Red, pen_width);
       lst.Pens.Add(pen);
       // Alpha 64 keeps the red fill translucent, so the shape under the selection stays visible.
-      Brush bkBrush = (Brush)new SolidBrush(Color.FromArgb(64, 255, 0, 0));
+      Brush bkBrush = new SolidBrush(Color.FromArgb(64, 255, 0, 0));
       lst.Brushes.Add(bkBrush);
       Font font = new Font("ＭＳ 明朝", 12);
       lst.Fonts.Add(font);
-      Brush strBrush = (Brush)new SolidBrush(Color.FromArgb(255, 255, 0, 0));
+      Brush strBrush = new SolidBrush(Color.FromArgb(255, 255, 0, 0));
       lst.Brushes.Add(strBrush);
       StringFormat strFmt = new StringFormat();
       lst.StringFormats.Add(strFmt);
@@ -50,9 +50,9 @@ namespace WelmeRex.ShapeLib.VEShapeDraws
       // LockedBrush reads Brushes[2].
       Pen penLocked = new Pen(Color.FromArgb(128, 255, 0, 0), pen_width);
       lst.Pens.Add(penLocked);
-      Brush bkBrushLocked = (Brush)new SolidBrush(Color.FromArgb(32, 255, 0, 0));
+      Brush bkBrushLocked = new SolidBrush(Color.FromArgb(32, 255, 0, 0));
       lst.Brushes.Add(bkBrushLocked);
-      Brush strBrushLocked = (Brush)new SolidBrush(Color.FromArgb(32, 255, 0, 0));
+      Brush strBrushLocked = new SolidBrush(Color.FromArgb(32, 255, 0, 0));
       lst.Brushes.Add(strBrushLocked);
 
       return lst;
@@ -67,20 +67,20 @@ namespace WelmeRex.ShapeLib.VEShapeDraws
       Pen pen = new Pen(Color.FromArgb(128, 0, 0, 255), pen_width);
       pen.DashStyle = DashStyle.Dot;
       lst.Pens.Add(pen);
-      Brush bkBrush = (Brush)new SolidBrush(Color.FromArgb(128, 0, 0, 255));
+      Brush bkBrush = new SolidBrush(Color.FromArgb(128, 0, 0, 255));
       lst.Brushes.Add(bkBrush);
       Font font = new Font("ＭＳ 明朝", 12);
       lst.Fonts.Add(font);
-      Brush strBrush = (Brush)new SolidBrush(Color.FromArgb(128, 0, 0, 255));
+      Brush strBrush = new SolidBrush(Color.FromArgb(128, 0, 0, 255));
       lst.Brushes.Add(strBrush);
       StringFormat strFmt = new StringFormat();
       lst.StringFormats.Add(strFmt);
 
       // These land at Brushes[2] and Brushes[3], the slots read by LockedBrush and
       // LockedFontBrush.
-      Brush bkBrushLocked = (Brush)new SolidBrush(Color.FromArgb(128, 0, 128, 255));
+      Brush bkBrushLocked = new SolidBrush(Color.FromArgb(128, 0, 128, 255));
       lst.Brushes.Add(bkBrushLocked);
-      Brush strBrushLocked = (Brush)new SolidBrush(Color.FromArgb(128, 0, 128, 255));
+      Brush strBrushLocked = new SolidBrush(Color.FromArgb(128, 0, 128, 255));
       lst.Brushes.Add(strBrushLocked);
 
       return lst;

@@ -22,37 +22,37 @@ namespace WelmeRex.ShapeLib.VEShapeDraws
       /*default*/
       Pen pen = new Pen(Color.Black, 1.0f);
       lst.Pens.Add(pen);
-      Brush bkBrush = (Brush)new SolidBrush(Color.Gray);
+      Brush bkBrush = new SolidBrush(Color.Gray);
       lst.Brushes.Add(bkBrush);
       /*vert*/
       Pen pen2 = new Pen(Color.Black, 1.0f);
       lst.Pens.Add(pen2);
-      Brush bkBrush2 = (Brush)new SolidBrush(Color.White);
+      Brush bkBrush2 = new SolidBrush(Color.White);
       lst.Brushes.Add(bkBrush2);
       /*vert*/
       Pen pen3 = new Pen(Color.Black, 1.0f);
       lst.Pens.Add(pen3);
-      Brush bkBrush3 = (Brush)new SolidBrush(Color.White);
+      Brush bkBrush3 = new SolidBrush(Color.White);
       lst.Brushes.Add(bkBrush3);
       /*vert*/
       Pen pen4 = new Pen(Color.Black, 1.0f);
       lst.Pens.Add(pen4);
-      Brush bkBrush4 = (Brush)new SolidBrush(Color.White);
+      Brush bkBrush4 = new SolidBrush(Color.White);
       lst.Brushes.Add(bkBrush4);
       /*vert*/
       Pen pen5 = new Pen(Color.Black, 1.0f);
       lst.Pens.Add(pen5);
-      Brush bkBrush5 = (Brush)new SolidBrush(Color.Yellow);
+      Brush bkBrush5 = new SolidBrush(Color.Yellow);
       lst.Brushes.Add(bkBrush5);
       /*vert*/
       Pen pen6 = new Pen(Color.Black, 1.0f);
       lst.Pens.Add(pen6);
-      Brush bkBrush6 = (Brush)new SolidBrush(Color.Green);
+      Brush bkBrush6 = new SolidBrush(Color.Green);
       lst.Brushes.Add(bkBrush6);
       /*vert*/
       Pen pen7 = new Pen(Color.Black, 1.0f);
       lst.Pens.Add(pen7);
-      Brush bkBrush7 = (Brush)new SolidBrush(Color.Blue);
+      Brush bkBrush7 = new SolidBrush(Color.Blue);
       lst.Brushes.Add(bkBrush7);
       return lst;
     }
@@ -67,37 +67,37 @@ namespace WelmeRex.ShapeLib.VEShapeDraws
       /*default*/
       Pen pen = new Pen(Color.Red, 1.0f);
       lst.Pens.Add(pen);
-      Brush bkBrush = (Brush)new SolidBrush(Color.White);
+      Brush bkBrush = new SolidBrush(Color.White);
       lst.Brushes.Add(bkBrush);
       /*vert*/
       Pen pen2 = new Pen(Color.Red, 1.0f);
       lst.Pens.Add(pen2);
-      Brush bkBrush2 = (Brush)new SolidBrush(Color.White);
+      Brush bkBrush2 = new SolidBrush(Color.White);
       lst.Brushes.Add(bkBrush2);
       /*vert*/
       Pen pen3 = new Pen(Color.Red, 1.0f);
       lst.Pens.Add(pen3);
-      Brush bkBrush3 = (Brush)new SolidBrush(Color.White);
+      Brush bkBrush3 = new SolidBrush(Color.White);
       lst.Brushes.Add(bkBrush3);
       /*vert*/
       Pen pen4 = new Pen(Color.Red, 1.0f);
       lst.Pens.Add(pen4);
-      Brush bkBrush4 = (Brush)new SolidBrush(Color.White);
+      Brush bkBrush4 = new SolidBrush(Color.White);
       lst.Brushes.Add(bkBrush4);
       /*vert*/
       Pen pen5 = new Pen(Color.Red, 1.0f);
       lst.Pens.Add(pen5);
-      Brush bkBrush5 = (Brush)new SolidBrush(Color.Yellow);
+      Brush bkBrush5 = new SolidBrush(Color.Yellow);
       lst.Brushes.Add(bkBrush5);
       /*vert*/
       Pen pen6 = new Pen(Color.Red, 1.0f);
       lst.Pens.Add(pen6);
-      Brush bkBrush6 = (Brush)new SolidBrush(Color.Green);
+      Brush bkBrush6 = new SolidBrush(Color.Green);
       lst.Brushes.Add(bkBrush6);
       /*vert*/
       Pen pen7 = new Pen(Color.Red, 1.0f);
       lst.Pens.Add(pen7);
-      Brush bkBrush7 = (Brush)new SolidBrush(Color.Blue);
+      Brush bkBrush7 = new SolidBrush(Color.Blue);
       lst.Brushes.Add(bkBrush7);
       return lst;
     }

@@ -111,7 +111,7 @@ namespace WelmeRex.ShapeLib.VEShapeElements
                 // Old Type
                 var s0 = new VEShape();
                 s0.Read(r);
-                var s1 = new VEIShape((VEVertexes)VEIVertexes.CreateFromVertexes((VEVertexes)s0.Vertexes), (VEEdges)s0.Edges);
+                var s1 = new VEIShape(VEIVertexes.CreateFromVertexes((VEVertexes)s0.Vertexes), (VEEdges)s0.Edges);
                 s1.Uid = s0.Uid;
                 s1.UpdateRefShape();
                 return s1;

@@ -80,10 +80,10 @@ namespace WelmeRex.ShapeLib.VEShapeElements
             int vtype = r.ReadInt32();
             switch (vtype)
             {
-            case 0:
+            case (int)EnumVertexField.Normal:
                 v_push = base.readVEVertexes(r);
                 break;
-            case 1:
+            case (int)EnumVertexField.IndexedElement:
                 v_push = this.readVEIVertexes(r);
                 break;
             default:
@@ -121,11 +121,11 @@ namespace WelmeRex.ShapeLib.VEShapeElements
                 int kind = r.ReadInt32();
                 switch (kind)
                 {
-                case 0:
+                case (int)EnumVertexType.Normal:
                     var v = base.readVEVertex(r);
                     vs.Add(v);
                     break;
-                case 1:
+                case (int)EnumVertexType.IElements:
                     var v_ri = readVEIVertex(r);
                     vs.Add(v_ri);
                     break;

@@ -202,8 +202,7 @@ namespace WelmeRex.ShapeLib.VEShapeElements
             bool b_ElmPos = r.ReadBoolean();
             if(b_ElmPos)
             {
-                VEElemPosition ep = VEElemPosition.ReadCreate(r);
-                this.ElmPos = ep;
+                this.ElmPos = VEElemPosition.ReadCreate(r);
             } else
             {
                 this.ElmPos = null;
@@ -212,8 +211,7 @@ namespace WelmeRex.ShapeLib.VEShapeElements
             bool b_ElmIdx = r.ReadBoolean();
             if(b_ElmIdx)
             {
-                VEElemIndex ep = VEElemIndex.ReadCreate(r);
-                this.ElmIdx = ep;
+                this.ElmIdx = VEElemIndex.ReadCreate(r);
             } else
             {
                 this.ElmIdx = null;
@@ -222,8 +220,7 @@ namespace WelmeRex.ShapeLib.VEShapeElements
             bool b_ElmRot = r.ReadBoolean();
             if(b_ElmRot)
             {
-                VEElemRotation ep = VEElemRotation.ReadCreate(r);
-                this.ElmRot = ep;
+                this.ElmRot = VEElemRotation.ReadCreate(r);
             } else
             {
                 this.ElmRot = null;
