@@ -613,7 +613,7 @@ namespace WelmeRex.ShapeLib.VEShapeMolds {
         public virtual IVEShapeMold CreateMoldBitmapCP(IVEShape shp, IVEEdge edge) {
             //	雛型作成
             Point[] pts			= LineChecker.NormalizeLines(edge.GetPointArray());
-            // These casts require the edge to be these concrete types. Any other type throws
+            // This cast requires the edge to be a VEEdgeBitmapCP. Any other type throws
             // InvalidCastException.
             var meicp			= (VEEdgeBitmapCP)edge;
             using(var gp		= new GraphicsPath(fm)) {
