@@ -7,6 +7,7 @@ using WelmeRex.DrawUtil.DrawFW;
 using WelmeRex.DrawUtil.DrawParameters;
 using WelmeRex.DrawUtil.GdiUtils;
 using WelmeRex.DrawUtil.LogicalScalings;
+using WelmeRex.DrawUtil.MetafileTools;
 using WelmeRex.DrawUtil.PageSettings;
 using WelmeRex.GuiLib.DrawingGrids;
 using Xunit;
@@ -158,6 +159,31 @@ namespace BeldaviaDrawTool.Tests
 
                 view.DrawingControl.EnableTrim = false;
                 Assert.Equal(src, trim.TrimPosition(src));
+            }
+        }
+
+        [Fact]
+        public void EmfHeader_ReadsEachStandardLengthAndItsExtensions()
+        {
+            // EMR_HEADER records of 88 (no extension), 100 (pixel format) and 108 bytes (and micrometres).
+            foreach (int size in new[] { 88, 100, 108 })
+            {
+                var ms = new MemoryStream();
+                var w = new BinaryWriter(ms);
+                w.Write(1); w.Write(size);
+                foreach (int v in new[] { 0, 0, 99, 49, 0, 0, 2000, 1000 }) w.Write(v);  // bounds, frame
+                w.Write(0x464D4520u); w.Write(0x10000u); w.Write((uint)size + 20); w.Write(2u);
+                w.Write(new byte[size - 56]);
+                if (size == 108) { ms.Position = size - 8; w.Write(500000); w.Write(250000); }
+                w.Write(14); w.Write(20); w.Write(new byte[12]);  // EMR_EOF
+
+                var emf = new EmfData();
+                emf.Create(ms.ToArray());
+                Assert.NotNull(emf.Header);
+                Assert.Equal(new Rectangle(0, 0, 2000, 1000), emf.Header.Frame);
+                Assert.Equal(size == 108 ? new Size(500000, 250000) : Size.Empty, emf.Header.Micrometers);
+                using (var m = emf.MakeMatrix(new Size(1000, 500)))
+                    Assert.Equal(new float[] { 0.5f, 0, 0, 0.5f, 0, 0 }, m.Elements);
             }
         }
     }

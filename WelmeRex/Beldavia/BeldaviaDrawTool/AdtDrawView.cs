@@ -514,8 +514,8 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 
                 if (strm != null)
                 {
+                    // The stream is left open: GDI+ needs it for the image's lifetime.
                     Bitmap bmp = new Bitmap(strm);
-                    strm.Dispose();
                     AddBitmapShape(bmp);
                     return;
                 }

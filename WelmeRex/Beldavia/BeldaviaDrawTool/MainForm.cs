@@ -1031,24 +1031,18 @@ namespace WelmeRex.Beldavia.BeldaviaDrawTool
 		{
 			System.Drawing.Drawing2D.Matrix orgmx = e.Graphics.Transform;
 
-			// Translate for HardMarginX/Y  描画ユニット：ピクセル
 			using (System.Drawing.Drawing2D.Matrix trl_mx = new System.Drawing.Drawing2D.Matrix())
 			{
 				// Printer graphics start at the printable-area corner, while preview graphics
 				// start at the paper corner. So the hard-margin shift applies only to real
-				// printing.
-				if (sender is System.Drawing.Printing.PrintDocument doc && !doc.PrintController.IsPreview)
-				{
-					// HardMarginX/Y　物理デバイス依存値
-					trl_mx.Translate(-e.PageSettings.HardMarginX, -e.PageSettings.HardMarginY);
-				}
+				// printing, once, in Himetric below.
 
 				// PrinterUnit to Himetric
 				System.Drawing.SizeF ms_pu = LogicalUnitScalingBase.MakeLogicalUnitScaleFromDpi(e.Graphics.DpiX, e.Graphics.DpiY,
 					LogicalUnitScalingBase.LogicalUnit.Himetric);
 				// Matrix operations prepend by default, so the steps added later act first on
 				// shape coordinates. The order is: page margin, then hard margin in Himetric, then
-				// scaling to device units, then the first translate.
+				// scaling to device units.
 				trl_mx.Scale(ms_pu.Width, ms_pu.Height);  // Himetric
 
 				// Himetric unit Translate for HardMarginX/Y

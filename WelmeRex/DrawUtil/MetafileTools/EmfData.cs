@@ -370,7 +370,7 @@ namespace WelmeRex.DrawUtil.MetafileTools {
         public Size Micrometers { get; set; }
 
         /// <summary>
-        /// The data must hold at least the fixed part up to Millimeters, 80 bytes less 8 for the
+        /// The data must hold at least the fixed part up to Millimeters, 88 bytes less 8 for the
         /// type and size already stripped; shorter input throws and Read returns false.
         /// </summary>
         public bool Read(byte[] dat) {
@@ -398,7 +398,7 @@ namespace WelmeRex.DrawUtil.MetafileTools {
 
                     // The pixel-format and OpenGL fields only exist in longer headers, so they are
                     // read only when the length allows and keep their defaults otherwise.
-                    if(dat.Length >= 80) {
+                    if(dat.Length >= 92) {
                         PixelFormat = br.ReadUInt32();
                         offPixelFormat = br.ReadUInt32();
 
@@ -412,7 +412,7 @@ namespace WelmeRex.DrawUtil.MetafileTools {
 
                     // Micrometers is read only when the data is long enough, otherwise it stays an
                     // empty Size.
-                    if(dat.Length >= 92) {
+                    if(dat.Length >= 100) {
                         Micrometers = ReadSizeL(br);
                     }
 
